@@ -1,0 +1,583 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+namespace DataType
+{
+    [Serializable]
+    public class EVal
+    {
+        //共五个
+        public SInt e;
+        public SInt d;
+        public SInt c;
+        public SInt b;
+        public SInt a;
+
+        StringBuilder sb;
+
+        public EVal(EVal val)
+        {
+            e = new SInt(val.e);
+            d = new SInt(val.d);
+            c = new SInt(val.c);
+            b = new SInt(val.b);
+            a = new SInt(val.a);
+            sb = new StringBuilder();
+        }
+
+        public EVal(int e, int d, int c, int b, int a)
+        {
+            this.e = new SInt(e);
+            this.d = new SInt(d);
+            this.c = new SInt(c);
+            this.b = new SInt(b);
+            this.a = new SInt(a);
+            sb = new StringBuilder();
+        }
+
+        public EVal(NVal val)
+        {
+            e = new SInt(val.e);
+            d = new SInt(val.d);
+            c = new SInt(val.c);
+            b = new SInt(val.b);
+            a = new SInt(val.a);
+            sb = new StringBuilder();
+        }
+
+        public EVal(string str)
+        {
+            int charNum = 0;
+            if (!str.Contains(","))
+            {
+                int commaNum = 4;
+                int _num = 4;
+                for (int i = str.Length - 1; i >= 0; i--)
+                {
+                    charNum++;
+                    if (charNum == _num && i > 0)
+                    {
+                        if (commaNum > 0)
+                        {
+                            str = str.Insert(i, ",");
+                            commaNum--;
+                        }
+                        _num += 4;
+                    }
+                }
+            }
+            string[] valList = str.Split(new string[] { "," }, StringSplitOptions.None);
+            int[] iVals = new int[5];
+            charNum = 4;
+            for (int i = valList.Length - 1; i >= 0; i--)
+            {
+                iVals[charNum] = Convert.ToInt32(valList[i]);
+                charNum--;
+            }
+
+            e = new SInt(iVals[0]);
+            d = new SInt(iVals[1]);
+            c = new SInt(iVals[2]);
+            b = new SInt(iVals[3]);
+            a = new SInt(iVals[4]);
+
+            sb = new StringBuilder();
+        }
+
+        public EVal(int val)
+        {
+            string valStr = val.ToString();
+            int commaNum = 4;
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    if (commaNum > 0)
+                    {
+                        valStr = valStr.Insert(i, ",");
+                        commaNum--;
+                    }
+                    _num += 4;
+                }
+            }
+            string[] valList = valStr.Split(new string[] { "," }, StringSplitOptions.None);
+            int[] iVals = new int[5];
+            charNum = 4;
+            for (int i = valList.Length - 1; i >= 0; i--)
+            {
+                iVals[charNum] = Convert.ToInt32(valList[i]);
+                charNum--;
+            }
+
+            e = new SInt(iVals[0]);
+            d = new SInt(iVals[1]);
+            c = new SInt(iVals[2]);
+            b = new SInt(iVals[3]);
+            a = new SInt(iVals[4]);
+
+            sb = new StringBuilder();
+        }
+
+        public void Set(EVal val)
+        {
+            EVal target = new EVal(val);
+            e = target.e;
+            d = target.d;
+            c = target.c;
+            b = target.b;
+            a = target.a;
+        }
+
+        public void Set(int val)
+        {
+            EVal target = new EVal(val);
+            e = target.e;
+            d = target.d;
+            c = target.c;
+            b = target.b;
+            a = target.a;
+        }
+
+        //加法运算
+        public void Add(EVal val)
+        {
+            this.a.Add(val.a.Get());
+            int x = this.a.Get();
+            if (x >= 10000)
+            {
+                int y = x / 10000;
+                this.b.Add(y);
+                this.a.Sub(y * 10000);
+            }
+
+            this.b.Add(val.b.Get());
+            int x2 = this.b.Get();
+            if (x2 >= 10000)
+            {
+                int y = x2 / 10000;
+                this.c.Add(y);
+                this.b.Sub(y * 10000);
+            }
+
+            this.c.Add(val.c.Get());
+            int x3 = this.c.Get();
+            if (x3 >= 10000)
+            {
+                int y = x3 / 10000;
+                this.d.Add(y);
+                this.c.Sub(y * 10000);
+            }
+
+            this.d.Add(val.d.Get());
+            int x4 = this.d.Get();
+            if (x4 >= 10000)
+            {
+                int y = x4 / 10000;
+                this.e.Add(y);
+                this.d.Sub(y * 10000);
+            }
+
+            this.e.Add(val.e.Get());
+        }
+
+        public void Add(int val)
+        {
+            string valStr = val.ToString();
+            int commaNum = 4;
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    if (commaNum > 0)
+                    {
+                        valStr = valStr.Insert(i, ",");
+                        commaNum--;
+                    }
+                    _num += 4;
+                }
+            }
+
+            EVal target = new EVal(valStr);
+            this.Add(target);
+        }
+
+        //减法运算
+        public void Sub(EVal val)
+        {
+            this.a.Sub(val.a.Get());
+            this.b.Sub(val.b.Get());
+            this.c.Sub(val.c.Get());
+            this.d.Sub(val.d.Get());
+            this.e.Sub(val.e.Get());
+
+            if (a.Get() < 0)
+            {
+                this.a.Add(10000);
+                this.b.Sub(1);
+            }
+            if (this.b.Get() < 0)
+            {
+                this.b.Add(10000);
+                this.c.Sub(1);
+            }
+            if (this.c.Get() < 0)
+            {
+                this.c.Add(10000);
+                this.d.Sub(1);
+            }
+            if (this.d.Get() < 0)
+            {
+                this.d.Add(10000);
+                this.e.Sub(1);
+            }
+            if (this.a.Get() < 0 || this.b.Get() < 0 || this.c.Get() < 0 || this.d.Get() < 0 || this.e.Get() < 0)
+            {
+                this.a.Set(0);
+                this.b.Set(0);
+                this.c.Set(0);
+                this.d.Set(0);
+                this.e.Set(0);
+            }
+        }
+
+        public void Sub(int val)
+        {
+            string valStr = val.ToString();
+            int commaNum = 4;
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    if (commaNum > 0)
+                    {
+                        valStr = valStr.Insert(i, ",");
+                        commaNum--;
+                    }
+                    _num += 4;
+                }
+            }
+
+            EVal target = new EVal(valStr);
+
+            this.Sub(target);
+        }
+
+        public EVal Div(EVal val)
+        {
+            if (val.BiggerThan(new EVal(9999)))
+            {
+                NVal target = new NVal(this);
+                NVal quotientNVal = new NVal(0);
+                NVal divisorNVal = new NVal(val);
+                NVal oneNVal = new NVal(1);
+
+                while (!target.IsZero())
+                {
+                    if (target.IsSame(divisorNVal))
+                    {
+                        target.Sub(divisorNVal);
+                        quotientNVal.Add(oneNVal);
+                    }
+                    else
+                    {
+                        target.Sub(divisorNVal);
+                        if (!target.IsZero())
+                        {
+                            quotientNVal.Add(oneNVal);
+                        }
+                    }
+                }
+                return new EVal(quotientNVal);
+            }
+
+            int divisor = val.a.Get();
+
+            NVal timesNVal = new NVal(this);
+            int x = timesNVal.e;
+            int y = timesNVal.d;
+            int z = timesNVal.c;
+            int l = timesNVal.b;
+            int m = timesNVal.a;
+
+            int t = x / divisor;
+            y += (x % divisor) * 10000;
+            int u = y / divisor;
+            z += (y % divisor) * 10000;
+            int c = z / divisor;
+            l += (z % divisor) * 10000;
+            int b = l / divisor;
+            m += (l % divisor) * 10000;
+            int a = m / divisor;
+
+            timesNVal.e = t;
+            timesNVal.d = u;
+            timesNVal.c = c;
+            timesNVal.b = b;
+            timesNVal.a = a;
+
+            return new EVal(timesNVal);
+        }
+
+        public EVal Mul(EVal val)
+        {
+            NVal quotientNVal = null;
+            NVal timesNVal = null;
+            NVal multiplierNVal = null;
+            if (this.BiggerThan(val))
+            {
+                quotientNVal = new NVal(this);
+                timesNVal = new NVal(this);
+                multiplierNVal = new NVal(val);
+            }
+            else
+            {
+                quotientNVal = new NVal(val);
+                timesNVal = new NVal(val);
+                multiplierNVal = new NVal(this);
+            }
+
+            NVal oneNVal = new NVal(1);
+            if (quotientNVal.IsZero())
+            {
+                return new EVal(quotientNVal);
+            }
+
+            if (multiplierNVal.IsZero())
+            {
+                return new EVal(multiplierNVal);
+            }
+
+            multiplierNVal.Sub(oneNVal);
+            while (!multiplierNVal.IsZero())
+            {
+                quotientNVal.Add(timesNVal);
+                multiplierNVal.Sub(oneNVal);
+            }
+
+            return new EVal(quotientNVal);
+        }
+
+        public float Percent(EVal targetVal)
+        {
+            int biggerNumIndex = 0;
+            int[] iValArray = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
+            int biggerNumIndex2 = 0;
+            int[] iValArray2 = new int[5] { targetVal.a.Get(), targetVal.b.Get(), targetVal.c.Get(), targetVal.d.Get(), targetVal.e.Get() };
+
+            for (int i = 0; i < 5; i++)
+            {
+                if (iValArray[i] > 0)
+                {
+                    biggerNumIndex = i;
+                }
+
+                if (iValArray2[i] > 0)
+                {
+                    biggerNumIndex2 = i;
+                }
+            }
+            if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
+
+            float num = 0f;
+            float num2 = 0f;
+
+            if (biggerNumIndex2 > 0)
+            {
+                num2 += (float)iValArray2[biggerNumIndex2] * 10000 + iValArray2[biggerNumIndex2 - 1];
+            }
+            else
+            {
+                num2 += (float)iValArray2[biggerNumIndex2];
+            }
+
+            if (biggerNumIndex > 0)
+            {
+                num += (float)iValArray[biggerNumIndex] * 10000 + iValArray[biggerNumIndex - 1];
+                if (biggerNumIndex2 - biggerNumIndex == 1)
+                {
+                    num2 *= 10000;
+                }
+            }
+            else
+            {
+                num += (float)iValArray[biggerNumIndex];
+            }
+
+            return num / num2;
+        }
+
+        public EVal Get()
+        {
+            EVal target = new EVal(this);
+            return target;
+        }
+
+        public bool BiggerThan(EVal val)
+        {
+            int biggerNumIndex = 0;
+            int[] iValArray = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
+            int biggerNumIndex2 = 0;
+            int[] iValArray2 = new int[5] { val.a.Get(), val.b.Get(), val.c.Get(), val.d.Get(), val.e.Get() };
+
+            for (int i = 0; i < 5; i++)
+            {
+                if (iValArray[i] > 0)
+                {
+                    biggerNumIndex = i;
+                }
+
+                if (iValArray2[i] > 0)
+                {
+                    biggerNumIndex2 = i;
+                }
+            }
+
+            if (biggerNumIndex > biggerNumIndex2) return true;
+            else if (biggerNumIndex == biggerNumIndex2)
+            {
+                for (int i = biggerNumIndex; i >= 0; i--)
+                {
+                    if (iValArray[i] > iValArray2[i]) return true;
+                    else if (iValArray[i] < iValArray2[i]) return false;
+                }
+                return false;
+            }
+            return false;
+        }
+
+        public bool IsZero()
+        {
+            int x = this.e.Get();
+            int y = this.d.Get();
+            int z = this.c.Get();
+            int l = this.b.Get();
+            int m = this.a.Get();
+
+            if (x + y + z + l + m == 0) return true;
+            return false;
+        }
+
+        public override string ToString()
+        {
+            if (DataMgr.instance.isEnglish)
+                return ToCommaString();
+
+            int x = this.e.Get();
+            int y = this.d.Get();
+            int z = this.c.Get();
+            int l = this.b.Get();
+            int m = this.a.Get();
+
+            sb.Length = 0;
+            if (x > 0)
+            {
+                sb.Append(x.ToString());
+                sb.Append(DataMgr.instance.GetLocalText("Eval4"));
+            }
+            if (y > 0)
+            {
+                sb.Append(y.ToString());
+                sb.Append(DataMgr.instance.GetLocalText("Eval3"));
+            }
+            if (z > 0)
+            {
+                sb.Append(z.ToString());
+                sb.Append(DataMgr.instance.GetLocalText("Eval2"));
+            }
+            if (l > 0)
+            {
+                sb.Append(l.ToString());
+                sb.Append(DataMgr.instance.GetLocalText("Eval1"));
+            }
+            if (m > 0)
+            {
+                sb.Append(m.ToString());
+            }
+            if (sb.Length == 0)
+            {
+                sb.Append("0");
+            }
+
+            return sb.ToString();
+        }
+        public string ToCommaString()
+        {
+            string result = string.Empty;
+
+            int x = this.e.Get();
+            int y = this.d.Get();
+            int z = this.c.Get();
+            int l = this.b.Get();
+            int m = this.a.Get();
+            sb.Length = 0;
+            if (x > 0)
+            {
+                sb.Append(x.ToString());
+            }
+            if (sb.Length > 0)
+            {
+                sb.Append(y.ToString("D4"));
+            }
+            else if (y > 0)
+            {
+                sb.Append(y.ToString());
+            }
+
+            if (sb.Length > 0)
+            {
+                sb.Append(z.ToString("D4"));
+            }
+            else if (z > 0)
+            {
+                sb.Append(z.ToString());
+            }
+
+            if (sb.Length > 0)
+            {
+                sb.Append(l.ToString("D4"));
+            }
+            else if (l > 0)
+            {
+                sb.Append(l.ToString());
+            }
+
+            if (sb.Length > 0)
+            {
+                sb.Append(m.ToString("D4"));
+            }
+            else if (m > 0)
+            {
+                sb.Append(m.ToString());
+            }
+
+            if (sb.Length == 0)
+            {
+                sb.Append("0");
+            }
+
+            result = sb.ToString();
+            int commaNum = 3;
+            int _num = 0;
+            for (int i = result.Length - 1; i > 0; i--)
+            {
+                _num++;
+                if (_num == commaNum)
+                {
+                    result = result.Insert(i, ",");
+                    commaNum += 3;
+                }
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,526 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace DataType
+{
+    [Serializable]
+    public class IVal
+    {
+        //可变列表
+        public List<SInt> _v;
+        StringBuilder sb;
+        StringBuilder sb2;
+        public IVal(IVal val)
+        {
+            _v = new List<SInt>();
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                _v[i].Set(val._v[i].Get());
+            }
+            sb = new StringBuilder();
+            sb2 = new StringBuilder();
+        }
+
+        public IVal(YVal val)
+        {
+            _v = new List<SInt>();
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                _v.Add(new SInt(val._v[i]));
+            }
+            sb = new StringBuilder();
+            sb2 = new StringBuilder();
+        }
+
+        public IVal(EVal val)
+        {
+            _v = new List<SInt>();
+            sb = new StringBuilder();
+            sb2 = new StringBuilder();
+            sb.Length = 0;
+            int x = val.e.Get();
+            int y = val.d.Get();
+            int z = val.c.Get();
+            int l = val.b.Get();
+            int m = val.a.Get();
+
+            _v.Add(new SInt(m));
+            _v.Add(new SInt(l));
+            _v.Add(new SInt(z));
+            _v.Add(new SInt(y));
+            _v.Add(new SInt(x));
+        }
+
+        public IVal(string str)
+        {
+            int charNum = 0;
+            if (str.Contains(","))
+            {
+                str = str.Replace(",", string.Empty);
+            }
+
+            if (!str.Contains(","))
+            {
+                int _num = 4;
+                for (int i = str.Length - 1; i >= 0; i--)
+                {
+                    charNum++;
+                    if (charNum == _num && i > 0)
+                    {
+                        str = str.Insert(i, ",");
+                        _num += 4;
+                    }
+                }
+            }
+            string[] valList = str.Split(new string[] { "," }, StringSplitOptions.None);
+            _v = new List<SInt>();
+            for (int i = valList.Length - 1; i >= 0; i--)
+            {
+                _v.Add(new SInt(Convert.ToInt32(valList[i])));
+            }
+            sb = new StringBuilder();
+            sb2 = new StringBuilder();
+        }
+
+        public IVal(int val)
+        {
+            string valStr = val.ToString();
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    valStr = valStr.Insert(i, ",");
+                    _num += 4;
+                }
+            }
+            string[] valList = valStr.Split(new string[] { "," }, StringSplitOptions.None);
+            _v = new List<SInt>();
+            for (int i = valList.Length - 1; i >= 0; i--)
+            {
+                _v.Add(new SInt(Convert.ToInt32(valList[i])));
+            }
+            sb = new StringBuilder();
+            sb2 = new StringBuilder();
+        }
+
+        public void Set(IVal val)
+        {
+            _v = new List<SInt>();
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                _v[i].Set(val._v[i].Get());
+            }
+        }
+
+        public void Set(YVal val)
+        {
+            _v = new List<SInt>();
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                _v.Add(new SInt(val._v[i]));
+            }
+        }
+
+        public void Set(int val)
+        {
+            IVal target = new IVal(val);
+            _v = new List<SInt>(target._v);
+        }
+
+        //加法运算
+        public void Add(IVal val)
+        {
+            int y = 0;
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                int x = _v[i].Get();
+                x += val._v[i].Get();
+                if (x >= 10000)
+                {
+                    y = x / 10000;
+                    if (_v.Count == i + 1)
+                    {
+                        _v.Add(new SInt(0));
+                    }
+                    _v[i + 1].Add(y);
+                    x -= y * 10000;
+                }
+                _v[i].Set(x);
+            }
+        }
+
+        public void Add(int val)
+        {
+            string valStr = val.ToString();
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    valStr = valStr.Insert(i, ",");
+                    _num += 4;
+                }
+            }
+
+            IVal target = new IVal(valStr);
+            this.Add(target);
+        }
+
+        //减法运算
+        public void Sub(IVal val)
+        {
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                _v[i].Sub(val._v[i].Get());
+            }
+
+            for (int i = 0; i < _v.Count; i++)
+            {
+                if (_v[i].Get() < 0 && _v.Count > i + 1)
+                {
+                    _v[i].Add(10000);
+                    _v[i + 1].Sub(1);
+                }
+            }
+
+            bool isEmpty = false;
+            for (int i = 0; i < _v.Count; i++)
+            {
+                if (_v[i].Get() < 0)
+                {
+                    isEmpty = true;
+                }
+            }
+
+            if (isEmpty)
+            {
+                for (int i = 0; i < _v.Count; i++)
+                {
+                    _v[i].Set(0);
+                }
+            }
+        }
+
+        public void Sub(int val)
+        {
+            string valStr = val.ToString();
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    _num += 4;
+                    valStr = valStr.Insert(i, ",");
+                }
+            }
+
+            IVal target = new IVal(valStr);
+
+            this.Sub(target);
+        }
+
+        public IVal Div(IVal val)
+        {
+            if (val.BiggerThan(new IVal(9999)))
+            {
+                YVal target = new YVal(this);
+                YVal quotientYVal = new YVal(0);
+                YVal divisorYVal = new YVal(val);
+                YVal oneYVal = new YVal(1);
+
+                while (!target.IsZero())
+                {
+                    if (target.IsSame(divisorYVal))
+                    {
+                        target.Sub(divisorYVal);
+                        quotientYVal.Add(oneYVal);
+                    }
+                    else
+                    {
+                        target.Sub(divisorYVal);
+                        if (!target.IsZero())
+                        {
+                            quotientYVal.Add(oneYVal);
+                        }
+                    }
+                }
+                return new IVal(quotientYVal);
+            }
+
+            int divisor = val._v[0].Get();
+
+            YVal timesNVal = new YVal(this);
+            List<int> timesReturn = new List<int>(timesNVal._v);
+
+            for (int i = _v.Count - 1; i >= 0; i--)
+            {
+                timesReturn[i] = timesNVal._v[i] / divisor;
+                if (i - 1 >= 0)
+                    timesNVal._v[i - 1] += (timesNVal._v[i] % divisor) * 10000;
+            }
+
+            for (int i = 0; i < timesReturn.Count; i++)
+            {
+                timesNVal._v[i] = timesReturn[i];
+            }
+            return new IVal(timesNVal);
+        }
+
+        public IVal Mul(IVal val)
+        {
+            YVal quotientYVal = null;//初始值值
+            YVal timesYVal = null;//增加量
+            YVal multiplierYVal = null;//参与操作的量
+            if (this.BiggerThan(val))
+            {
+                quotientYVal = new YVal(this);
+                timesYVal = new YVal(this);
+                multiplierYVal = new YVal(val);
+            }
+            else
+            {
+                quotientYVal = new YVal(val);
+                timesYVal = new YVal(val);
+                multiplierYVal = new YVal(this);
+            }
+
+            YVal oneYVal = new YVal(1);
+            if (quotientYVal.IsZero())
+            {
+                return new IVal(quotientYVal);
+            }
+
+            if (multiplierYVal.IsZero())
+            {
+                return new IVal(multiplierYVal);
+            }
+
+            multiplierYVal.Sub(oneYVal);
+            while (!multiplierYVal.IsZero())
+            {
+                quotientYVal.Add(timesYVal);
+                multiplierYVal.Sub(oneYVal);
+            }
+
+            return new IVal(quotientYVal);
+        }
+
+        public float Percent(IVal targetVal)
+        {
+            int biggerNumIndex = 0;
+            int biggerNumIndex2 = 0;
+
+            for (int i = 0; i < targetVal._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                if (_v[i].Get() > 0)
+                {
+                    biggerNumIndex = i;
+                }
+
+                if (targetVal._v[i].Get() > 0)
+                {
+                    biggerNumIndex2 = i;
+                }
+            }
+            if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
+
+            float num = 0f;
+            float num2 = 0f;
+
+            if (biggerNumIndex2 > 0)
+            {
+                num2 += (float)targetVal._v[biggerNumIndex2].Get() * 10000 + targetVal._v[biggerNumIndex2 - 1].Get();
+            }
+            else
+            {
+                num2 += (float)targetVal._v[biggerNumIndex2].Get();
+            }
+
+            if (biggerNumIndex > 0)
+            {
+                num += (float)_v[biggerNumIndex].Get() * 10000 + _v[biggerNumIndex - 1].Get();
+                if (biggerNumIndex2 - biggerNumIndex == 1)
+                {
+                    num2 *= 10000;
+                }
+            }
+            else
+            {
+                num += (float)_v[biggerNumIndex].Get();
+            }
+
+            return num / num2;
+        }
+
+        public IVal Get()
+        {
+            IVal target = new IVal(this);
+            return target;
+        }
+
+        public bool BiggerThan(IVal val)
+        {
+            bool num = false;
+
+            //如果当前值超出传入值长度的高位中有非零部分则直接返回true
+            if (_v.Count > val._v.Count)
+            {
+                for (int i = val._v.Count; i < _v.Count; i++)
+                {
+                    if (_v[i].Get() > 0) return true;
+                }
+            }
+
+            for (int i = 0; i < val._v.Count; i++)
+            {
+                if (_v.Count == i)
+                {
+                    _v.Add(new SInt(0));
+                }
+                if (_v[i].Get() > val._v[i].Get()) num = true;
+                else if (_v[i].Get() < val._v[i].Get()) num = false;
+            }
+            return num;
+        }
+
+        public bool IsZero()
+        {
+            bool result = true;
+            for (int i = 0; i < _v.Count; i++)
+            {
+                if (_v[i].Get() > 0)
+                    result = false;
+            }
+            return result;
+        }
+
+        public override string ToString()
+        {
+            if (DataMgr.instance.isEnglish)
+                return ToCommaString();
+
+            sb.Length = 0;
+            for (int i = _v.Count - 1; i >= 0; i--)
+            {
+                int val = _v[i].Get();
+                if (val > 0)
+                {
+                    sb.Append(val);
+                    if (i > 0)
+                    {
+                        sb2.Length = 0;
+                        sb2.Append("Eval");
+                        if (i < 18)
+                        {
+                            sb2.Append(i);
+                        }
+                        else
+                        {
+                            sb2.Append("18");
+                        }
+                        sb.Append(DataMgr.instance.GetLocalText(sb2.ToString()));
+                    }
+                }
+            }
+
+            if (sb.Length == 0)
+            {
+                sb.Append("0");
+            }
+
+            return sb.ToString();
+        }
+
+        public string ToCommaString()
+        {
+            string result = string.Empty;
+            sb.Length = 0;
+            for (int i = _v.Count - 1; i >= 0; i--)
+            {
+                int val = _v[i].Get();
+                if (sb.Length > 0)
+                {
+                    sb.Append(val.ToString("D4"));
+                }
+                else if (val > 0)
+                {
+                    sb.Append(val.ToString());
+                }
+            }
+
+            if (sb.Length == 0)
+            {
+                sb.Append("0");
+            }
+
+            result = sb.ToString();
+            int commaNum = 3;
+            int _num = 0;
+            for (int i = result.Length - 1; i > 0; i--)
+            {
+                _num++;
+                if (_num == commaNum)
+                {
+                    result = result.Insert(i, ",");
+                    commaNum += 3;
+                }
+            }
+            return result;
+        }
+
+        public string ToNumberString()
+        {
+            sb.Length = 0;
+            for (int i = _v.Count - 1; i >= 0; i--)
+            {
+                int val = _v[i].Get();
+                if (sb.Length > 0)
+                {
+                    sb.Append(val.ToString("D4"));
+                }
+                else if (val > 0)
+                {
+                    sb.Append(val);
+                }
+            }
+
+            if (sb.Length == 0)
+            {
+                sb.Append("0");
+            }
+
+            string result = sb.ToString();
+
+            return result;
+        }
+    }
+}

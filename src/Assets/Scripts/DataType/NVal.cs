@@ -1,0 +1,205 @@
+using System;
+using UnityEngine;
+
+namespace DataType
+{
+    [Serializable]
+    public class NVal
+    {
+        //共五个
+        public int e;
+        public int d;
+        public int c;
+        public int b;
+        public int a;
+
+        public NVal(EVal val)
+        {
+            this.e = val.e.Get();
+            this.d = val.d.Get();
+            this.c = val.c.Get();
+            this.b = val.b.Get();
+            this.a = val.a.Get();
+        }
+
+        public NVal(int val)
+        {
+            string valStr = val.ToString();
+            int commaNum = 4;
+            int _num = 4;
+            int charNum = 0;
+            for (int i = valStr.Length - 1; i >= 0; i--)
+            {
+                charNum++;
+                if (charNum == _num && i > 0)
+                {
+                    if (commaNum > 0)
+                    {
+                        valStr = valStr.Insert(i, ",");
+                        commaNum--;
+                    }
+                    _num += 4;
+                }
+            }
+            string[] valList = valStr.Split(new string[] { "," }, StringSplitOptions.None);
+            int[] iVals = new int[5];
+            charNum = 4;
+            for (int i = valList.Length - 1; i >= 0; i--)
+            {
+                iVals[charNum] = Convert.ToInt32(valList[i]);
+                charNum--;
+            }
+
+            this.e = iVals[0];
+            this.d = iVals[1];
+            this.c = iVals[2];
+            this.b = iVals[3];
+            this.a = iVals[4];
+        }
+
+        //加法运算
+        public void Add(NVal val)
+        {
+            this.a += val.a;
+            int x = this.a;
+            if (x >= 10000)
+            {
+                int y = x / 10000;
+                this.b += y;
+                this.a -= y * 10000;
+            }
+
+            this.b += val.b;
+            int x2 = this.b;
+            if (x2 >= 10000)
+            {
+                int y = x2 / 10000;
+                this.c += y;
+                this.b -= y * 10000;
+            }
+
+            this.c += val.c;
+            int x3 = this.c;
+            if (x3 >= 10000)
+            {
+                int y = x3 / 10000;
+                this.d += y;
+                this.c -= y * 10000;
+            }
+
+            this.d += val.d;
+            int x4 = this.d;
+            if (x4 >= 10000)
+            {
+                int y = x4 / 10000;
+                this.e += y;
+                this.d -= y * 10000;
+            }
+
+            this.e += val.e;
+        }
+
+        //减法运算
+        public void Sub(NVal val)
+        {
+            this.a -= val.a;
+            this.b -= val.b;
+            this.c -= val.c;
+            this.d -= val.d;
+            this.e -= val.e;
+
+            if (a < 0)
+            {
+                this.a += 10000;
+                this.b--;
+            }
+            if (this.b < 0)
+            {
+                this.b += 10000;
+                this.c--;
+            }
+            if (this.c < 0)
+            {
+                this.c += 10000;
+                this.d--;
+            }
+            if (this.d < 0)
+            {
+                this.d += 10000;
+                this.e--;
+            }
+            if (this.a < 0 || this.b < 0 || this.c < 0 || this.d < 0 || this.e < 0)
+            {
+                this.a = 0;
+                this.b = 0;
+                this.c = 0;
+                this.d = 0;
+                this.e = 0;
+            }
+        }
+
+        public bool IsZero()
+        {
+            if (this.e + this.d + this.c + this.b + this.a == 0) return true;
+            return false;
+        }
+
+        public bool IsSame(NVal val)
+        {
+            if (this.e != val.e)
+            {
+                return false;
+            }
+            if (this.d != val.d)
+            {
+                return false;
+            }
+            if (this.c != val.c)
+            {
+                return false;
+            }
+            if (this.b != val.b)
+            {
+                return false;
+            }
+            if (this.a != val.a)
+            {
+                return false;
+            }
+            return true;
+        }
+
+        public bool BiggerThan(NVal val)
+        {
+            int biggerNumIndex = 0;
+            int[] iValArray = new int[5] { a, b, c, d, e };
+            int biggerNumIndex2 = 0;
+            int[] iValArray2 = new int[5] { val.a, val.b, val.c, val.d, val.e };
+
+            for (int i = 0; i < 5; i++)
+            {
+                if (iValArray[i] > 0)
+                {
+                    biggerNumIndex = i;
+                }
+
+                if (iValArray2[i] > 0)
+                {
+                    biggerNumIndex2 = i;
+                }
+            }
+
+            if (biggerNumIndex > biggerNumIndex2) return true;
+            else if (biggerNumIndex == biggerNumIndex2)
+            {
+                for (int i = biggerNumIndex; i >= 0; i--)
+                {
+                    if (iValArray[i] > iValArray2[i]) return true;
+                    else if (iValArray[i] < iValArray2[i]) return false;
+                }
+                return false;
+            }
+            return false;
+        }
+    }
+}

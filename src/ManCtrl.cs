@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class ManCtrl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Move ();
+	}
+
+	void Move() {
+		int x = UnityEngine.Random.Range (-2, 3);
+		StartCoroutine (SetDirection (x));
+		Hashtable param = new Hashtable ();
+		param.Add ("position", new Vector3 (x, gameObject.transform.position.y, gameObject.transform.position.z));
+		param.Add ("time", 3f);
+		param.Add ("delay", 3f);
+		param.Add ("easeType", iTween.EaseType.linear);
+		param.Add ("onComplete", "Move");
+		iTween.MoveTo (gameObject, param);
+
+	}
+	IEnumerator SetDirection(int d) {
+		yield return new WaitForSeconds (3f);
+
+		if (d < gameObject.transform.position.x) {
+			gameObject.transform.localScale = new Vector3 (-1f, 1f, 1f);
+		} else {
+			gameObject.transform.localScale = new Vector3 (1f, 1f, 1f);
+		}
+	}
+}
