@@ -1,0 +1,231 @@
+// Stand-in for the Unity engine (headless): Object (fake null, Destroy, Instantiate, Find) and the serialization attributes.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int s_NextInstanceId;
+
+		internal readonly int m_InstanceId;
+		internal bool m_Destroyed;
+		string m_Name;
+
+		public Object()
+		{
+			m_InstanceId = ++s_NextInstanceId;
+			m_Name = string.Empty;
+		}
+
+		public virtual string name
+		{
+			get { return m_Name; }
+			set { m_Name = value ?? string.Empty; }
+		}
+
+		public int GetInstanceID()
+		{
+			return m_InstanceId;
+		}
+
+		// Unity's "fake null": a destroyed object compares equal to null and converts to false.
+		internal static bool IsNull(Object o)
+		{
+			return ReferenceEquals(o, null) || o.m_Destroyed;
+		}
+
+		public static bool operator ==(Object x, Object y)
+		{
+			bool xNull = IsNull(x);
+			bool yNull = IsNull(y);
+			if (xNull || yNull)
+			{
+				return xNull && yNull;
+			}
+			return ReferenceEquals(x, y);
+		}
+
+		public static bool operator !=(Object x, Object y)
+		{
+			return !(x == y);
+		}
+
+		public static implicit operator bool(Object exists)
+		{
+			return !IsNull(exists);
+		}
+
+		public override bool Equals(object other)
+		{
+			if (other != null && !(other is Object))
+			{
+				return false;
+			}
+			return this == (Object)other;
+		}
+
+		public override int GetHashCode()
+		{
+			return m_InstanceId;
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
+
+		// Destroys at the end of the current frame (after the delay, in game time).
+		public static void Destroy(Object obj)
+		{
+			Destroy(obj, 0f);
+		}
+
+		public static void Destroy(Object obj, float t)
+		{
+			if (IsNull(obj))
+			{
+				return;
+			}
+			World.QueueDestroy(obj, t);
+		}
+
+		public static void DestroyImmediate(Object obj)
+		{
+			if (IsNull(obj))
+			{
+				return;
+			}
+			World.DestroyNow(obj);
+		}
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject;
+			if (go == null && target is Component)
+			{
+				go = ((Component)target).gameObject;
+			}
+			if (go == null)
+			{
+				return;
+			}
+			World.KeepOnLoad(go.transform.root.gameObject);
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject go in World.LoadedObjects(false))
+			{
+				foreach (Component c in go.m_Components)
+				{
+					if (c is T && !c.m_Destroyed)
+					{
+						found.Add((T)(Object)c);
+					}
+				}
+			}
+			return found.ToArray();
+		}
+
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in World.LoadedObjects(false))
+			{
+				if (type.IsInstanceOfType(go))
+				{
+					found.Add(go);
+				}
+				foreach (Component c in go.m_Components)
+				{
+					if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+					{
+						found.Add(c);
+					}
+				}
+			}
+			return found.ToArray();
+		}
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			T[] all = FindObjectsOfType<T>();
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public static Object Instantiate(Object original)
+		{
+			return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static Object Instantiate(Object original, Transform parent)
+		{
+			return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Cloner.Instantiate(original, null, true, position, rotation);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+		{
+			return Cloner.Instantiate(original, parent, true, position, rotation);
+		}
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static T Instantiate<T>(T original, Transform parent) where T : Object
+		{
+			return (T)Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)Cloner.Instantiate(original, null, true, position, rotation);
+		}
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+		{
+			return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+		}
+	}
+
+	// A private field that Instantiate copies like a public one.
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	// AddComponent adds the listed component types first when the GameObject lacks them (RectTransform replaces the Transform).
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public Type m_Type1;
+		public Type m_Type2;
+
+		public RequireComponent(Type requiredComponent)
+		{
+			m_Type0 = requiredComponent;
+		}
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2)
+		{
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+		}
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
+		{
+			m_Type0 = requiredComponent;
+			m_Type1 = requiredComponent2;
+			m_Type2 = requiredComponent3;
+		}
+	}
+}
