@@ -227,7 +227,7 @@ public class DataMgr : MonoBehaviour
         return t;
     }
 
-    void XmlToBin()
+    public void XmlToBin()
     {
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
@@ -241,6 +241,16 @@ public class DataMgr : MonoBehaviour
             dataList.Add(info);
         }
         BinarySerialize(dataList, "Assets/StreamingAssets/lko.bin");
+
+        doc.Load("DataFiles/LocalData_EN.xml");
+        parent = doc["Info"];
+        List<DataType.LocalInfo> dataList2 = new List<DataType.LocalInfo>();
+        foreach (XmlElement childNode in parent.ChildNodes)
+        {
+            DataType.LocalInfo info = new DataType.LocalInfo(childNode.GetAttribute("key"), childNode.GetAttribute("val"));
+            dataList2.Add(info);
+        }
+        BinarySerialize(dataList2, "Assets/StreamingAssets/len.bin");
 
         ////////////////////
 

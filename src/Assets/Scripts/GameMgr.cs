@@ -9,6 +9,7 @@ using DataType;
 public class GameMgr : MonoBehaviour
 {
 	public static GameMgr instance = null;
+	public const int GEMSIZE = 6;
 
 	public GameObject[] _imgs = new GameObject[36];
 
@@ -602,6 +603,7 @@ public class GameMgr : MonoBehaviour
 		this.StartCoroutine(this.AddPlayTime());
 		this.SetHouse();
 		this.CheckHavePet();
+		this.CheckHaveItem();
 		this.SetMan();
 
 		this.chanceRate = new SInt(10);
@@ -6566,7 +6568,7 @@ public class GameMgr : MonoBehaviour
 
 		while (timer <= _duration)
 		{
-			c.transform.localPosition = UnityEngine.Random.insideUnitCircle * _amount + this.oriCameraPos;
+			c.transform.localPosition = (Vector3)(UnityEngine.Random.insideUnitCircle * _amount) + this.oriCameraPos;
 			timer += Time.deltaTime;
 			
 			yield return null;

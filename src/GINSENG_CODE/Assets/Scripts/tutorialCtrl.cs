@@ -1740,7 +1740,7 @@ public class tutorialCtrl : MonoBehaviour
 			
 			if (idx == 2)
 			{
-				cost = info.money.Div (new DataType.IVal (10));
+				cost = info.or.Div (new DataType.IVal (10));
 				isCostOK = !cost.BiggerThan (DataMgr.instance.user.money);
 				sb.Append ("001_UI/money");
 			}

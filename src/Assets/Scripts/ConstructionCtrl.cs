@@ -1,0 +1,108 @@
+using System.Collections;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ConstructionCtrl : MonoBehaviour
+{
+	public DataType.AD_TYPE type;
+	public double time;
+	public GameObject target;
+
+	private Text timeText;
+
+	public void StartTimer()
+	{
+		this.timeText = this.GetComponentInChildren<Text>();
+		this.StartCoroutine(this.Timer());
+	}
+
+	private IEnumerator Timer()
+	{
+		do
+		{
+			this.ShowTime();
+
+			yield return new WaitForSeconds(1);
+
+			// 집을 바꾸면 예전 건물은 없어진다
+			if (this.target == null)
+			{
+				Destroy(this.gameObject);
+				yield break;
+			}
+
+			this.time--;
+
+			double remain = this.type == DataType.AD_TYPE.CONSTRUCT_VIDEO ? GameMgr.instance.houseConstructTime : GameMgr.instance.itemConstructTime;
+
+			if (remain < this.time)
+			{
+				this.time = remain;
+			}
+		}
+		while (this.time > 0);
+
+		this.time = 0;
+		this.ShowTime();
+
+		if (this.type == DataType.AD_TYPE.CONSTRUCT_VIDEO)
+		{
+			// RemoveHouseConstructIcon 에서 이 아이콘을 지운다
+			DataMgr.instance.user.ConstructCompleteNow();
+		}
+		else
+		{
+			SpriteRenderer sr = this.target.GetComponentInChildren<SpriteRenderer>();
+			sr.material.color = new Color(1, 1, 1, 1);
+
+			Destroy(this.gameObject);
+		}
+	}
+
+	private void ShowTime()
+	{
+		if (this.timeText == null)
+		{
+			return;
+		}
+
+		double t = this.time;
+		StringBuilder s = new StringBuilder();
+		int hour = (int)(t / 3600);
+		t -= hour * 3600;
+		int min = (int)(t / 60);
+		int sec = (int)(t % 60);
+
+		if (hour > 0)
+		{
+			s.Append(hour.ToString());
+			s.Append(DataMgr.instance.GetLocalText("hour"));
+		}
+
+		if (min > 0)
+		{
+			s.Append(min.ToString());
+			s.Append(DataMgr.instance.GetLocalText("min"));
+		}
+
+		if (sec > 0)
+		{
+			if (s.Length > 0)
+			{
+				s.Append(" ");
+			}
+
+			s.Append(sec.ToString());
+			s.Append(DataMgr.instance.GetLocalText("sec"));
+		}
+
+		if (s.Length == 0)
+		{
+			s.Append("0");
+			s.Append(DataMgr.instance.GetLocalText("sec"));
+		}
+
+		this.timeText.text = s.ToString();
+	}
+}
