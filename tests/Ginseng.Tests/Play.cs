@@ -44,6 +44,11 @@ namespace Ginseng.Tests
 			Faults.Clear();
 			Log.Clear();
 			UnityEngine.Random.InitState(7);
+			// A new start is a new process: the billing connection InAppPurchaser keeps in its statics starts unset.
+			foreach (string f in new[] { "storeController", "extensionProvider" })
+			{
+				typeof(InAppPurchaser).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			}
 			Boot.Start();
 			for (int i = 0; i < 60 && !(SceneManager.GetActiveScene().name == "MainScene" && Gm != null && Gm.user != null); i++)
 			{

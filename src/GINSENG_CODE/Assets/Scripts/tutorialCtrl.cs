@@ -1379,7 +1379,7 @@ public class tutorialCtrl : MonoBehaviour
 				{
 					DataType.IVal cost = new DataType.IVal(1000);
 					bool isCostOk = true;
-					if (!cost.BiggerThan (DataMgr.instance.user.GetGold()))
+					if (cost.BiggerThan (DataMgr.instance.user.GetGold()))
 					{
 						isCostOk = false;
 					}
@@ -1829,14 +1829,14 @@ public class tutorialCtrl : MonoBehaviour
 			}
 			
 		});
-		buttonY.GetComponentInChildren<Text> ().text = DataMgr.instance.GetLocalText ("yes");
+		buttonY.GetComponentInChildren<Text> (true).text = DataMgr.instance.GetLocalText ("yes");
 		Button btnN = buttonN.GetComponent<Button> ();
 		btnN.onClick.RemoveAllListeners ();
 		btnN.onClick.AddListener (() =>
 		{
 			HideExit ();
 		});
-		buttonN.GetComponentInChildren<Text> ().text = DataMgr.instance.GetLocalText ("no");
+		buttonN.GetComponentInChildren<Text> (true).text = DataMgr.instance.GetLocalText ("no");
 	}
 
 	public void ShowAskRandomCard()

@@ -1,0 +1,383 @@
+using System;
+using System.IO;
+using DataType;
+using UnityEngine;
+using Xunit;
+
+namespace Ginseng.Tests
+{
+	// The jobs around the board: ad rewards, coupon, settings, share, platform, push, save, back key, timers.
+	public class ServiceTests
+	{
+		private static void Video(AD_TYPE type)
+		{
+			AdMgr.instance.ShowRewardVideo(type);
+			Play.Run(0.2f);
+			Assert.InRange(Play.User.GetAdTime(type), -5, 0);
+		}
+
+		private static GameObject Dialog => Play.Gm.tutorialPanel;
+
+		private static tutorialCtrl Tc => Play.Tutorial;
+
+		[Fact]
+		public void EveryWatchedVideoGivesItsRewardAndStartsItsCoolDown()
+		{
+			Play.StartPlayed("100000000", 100);
+			GameMgr gm = Play.Gm;
+			UserData u = Play.User;
+
+			gm.timerBar.fillAmount = 0;
+			Video(AD_TYPE.ONEMORE_VIDEO);
+			Assert.Equal(1f, gm.timerBar.fillAmount);
+			Assert.Equal(DataMgr.instance.GetLocalText("oneMore"), gm.oneMoreText.text);
+			Assert.InRange(gm.adOneMoreTime, 1190, 1200);
+
+			gm.rewardMaterial = MATERIAL_TYPE.WOOD;
+			int wood = u.GetMaterialCount(MATERIAL_TYPE.WOOD);
+			Video(AD_TYPE.MATERIAL_VIDEO);
+			Assert.Equal(wood + 5, u.GetMaterialCount(MATERIAL_TYPE.WOOD));
+			Assert.Equal(2, u.GetAdMaterialCount());
+			Assert.InRange(gm.adMaterialTime, 1790, 1800);
+
+			Video(AD_TYPE.SUPER_WORM_VIDEO);
+			Assert.Equal(3, u.GetSuperWormTurn().Get());
+			Assert.Equal(10, u.GetAdSuperWormReuseTurn().Get());
+			Assert.InRange(gm.adSuperWormTime, 1190, 1200);
+
+			Video(AD_TYPE.AUTO_FEED_VIDEO);
+			Assert.Equal(5, u.GetAutoFeedMin().Get());
+			Assert.InRange(gm.autoFeedTime, 290, 300);
+			Assert.InRange(gm.adAutoFeedTime, 86390, 86400);
+
+			gm.openHintGinsengID = 10001;
+			Video(AD_TYPE.HINT_VIDEO);
+			Assert.True(u.IsOpenHint(10001, 1));
+
+			BuildHouse2();
+			Assert.InRange(gm.houseConstructTime, 1190, 1200);
+			Video(AD_TYPE.CONSTRUCT_VIDEO);
+			Assert.InRange(gm.houseConstructTime, 950, 960);
+			Assert.InRange(gm.adCutConstructionTime, 1790, 1800);
+
+			u.AddItem(1);
+			Assert.InRange(gm.itemConstructTime, 290, 300);
+			Video(AD_TYPE.CONSTRUCT_ITEM_VIDEO);
+			Assert.Equal(0, gm.itemConstructTime);
+			Play.AssertClean();
+		}
+
+		private static void Coupon(string code)
+		{
+			Play.Click(Play.Panel.settingPanel, "Button_coupon");
+			Tc.couponInputText.text = code;
+			Play.Click(Tc.couponPanel, "Button_ok");
+			Play.Run(0.5f);
+		}
+
+		[Fact]
+		public void CouponsGiveTheirRewardOnceAndAWrongCodeIsRefused()
+		{
+			Play.StartPlayed("0", 0);
+			Play.Gm.OpenBottomPanel(8);
+			Play.Run(1f);
+
+			Coupon("DAILYGINSENG");
+			Assert.Equal("1,000", Play.User.GetGold().ToCommaString());
+			Assert.Equal(10, Play.User.GetFood());
+			Coupon("DAILYGINSENG");
+			Assert.Equal(DataMgr.instance.GetLocalText("Text_InputError3"), Tc.couponInputError.text);
+
+			Coupon("abcG-abcS-abcK-abcA");
+			Assert.Equal(60, Play.User.GetFood());
+			Coupon("abcG-abcS-abcK-abcA");
+			Assert.Equal(DataMgr.instance.GetLocalText("Text_InputError4"), Tc.couponInputError.text);
+			Assert.Equal(60, Play.User.GetFood());
+
+			Coupon("WRONG");
+			Assert.Equal(DataMgr.instance.GetLocalText("Text_InputError2"), Tc.couponInputError.text);
+			Assert.Equal("1,000", Play.User.GetGold().ToCommaString());
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void SoundSwitchesOffAndOnAndThePlayTimeIsShown()
+		{
+			Play.StartPlayed();
+			Play.Run(65f);
+			Play.Gm.OpenBottomPanel(8);
+			GameObject setting = Play.Panel.settingPanel;
+			int t = DataMgr.instance.playTime;
+			Assert.InRange(t, 65, 80);
+			Func<string, string> L = DataMgr.instance.GetLocalText;
+			Assert.Equal(L("playTime") + t / 60 + L("min") + " " + t % 60 + L("sec"), Play.Panel.playTimeText.text);
+
+			var played = SoundMgr.instance.GetComponent<AudioSource>().playedClips;
+			Play.Click(setting, "Button_sound");
+			Assert.Equal(1, PlayerPrefs.GetInt("isSoundOff"));
+			Assert.Equal(DataMgr.instance.GetLocalText("setting_sound_off"), Play.Text(setting, "Text_sound"));
+			int count = played.Count;
+			Play.Click(setting, "Button_coupon");
+			Play.Click(Tc.couponPanel, "Button_exit");
+			Play.Run(1f);
+			Assert.Equal(count, played.Count);
+
+			Play.Click(setting, "Button_sound");
+			Assert.Equal(0, PlayerPrefs.GetInt("isSoundOff"));
+			Assert.Equal(DataMgr.instance.GetLocalText("turnOff"), Play.Text(setting, "Text_btnSound"));
+			Play.Click(setting, "Button_coupon");
+			Assert.True(played.Count > count);
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void ShareHidesTheButtonsCapturesTheScreenAndSendsTheIntent()
+		{
+			Play.StartPlayed();
+			Play.Gm.OpenCollectionPanel();
+			Play.Run(1f);
+			string[] names = { "Button_prev", "Button_next", "Button_share", "Button_close" };
+			GameObject[] buttons = Array.ConvertAll(names, Play.Find);
+			Play.Click(Play.Panel.collectionPanel, "Button_share");
+			Assert.All(buttons, b => Assert.False(b.activeSelf));
+			Assert.True(Play.Panel.shareText.activeSelf);
+			Play.Run(0.1f);
+			Assert.True(File.Exists(Path.Combine(Play.Dir, "pic1.png")));
+			Assert.All(buttons, b => Assert.True(b.activeSelf));
+			Assert.False(Play.Panel.shareText.activeSelf);
+			Play.Run(1.5f);
+			Assert.Contains(Play.Log, l => l.Contains("putExtra") && l.Contains("EXTRA_STREAM"));
+			Assert.Contains(Play.Log, l => l.Contains("startActivity"));
+			Play.AssertClean();
+		}
+
+		// One turn: a drag over two blocks; the turn ends, the ginseng is harvested and a new one starts.
+		private static void Harvest()
+		{
+			int n = Play.Log.Count;
+			Play.Drag(15, 16);
+			for (int i = 0; i < 20 && !Play.Log.GetRange(n, Play.Log.Count - n).Exists(l => l.StartsWith("PlatformMgr ReportScore")); i++)
+			{
+				Play.Run(4f);
+				Play.Drag(0, 1);
+			}
+			Play.Run(5f);
+		}
+
+		[Fact]
+		public void HarvestScoreAndAchievementsReachTheLeaderboardAndAchievementUis()
+		{
+			Play.StartPlayed("100000000");
+			Harvest();
+			BuildHouse2();
+			Play.Gm.CloseBottomPanel();
+			Play.Click(Play.Gm.menu, "Button_leaderboard");
+			Play.Click(Play.Gm.menu, "Button_achievement");
+
+			Social.LoadScores("leaderboard_sum_year", s => Assert.Equal(new long[] { 1 }, Array.ConvertAll(s, x => x.value)));
+			Social.LoadAchievements(a => Assert.Equal(new[] { "achievement_one_c", "achievement_one_g" }, Array.ConvertAll(a, x => x.id)));
+			Assert.Contains("Leaderboard leaderboard_sum_year: #1 1 ", string.Join("\n", Play.Log));
+			Assert.Contains("Achievement achievement_one_c: 100% (completed)", Play.Log);
+			Assert.Contains("Achievement achievement_one_g: 100% (completed)", Play.Log);
+			Play.AssertClean();
+		}
+
+		// The player buys house 2 (materials given): the house panel's buy button starts its 20 minutes of construction.
+		private static void BuildHouse2()
+		{
+			Play.User.AddMaterialCount(MATERIAL_TYPE.WOOD, 3);
+			Play.User.AddMaterialCount(MATERIAL_TYPE.STONE, 2);
+			Play.Gm.OpenBottomPanel(1);
+			Play.ClickText(Play.Panel.housePanel, "Text_buy");
+			Play.Run(0.5f);
+		}
+
+		[Fact]
+		public void HouseConstructionSetsTheLocalPushAndFinishingItWithGoldCancelsIt()
+		{
+			Play.StartPlayed("100000000", 5000);
+			BuildHouse2();
+			Play.Gm.CloseBottomPanel();
+			Assert.Matches("LocalPush set id=1 in 1(199|200)s", Play.Log.FindLast(l => l.StartsWith("LocalPush")));
+			Play.Run(1f);
+			Play.Click(Play.Gm.constructionParent, "Button");
+			Play.Run(1f);
+			Play.ClickText(Tc.constructPanel, "Text_Construct_gold");
+			Play.Run(0.5f);
+			Assert.Equal("LocalPush cancel id=1", Play.Log.FindLast(l => l.StartsWith("LocalPush")));
+			Assert.Equal(0, Play.Gm.houseConstructTime);
+			Assert.Equal("3,100", Play.User.GetGold().ToCommaString());
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void ABrokenSaveFileIsReplacedByTheBackupCopy()
+		{
+			Play.StartPlayed("0", 500);
+			Play.Run(301f);
+			string save = Path.Combine(Play.Dir, "udf.bin");
+			Assert.Equal(File.ReadAllText(save), File.ReadAllText(save + ".tmp"));
+			Play.User.AddGold(new IVal(100));
+			Play.Run(1f);
+			Play.Start(Play.Dir);
+			Assert.Equal("600", Play.Gm.goldText.text);
+
+			File.WriteAllText(save, "broken");
+			Play.Start(Play.Dir);
+			Assert.Equal("500", Play.Gm.goldText.text);
+			Assert.Equal(0, PlayerPrefs.GetInt("isNeedLoadBackup"));
+			Assert.Contains("FormatException", Assert.Single(Play.Faults));
+		}
+
+		[Fact]
+		public void AHouseFinishedWhileAwayIsCelebratedWithFireworks()
+		{
+			Play.StartPlayed("100000000");
+			BuildHouse2();
+			Play.User._time["houseTime"] = Play.User._time["houseTime"].AddSeconds(-1200);
+			DataMgr.instance.SaveUserDataNow();
+			Play.Start(Play.Dir);
+			Play.Run(2f);
+			Assert.Equal(0, Play.Gm.houseConstructTime);
+			Transform fest = Play.Gm.fireworkParent.transform;
+			string[] tags = new string[fest.childCount];
+			for (int i = 0; i < tags.Length; i++)
+			{
+				tags[i] = fest.GetChild(i).tag;
+			}
+			Array.Sort(tags);
+			Assert.Equal(new[] { "p_confetti", "p_confetti", "p_confetti", "p_firework_0", "p_firework_1", "p_firework_2", "p_firework_3", "p_firework_4" }, tags);
+			Assert.Contains(SoundMgr.instance.s_firework, SoundMgr.instance.GetComponent<AudioSource>().playedClips);
+			Play.Run(3f);
+			Assert.Empty(Play.Gm.fireworkParent.GetComponentsInChildren<ParticleSystem>());
+			Play.AssertClean();
+		}
+
+		private static AudioClip LastSound => SoundMgr.instance.GetComponent<AudioSource>().playedClips.FindLast(c => true);
+
+		[Fact]
+		public void TheTrashCanSoundsWhenTouched()
+		{
+			Play.StartPlayed();
+			Play.Click(Play.Find("BottomBar"), "garbageCan");
+			Assert.Same(SoundMgr.instance.s_trashcan, LastSound);
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void TheServiceMenuOpensTheServicePanel()
+		{
+			Play.StartPlayed();
+			Play.Click(Play.Find("BottomBar"), "menuButton");
+			Play.Run(0.5f);
+			Play.Click(Play.Gm.menu, "Button_service");
+			Play.Run(1f);
+			Assert.True(Play.Gm.isBottomPanelShow);
+			Assert.True(Play.Panel.servicePanel.activeSelf);
+			Assert.False(Play.Panel.settingPanel.activeSelf);
+			Assert.False(Play.Gm.isMenuShow);
+			Play.AssertClean();
+		}
+
+		private static void Back()
+		{
+			Input.PressKey(KeyCode.Escape);
+			Play.Run(0.5f);
+		}
+
+		[Fact]
+		public void BackKeyClosesDialogMenuAndPanelThenAsksToExitAndQuits()
+		{
+			Play.StartPlayed();
+			Play.Gm.OpenBottomPanel(8);
+			Play.Gm.ShowMenu();
+			Play.Click(Play.Panel.settingPanel, "Button_coupon");
+			Play.Run(0.5f);
+			Back();
+			Assert.False(Dialog.activeSelf);
+			Assert.True(Play.Gm.isMenuShow);
+			Back();
+			Assert.False(Play.Gm.isMenuShow);
+			Assert.True(Play.Gm.isBottomPanelShow);
+			Back();
+			Assert.False(Play.Gm.isBottomPanelShow);
+			Back();
+			Assert.True(Dialog.activeSelf);
+			Assert.Equal(DataMgr.instance.GetLocalText("exit"), Tc.tutorialText.text);
+			Back();
+			Assert.False(Dialog.activeSelf);
+			Back();
+			Play.Click(Dialog, "buttonY");
+			Assert.True(Engine.IsQuitRequested);
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void ComingBackFromThePauseRecomputesTheTimersFromTheClock()
+		{
+			Play.StartPlayed("100000000");
+			BuildHouse2();
+			Engine.Pause(true);
+			Play.User._time["houseTime"] = Play.User._time["houseTime"].AddSeconds(-600);
+			Assert.InRange(Play.Gm.houseConstructTime, 1190, 1200);
+			Engine.Pause(false);
+			Assert.InRange(Play.Gm.houseConstructTime, 590, 600);
+			Assert.Matches("LocalPush set id=1 in (59[0-9]|600)s", Play.Log.FindLast(l => l.StartsWith("LocalPush")));
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void TheTenthHarvestAsksForAReviewAndYesOpensTheStorePage()
+		{
+			Play.StartPlayed();
+			Play.User.SetIVal("TRY_COUNT_val", new IVal(9));
+			Harvest();
+			Assert.True(Dialog.activeSelf);
+			Assert.Equal(DataMgr.instance.GetLocalText("q_review"), Tc.tutorialText.text);
+			Play.Click(Dialog, "buttonY");
+			Assert.Equal("http://onelink.to/ginsengking", Application.lastOpenedURL);
+			Assert.Equal(1, PlayerPrefs.GetInt("isReview"));
+			Assert.False(Dialog.activeSelf);
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void AnotherAppVersionInTheConfigForcesTheUpdate()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "ginseng-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(root, "config.example"));
+			File.WriteAllText(Path.Combine(root, "config.example", "Config.json"), "{\"isLoadPuzzle\": false, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"9.9.9\", \"iVer\": \"\"}");
+			string old = Environment.GetEnvironmentVariable("UNITY_WWW_ROOT");
+			Environment.SetEnvironmentVariable("UNITY_WWW_ROOT", root);
+			try
+			{
+				Play.StartPlayed();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("UNITY_WWW_ROOT", old);
+			}
+			Play.Run(3f);
+			Assert.True(Dialog.activeSelf);
+			Assert.Equal(DataMgr.instance.GetLocalText("tuto_103"), Tc.tutorialText.text);
+			Play.Click(Dialog, "nextButton");
+			Assert.Equal("http://onelink.to/ginsengking", Application.lastOpenedURL);
+			Assert.True(Dialog.activeSelf);
+			Play.AssertClean();
+		}
+
+		[Fact]
+		public void AHarvestAfterThreeMinutesOfPlayShowsAnInterstitial()
+		{
+			Play.StartPlayed();
+			Harvest();
+			Assert.DoesNotContain("Advertisement.Show video", Play.Log);
+			Play.Run(180f);
+			Harvest();
+			Assert.Contains("Advertisement.Show video", Play.Log);
+			Assert.InRange(Play.User.GetAdTime(AD_TYPE.INTERSTITIAL), -20, 0);
+			Assert.InRange(Play.Gm.adInterstitialTime, 160, 180);
+			Play.AssertClean();
+		}
+	}
+}
