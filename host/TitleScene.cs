@@ -51,7 +51,7 @@ internal static class TitleScene
 		start.SetActive(true);
 	}
 
-	// Each AudioClip field is the placeholder clip "Sound/<field name>"; the AudioSource is the one beside SoundMgr.
+	// Each AudioClip field is the placeholder clip "Sound/<field name>".
 	private static void FillSounds(SoundMgr soundMgr)
 	{
 		foreach (FieldInfo f in typeof(SoundMgr).GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -59,10 +59,6 @@ internal static class TitleScene
 			if (f.FieldType == typeof(AudioClip))
 			{
 				f.SetValue(soundMgr, Resources.Load<AudioClip>("Sound/" + f.Name));
-			}
-			else if (f.FieldType == typeof(AudioSource))
-			{
-				f.SetValue(soundMgr, soundMgr.GetComponent<AudioSource>());
 			}
 		}
 	}

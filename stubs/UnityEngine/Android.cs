@@ -3,17 +3,15 @@
 // "<class>.<member>", a static string field answers its own name "<class>.<field>", anything else answers default(T).
 // The exception is java.io.File, made with a path: exists/isFile/isDirectory answer from the real file system,
 // getPath/getAbsolutePath/toString answer the path.
-using System;
 using System.IO;
 using System.Text;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		private readonly string m_ClassName;
 		private readonly object[] m_Args;
-		private bool m_Disposed;
 
 		public AndroidJavaObject(string className, params object[] args) : this(className, args, true)
 		{
@@ -27,11 +25,6 @@ namespace UnityEngine
 			{
 				Debug.Log("AndroidJavaObject new " + className + "(" + FormatArgs(m_Args) + ")");
 			}
-		}
-
-		internal string className
-		{
-			get { return m_ClassName; }
 		}
 
 		public void Call(string methodName, params object[] args)
@@ -71,42 +64,16 @@ namespace UnityEngine
 			return Answer<T>(methodName, false);
 		}
 
-		public void CallStatic(string methodName, params object[] args)
-		{
-			Log(methodName, args);
-		}
-
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
 			Log(methodName, args);
 			return Answer<T>(methodName, false);
 		}
 
-		public T Get<T>(string fieldName)
-		{
-			Log(fieldName, null);
-			return Answer<T>(fieldName, true);
-		}
-
-		public void Set<T>(string fieldName, T val)
-		{
-			Debug.Log("AndroidJavaObject " + m_ClassName + "." + fieldName + " = " + FormatArg(val));
-		}
-
 		public T GetStatic<T>(string fieldName)
 		{
 			Log(fieldName, null);
 			return Answer<T>(fieldName, true);
-		}
-
-		public void SetStatic<T>(string fieldName, T val)
-		{
-			Debug.Log("AndroidJavaObject " + m_ClassName + "." + fieldName + " = " + FormatArg(val));
-		}
-
-		public void Dispose()
-		{
-			m_Disposed = true;
 		}
 
 		public override string ToString()
@@ -129,10 +96,6 @@ namespace UnityEngine
 
 		private void Log(string member, object[] args)
 		{
-			if (m_Disposed)
-			{
-				Debug.LogWarning("AndroidJavaObject " + m_ClassName + " used after Dispose");
-			}
 			Debug.Log("AndroidJavaObject " + m_ClassName + "." + member + (args == null ? "" : "(" + FormatArgs(args) + ")"));
 		}
 

@@ -7,23 +7,15 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-		WebGLPlayer = 17
+		Android = 11
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		English,
+		Korean
 	}
 
 	public static class Application
@@ -59,11 +51,6 @@ namespace UnityEngine
 			get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets", "StreamingAssets"); }
 		}
 
-		public static string dataPath
-		{
-			get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets"); }
-		}
-
 		public static string version
 		{
 			get { return "1.0.0"; }
@@ -92,16 +79,6 @@ namespace UnityEngine
 		public static bool isEditor
 		{
 			get { return false; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return true; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
 		}
 
 		public static SystemLanguage systemLanguage

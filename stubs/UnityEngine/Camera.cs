@@ -10,11 +10,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-		private float m_Aspect = -1f;
 
 		// The first enabled Camera on an active GameObject tagged "MainCamera", or null.
 		public static Camera main
@@ -30,27 +25,6 @@ namespace UnityEngine
 				}
 				return null;
 			}
-		}
-
-		public float aspect
-		{
-			get { return m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; }
-			set { m_Aspect = value; }
-		}
-
-		public void ResetAspect()
-		{
-			m_Aspect = -1f;
-		}
-
-		public int pixelWidth
-		{
-			get { return Screen.width; }
-		}
-
-		public int pixelHeight
-		{
-			get { return Screen.height; }
 		}
 
 		// World units per screen pixel at distance d in front of the camera.

@@ -14,24 +14,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		public static void Log(object message)
 		{
 			Write(LogType.Log, ToText(message), null);
-		}
-
-		public static void Log(object message, Object context)
-		{
-			Write(LogType.Log, ToText(message), null);
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(LogType.Log, string.Format(format, args), null);
 		}
 
 		public static void LogWarning(object message)
@@ -39,29 +24,9 @@ namespace UnityEngine
 			Write(LogType.Warning, ToText(message), null);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			Write(LogType.Warning, ToText(message), null);
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			Write(LogType.Warning, string.Format(format, args), null);
-		}
-
 		public static void LogError(object message)
 		{
 			Write(LogType.Error, ToText(message), Environment.StackTrace);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			Write(LogType.Error, ToText(message), Environment.StackTrace);
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			Write(LogType.Error, string.Format(format, args), Environment.StackTrace);
 		}
 
 		public static void LogException(Exception exception)
@@ -72,22 +37,6 @@ namespace UnityEngine
 		public static void LogException(Exception exception, Object context)
 		{
 			Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition)
-			{
-				Write(LogType.Assert, "Assertion failed", Environment.StackTrace);
-			}
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition)
-			{
-				Write(LogType.Assert, ToText(message), Environment.StackTrace);
-			}
 		}
 
 		static string ToText(object message)

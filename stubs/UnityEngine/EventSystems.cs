@@ -6,10 +6,6 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		protected virtual void Awake()
-		{
-		}
-
 		protected virtual void OnEnable()
 		{
 		}
@@ -20,11 +16,6 @@ namespace UnityEngine.EventSystems
 
 		protected virtual void OnDestroy()
 		{
-		}
-
-		public virtual bool IsActive()
-		{
-			return isActiveAndEnabled;
 		}
 	}
 
@@ -40,15 +31,6 @@ namespace UnityEngine.EventSystems
 			{
 				m_EventSystems.RemoveAll(e => e == null);
 				return m_EventSystems.Count > 0 ? m_EventSystems[0] : null;
-			}
-			set
-			{
-				int index = m_EventSystems.IndexOf(value);
-				if (index > 0)
-				{
-					m_EventSystems.RemoveAt(index);
-					m_EventSystems.Insert(0, value);
-				}
 			}
 		}
 

@@ -16,11 +16,7 @@ namespace UnityEngine.Events
 	{
 		EventDefined,
 		Void,
-		Object,
-		Int,
-		Float,
-		String,
-		Bool
+		Int
 	}
 
 	internal sealed class PersistentCall
@@ -43,21 +39,6 @@ namespace UnityEngine.Events
 	{
 		internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 		internal List<Delegate> m_RuntimeCalls = new List<Delegate>();
-
-		public int GetPersistentEventCount()
-		{
-			return m_PersistentCalls.Count;
-		}
-
-		public Object GetPersistentTarget(int index)
-		{
-			return m_PersistentCalls[index].target;
-		}
-
-		public string GetPersistentMethodName(int index)
-		{
-			return m_PersistentCalls[index].methodName;
-		}
 
 		public void RemoveAllListeners()
 		{
@@ -177,11 +158,6 @@ namespace UnityEngine.Events
 			m_RuntimeCalls.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			m_RuntimeCalls.Remove(call);
-		}
-
 		public void Invoke()
 		{
 			Delegate[] runtime = m_RuntimeCalls.ToArray();
@@ -191,33 +167,6 @@ namespace UnityEngine.Events
 				if (AllowInvoke(d.Target))
 				{
 					((UnityAction)d)();
-				}
-			}
-		}
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call)
-		{
-			m_RuntimeCalls.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			m_RuntimeCalls.Remove(call);
-		}
-
-		public void Invoke(T0 arg0)
-		{
-			Delegate[] runtime = m_RuntimeCalls.ToArray();
-			InvokePersistent(new object[] { arg0 });
-			foreach (Delegate d in runtime)
-			{
-				if (AllowInvoke(d.Target))
-				{
-					((UnityAction<T0>)d)(arg0);
 				}
 			}
 		}
@@ -237,44 +186,9 @@ namespace UnityEditor.Events
 			unityEvent.AddPersistent(call, PersistentListenerMode.Void, null);
 		}
 
-		public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call)
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.EventDefined, null);
-		}
-
-		public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call)
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.Void, null);
-		}
-
 		public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument)
 		{
 			unityEvent.AddPersistent(call, PersistentListenerMode.Int, argument);
-		}
-
-		public static void AddFloatPersistentListener(UnityEventBase unityEvent, UnityAction<float> call, float argument)
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.Float, argument);
-		}
-
-		public static void AddBoolPersistentListener(UnityEventBase unityEvent, UnityAction<bool> call, bool argument)
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.Bool, argument);
-		}
-
-		public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument)
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.String, argument);
-		}
-
-		public static void AddObjectPersistentListener<T>(UnityEventBase unityEvent, UnityAction<T> call, T argument) where T : UnityEngine.Object
-		{
-			unityEvent.AddPersistent(call, PersistentListenerMode.Object, argument);
-		}
-
-		public static void RemovePersistentListener(UnityEventBase unityEvent, int index)
-		{
-			unityEvent.m_PersistentCalls.RemoveAt(index);
 		}
 	}
 }

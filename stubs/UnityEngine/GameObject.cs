@@ -11,7 +11,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -25,20 +24,8 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		internal GameObject(string name, bool place, bool rect)
@@ -52,11 +39,6 @@ namespace UnityEngine
 				m_Slot = World.CreationSlot;
 				m_Slot.roots.Add(m_Transform);
 			}
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public Transform transform
@@ -88,11 +70,6 @@ namespace UnityEngine
 				}
 				return true;
 			}
-		}
-
-		public Scene scene
-		{
-			get { return new Scene(Slot); }
 		}
 
 		internal World.SceneSlot Slot
@@ -205,12 +182,10 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+				Type t = req.m_Type0;
+				if (t != null && GetComponent(t) == null)
 				{
-					if (t != null && GetComponent(t) == null)
-					{
-						AddComponent(t);
-					}
+					AddComponent(t);
 				}
 			}
 			Component c;
@@ -314,23 +289,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!t.m_GameObject.activeInHierarchy)
-				{
-					continue;
-				}
-				T c = t.m_GameObject.GetComponent<T>();
-				if (c != null)
-				{
-					return c;
-				}
-			}
-			return default(T);
-		}
-
 		// This object and its descendants in depth-first order (inactive branches skipped unless includeInactive).
 		internal List<GameObject> Hierarchy(bool includeInactive)
 		{
@@ -340,21 +298,6 @@ namespace UnityEngine
 				World.Walk(m_Transform, list, includeInactive);
 			}
 			return list;
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
 		}
 
 		// Calls the method (any access level, 0 or 1 parameter) on every MonoBehaviour of this object; not sent to inactive objects.
@@ -428,17 +371,6 @@ namespace UnityEngine
 				}
 			}
 			return list.ToArray();
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
 		}
 	}
 }

@@ -14,35 +14,12 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		Alpha0 = 48,
-		Alpha1 = 49,
-		Alpha2 = 50,
-		Alpha3 = 51,
-		A = 97,
-		D = 100,
-		S = 115,
-		W = 119,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276,
-		Menu = 319,
-		Mouse0 = 323
+		Escape = 27
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -55,17 +32,13 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_DownKeys = new HashSet<KeyCode>();
 
-		public static bool multiTouchEnabled = false;
-
-		// Sets the single touch (fingerId 0) that the next frame's Updates see. After a frame that saw it, Began and Moved
+		// Sets the single touch that the next frame's Updates see. After a frame that saw it, Began and Moved
 		// become Stationary, Ended and Canceled remove it (unless it is set again).
 		public static void SetTouch(Vector2 screenPos, TouchPhase phase)
 		{
 			Touch t = new Touch();
-			t.fingerId = 0;
 			t.position = screenPos;
 			t.phase = phase;
-			t.tapCount = 1;
 			s_Pending = t;
 			s_HasPending = true;
 		}
@@ -76,7 +49,7 @@ namespace UnityEngine
 			s_HasPending = false;
 		}
 
-		// GetKeyDown(key) and GetKey(key) are true during exactly the next frame.
+		// GetKeyDown(key) is true during exactly the next frame.
 		public static void PressKey(KeyCode key)
 		{
 			s_PendingKeys.Add(key);
@@ -85,11 +58,6 @@ namespace UnityEngine
 		public static int touchCount
 		{
 			get { return s_HasTouch ? 1 : 0; }
-		}
-
-		public static bool touchSupported
-		{
-			get { return true; }
 		}
 
 		public static Touch GetTouch(int index)
@@ -106,24 +74,11 @@ namespace UnityEngine
 			return s_DownKeys.Contains(key);
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return s_DownKeys.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return false;
-		}
-
 		internal static void BeginFrame()
 		{
 			if (s_HasPending)
 			{
-				Touch t = s_Pending;
-				t.deltaPosition = s_HasTouch && t.phase != TouchPhase.Began ? t.position - s_Touch.position : Vector2.zero;
-				t.deltaTime = Time.deltaTime;
-				s_Touch = t;
+				s_Touch = s_Pending;
 				s_HasTouch = true;
 				s_HasPending = false;
 			}
@@ -144,7 +99,6 @@ namespace UnityEngine
 				{
 					Touch t = s_Touch;
 					t.phase = TouchPhase.Stationary;
-					t.deltaPosition = Vector2.zero;
 					s_Touch = t;
 				}
 			}

@@ -8,16 +8,14 @@ namespace UnityEngine
 {
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerOptions s_Options = CreateOptions(false);
-		static readonly JsonSerializerOptions s_Pretty = CreateOptions(true);
+		static readonly JsonSerializerOptions s_Options = CreateOptions();
 
-		static JsonSerializerOptions CreateOptions(bool pretty)
+		static JsonSerializerOptions CreateOptions()
 		{
 			DefaultJsonTypeInfoResolver resolver = new DefaultJsonTypeInfoResolver();
 			resolver.Modifiers.Add(FieldsOnly);
 			JsonSerializerOptions options = new JsonSerializerOptions();
 			options.IncludeFields = true;
-			options.WriteIndented = pretty;
 			options.AllowTrailingCommas = true;
 			options.TypeInfoResolver = resolver;
 			return options;
@@ -64,20 +62,6 @@ namespace UnityEngine
 				return null;
 			}
 			return JsonSerializer.Deserialize(json, type, s_Options);
-		}
-
-		public static string ToJson(object obj)
-		{
-			return ToJson(obj, false);
-		}
-
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null)
-			{
-				return string.Empty;
-			}
-			return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? s_Pretty : s_Options);
 		}
 	}
 }

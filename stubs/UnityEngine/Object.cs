@@ -24,11 +24,6 @@ namespace UnityEngine
 			set { m_Name = value ?? string.Empty; }
 		}
 
-		public int GetInstanceID()
-		{
-			return m_InstanceId;
-		}
-
 		// Unity's "fake null": a destroyed object compares equal to null and converts to false.
 		internal static bool IsNull(Object o)
 		{
@@ -49,11 +44,6 @@ namespace UnityEngine
 		public static bool operator !=(Object x, Object y)
 		{
 			return !(x == y);
-		}
-
-		public static implicit operator bool(Object exists)
-		{
-			return !IsNull(exists);
 		}
 
 		public override bool Equals(object other)
@@ -90,15 +80,6 @@ namespace UnityEngine
 			World.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj))
-			{
-				return;
-			}
-			World.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -129,70 +110,9 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in World.LoadedObjects(false))
-			{
-				if (type.IsInstanceOfType(go))
-				{
-					found.Add(go);
-				}
-				foreach (Component c in go.m_Components)
-				{
-					if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-					{
-						found.Add(c);
-					}
-				}
-			}
-			return found.ToArray();
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, null, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Cloner.Instantiate(original, null, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Cloner.Instantiate(original, parent, true, position, rotation);
 		}
 	}
 
@@ -207,25 +127,10 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-			m_Type2 = requiredComponent3;
 		}
 	}
 }

@@ -1,9 +1,8 @@
 // Stand-in for Unity 2D physics (headless): Collider2D/BoxCollider2D, Ray2D, RaycastHit2D, Physics2D.Raycast, Rigidbody2D.
 // Raycast with a zero direction is a point test: the first active+enabled Collider2D (FindObjectsOfType order) whose world
 // bounds hold the point; with a direction it is an exact ray/box test (nearest hit). Box world bounds =
-// transform.position + offset·lossyScale, size·|lossyScale| (rotation ignored). Rigidbody2D keeps velocity;
-// Physics2D.Simulate(step) (Unity API; the engine's frame loop is to call it once a frame) applies gravity and moves
-// dynamic bodies.
+// transform.position + offset·lossyScale, size·|lossyScale| (rotation ignored). Rigidbody2D keeps velocity (AddForce);
+// nothing moves the bodies.
 using System;
 
 namespace UnityEngine
@@ -16,9 +15,7 @@ namespace UnityEngine
 
 	public enum RigidbodyType2D
 	{
-		Dynamic = 0,
-		Kinematic = 1,
-		Static = 2
+		Dynamic = 0
 	}
 
 	public struct Ray2D
@@ -36,70 +33,31 @@ namespace UnityEngine
 		public Vector2 origin
 		{
 			get { return m_Origin; }
-			set { m_Origin = value; }
 		}
 
 		public Vector2 direction
 		{
 			get { return m_Direction; }
-			set { m_Direction = value; }
-		}
-
-		public Vector2 GetPoint(float distance)
-		{
-			return new Vector2(m_Origin.x + m_Direction.x * distance, m_Origin.y + m_Direction.y * distance);
 		}
 	}
 
 	public struct RaycastHit2D
 	{
 		private Collider2D m_Collider;
-		private Vector2 m_Point;
-		private Vector2 m_Normal;
-		private float m_Distance;
 
-		internal RaycastHit2D(Collider2D collider, Vector2 point, Vector2 normal, float distance)
+		internal RaycastHit2D(Collider2D collider)
 		{
 			m_Collider = collider;
-			m_Point = point;
-			m_Normal = normal;
-			m_Distance = distance;
 		}
 
 		public Collider2D collider
 		{
 			get { return m_Collider; }
 		}
-
-		public Transform transform
-		{
-			get { return m_Collider != null ? m_Collider.transform : null; }
-		}
-
-		public Vector2 point
-		{
-			get { return m_Point; }
-		}
-
-		public Vector2 normal
-		{
-			get { return m_Normal; }
-		}
-
-		public float distance
-		{
-			get { return m_Distance; }
-		}
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.m_Collider != null;
-		}
 	}
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset;
 
 		public virtual Bounds bounds
@@ -119,12 +77,11 @@ namespace UnityEngine
 		}
 
 		// Distance along a unit direction at which the ray enters the bounds (0 when it starts inside), or -1.
-		internal float RayEntry(Vector2 origin, Vector2 dir, out Vector2 normal)
+		internal float RayEntry(Vector2 origin, Vector2 dir)
 		{
 			Bounds b = bounds;
 			float tMin = 0f;
 			float tMax = float.PositiveInfinity;
-			normal = new Vector2(0f, 0f);
 			for (int axis = 0; axis < 2; axis++)
 			{
 				float o = axis == 0 ? origin.x : origin.y;
@@ -141,18 +98,15 @@ namespace UnityEngine
 				}
 				float t1 = (lo - o) / d;
 				float t2 = (hi - o) / d;
-				float sign = -1f;
 				if (t1 > t2)
 				{
 					float tmp = t1;
 					t1 = t2;
 					t2 = tmp;
-					sign = 1f;
 				}
 				if (t1 > tMin)
 				{
 					tMin = t1;
-					normal = axis == 0 ? new Vector2(sign, 0f) : new Vector2(0f, sign);
 				}
 				tMax = Math.Min(tMax, t2);
 				if (tMin > tMax)
@@ -185,25 +139,8 @@ namespace UnityEngine
 		// Runtime state (not copied by Instantiate, as in Unity).
 		[NonSerialized]
 		public Vector2 velocity;
-		[NonSerialized]
-		public float angularVelocity;
 		public float mass = 1f;
-		public float drag;
-		public float gravityScale = 1f;
-		public bool simulated = true;
 		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
-
-		public bool isKinematic
-		{
-			get { return bodyType == RigidbodyType2D.Kinematic; }
-			set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-		}
-
-		public Vector2 position
-		{
-			get { return transform.position; }
-			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
 
 		// Force acts for one physics step (Δv = F·fixedDeltaTime/mass); Impulse changes velocity at once (Δv = F/mass).
 		public void AddForce(Vector2 force)
@@ -225,8 +162,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		internal const float fixedStep = 0.02f;
-
-		public static Vector2 gravity = new Vector2(0f, -9.81f);
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
 		{
@@ -250,46 +185,18 @@ namespace UnityEngine
 				{
 					if (c.OverlapPoint(origin))
 					{
-						return new RaycastHit2D(c, origin, new Vector2(0f, 0f), 0f);
+						return new RaycastHit2D(c);
 					}
 					continue;
 				}
-				Vector2 normal;
-				float t = c.RayEntry(origin, dir, out normal);
+				float t = c.RayEntry(origin, dir);
 				if (t >= 0f && t <= distance && t < bestT)
 				{
 					bestT = t;
-					best = new RaycastHit2D(c, new Vector2(origin.x + dir.x * t, origin.y + dir.y * t), normal, t);
+					best = new RaycastHit2D(c);
 				}
 			}
 			return best;
-		}
-
-		// Advances every active, simulated, dynamic Rigidbody2D by step seconds: gravity, drag, then the transform moves.
-		public static bool Simulate(float step)
-		{
-			if (step <= 0f)
-			{
-				return false;
-			}
-			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
-			{
-				if (!rb.simulated || rb.bodyType == RigidbodyType2D.Static || !rb.gameObject.activeInHierarchy)
-				{
-					continue;
-				}
-				Vector2 v = rb.velocity;
-				if (rb.bodyType == RigidbodyType2D.Dynamic)
-				{
-					v = new Vector2(v.x + gravity.x * rb.gravityScale * step, v.y + gravity.y * rb.gravityScale * step);
-					float damp = 1f / (1f + rb.drag * step);
-					v = new Vector2(v.x * damp, v.y * damp);
-					rb.velocity = v;
-				}
-				Vector3 p = rb.transform.position;
-				rb.transform.position = new Vector3(p.x + v.x * step, p.y + v.y * step, p.z);
-			}
-			return true;
 		}
 	}
 }

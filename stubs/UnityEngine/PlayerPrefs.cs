@@ -71,57 +71,9 @@ namespace UnityEngine
 			return Get(key, 0);
 		}
 
-		public static int GetInt(string key, int defaultValue)
-		{
-			return Get(key, defaultValue);
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			Values[key] = value;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return Get(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return Get(key, defaultValue);
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Values[key] = value;
-		}
-
-		public static string GetString(string key)
-		{
-			return Get(key, string.Empty);
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return Get(key, defaultValue);
-		}
-
-		public static void SetString(string key, string value)
-		{
-			Values[key] = value ?? string.Empty;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return key != null && Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (key != null)
-			{
-				Values.Remove(key);
-			}
 		}
 
 		public static void DeleteAll()

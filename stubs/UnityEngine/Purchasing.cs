@@ -9,38 +9,25 @@ namespace UnityEngine.Purchasing
 	public enum ProductType
 	{
 		Consumable,
-		NonConsumable,
-		Subscription
+		NonConsumable
 	}
 
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		UserCancelled
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
 	}
 
 	public interface IStoreListener
 	{
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product i, PurchaseFailureReason p);
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
@@ -52,16 +39,12 @@ namespace UnityEngine.Purchasing
 		void InitiatePurchase(Product product);
 	}
 
-	public interface IStoreExtension
-	{
-	}
-
 	public interface IExtensionProvider
 	{
-		T GetExtension<T>() where T : IStoreExtension;
+		T GetExtension<T>();
 	}
 
-	public interface IAppleExtensions : IStoreExtension
+	public interface IAppleExtensions
 	{
 		void RestoreTransactions(Action<bool> callback);
 	}
@@ -140,13 +123,11 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; private set; }
 		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		public ProductDefinition(string id, string storeSpecificId)
 		{
 			this.id = id;
 			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 	}
 
@@ -166,11 +147,6 @@ namespace UnityEngine.Purchasing
 		public ProductMetadata metadata { get; internal set; }
 		public bool availableToPurchase { get; internal set; }
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
-		public bool hasReceipt
-		{
-			get { return !string.IsNullOrEmpty(this.receipt); }
-		}
 
 		internal Product(ProductDefinition definition, ProductMetadata metadata)
 		{
@@ -231,22 +207,12 @@ namespace UnityEngine.Purchasing
 			return new ConfigurationBuilder(first);
 		}
 
-		public HashSet<ProductDefinition> products
-		{
-			get { return new HashSet<ProductDefinition>(this.definitions); }
-		}
-
-		public ConfigurationBuilder AddProduct(string id, ProductType type)
-		{
-			return this.AddProduct(id, type, null);
-		}
-
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
 			string store = CurrentStoreName();
 			string specific = storeIDs == null ? id : storeIDs.SpecificIDForStore(store, id);
 			this.definitions.RemoveAll(x => x.id == id);
-			this.definitions.Add(new ProductDefinition(id, specific, type));
+			this.definitions.Add(new ProductDefinition(id, specific));
 			return this;
 		}
 
@@ -318,14 +284,13 @@ namespace UnityEngine.Purchasing
 			}
 
 			string transactionID = Guid.NewGuid().ToString("N");
-			product.transactionID = transactionID;
 			product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + transactionID + "\",\"Payload\":\"ThisIsFakeReceiptData\"}";
 			Debug.Log("Purchase: " + product.definition.id + " approved by the fake store, transaction " + transactionID);
 			PurchaseProcessingResult result = this.listener.ProcessPurchase(new PurchaseEventArgs(product));
 			Debug.Log("Purchase: " + product.definition.id + " processed: " + result);
 		}
 
-		public T GetExtension<T>() where T : IStoreExtension
+		public T GetExtension<T>()
 		{
 			if (this is T)
 			{
@@ -356,10 +321,6 @@ namespace UnityEngine.Purchasing.Security
 
 	public class IAPSecurityException : Exception
 	{
-		public IAPSecurityException()
-		{
-		}
-
 		public IAPSecurityException(string message) : base(message)
 		{
 		}

@@ -23,11 +23,6 @@ namespace UnityEngine
 			return Load(path, typeof(T)) as T;
 		}
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
 		// GameObject: the registered prefab (null when none). A component type: that component on the prefab's root.
 		// Any other asset type: a blank placeholder of that type named after the path, the same one on every Load.
 		public static Object Load(string path, Type systemTypeInstance)
@@ -88,10 +83,6 @@ namespace UnityEngine
 			}
 			s_Prefabs[path] = prefab;
 			return prefab;
-		}
-
-		public static void UnloadUnusedAssets()
-		{
 		}
 
 		internal static void Clear()

@@ -23,32 +23,9 @@ namespace UnityEngine.SceneManagement
 			get { return m_Slot == null ? -1 : m_Slot.buildIndex; }
 		}
 
-		public bool isLoaded
-		{
-			get { return m_Slot != null && m_Slot.loaded; }
-		}
-
 		public int handle
 		{
 			get { return m_Slot == null ? 0 : m_Slot.handle; }
-		}
-
-		public bool IsValid()
-		{
-			return m_Slot != null && m_Slot.loaded;
-		}
-
-		public GameObject[] GetRootGameObjects()
-		{
-			List<GameObject> list = new List<GameObject>();
-			if (m_Slot != null)
-			{
-				foreach (Transform t in m_Slot.roots)
-				{
-					list.Add(t.gameObject);
-				}
-			}
-			return list.ToArray();
 		}
 
 		public static bool operator ==(Scene a, Scene b)
@@ -80,11 +57,6 @@ namespace UnityEngine.SceneManagement
 		public static void AddScene(string name, Action build)
 		{
 			s_Scenes.Add(new KeyValuePair<string, Action>(name, build));
-		}
-
-		public static int sceneCountInBuildSettings
-		{
-			get { return s_Scenes.Count; }
 		}
 
 		public static Scene GetActiveScene()

@@ -4,16 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum ScreenOrientation
-	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5
-	}
-
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
@@ -41,15 +31,6 @@ namespace UnityEngine
 		}
 
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-		public static bool fullScreen = true;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			m_Width = width;
-			m_Height = height;
-			fullScreen = fullscreen;
-		}
 
 		// Back to the phone's defaults (for Engine.Reset).
 		internal static void Reset()
@@ -57,8 +38,6 @@ namespace UnityEngine
 			m_Width = 1080;
 			m_Height = 1920;
 			sleepTimeout = SleepTimeout.SystemSetting;
-			orientation = ScreenOrientation.Portrait;
-			fullScreen = true;
 		}
 	}
 

@@ -9,38 +9,23 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
-		void Authenticate(Action<bool, string> callback);
 	}
 
 	public interface IScore
 	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
+		long value { get; }
 		DateTime date { get; }
-		string formattedValue { get; }
 		string userID { get; }
 		int rank { get; }
-		void ReportScore(Action<bool> callback);
 	}
 
 	public interface IAchievement
 	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
-		bool hidden { get; }
-		DateTime lastReportedDate { get; }
-		void ReportProgress(Action<bool> callback);
+		string id { get; }
 	}
 }
 
@@ -49,11 +34,6 @@ namespace UnityEngine.SocialPlatforms.Impl
 	public class LocalUser : ILocalUser
 	{
 		internal bool m_Authenticated;
-
-		public string userName
-		{
-			get { return "LocalPlayer"; }
-		}
 
 		public string id
 		{
@@ -71,15 +51,6 @@ namespace UnityEngine.SocialPlatforms.Impl
 			if (callback != null)
 			{
 				callback(true);
-			}
-		}
-
-		public void Authenticate(Action<bool, string> callback)
-		{
-			m_Authenticated = true;
-			if (callback != null)
-			{
-				callback(true, null);
 			}
 		}
 	}
@@ -101,24 +72,9 @@ namespace UnityEngine.SocialPlatforms.Impl
 		public DateTime date { get; private set; }
 		public string userID { get; private set; }
 
-		public string formattedValue
-		{
-			get { return value.ToString(CultureInfo.InvariantCulture); }
-		}
-
 		public int rank
 		{
 			get { return m_Rank; }
-		}
-
-		public void ReportScore(Action<bool> callback)
-		{
-			Social.ReportScore(value, leaderboardID, callback);
-		}
-
-		public override string ToString()
-		{
-			return "Rank: '" + m_Rank + "' Value: '" + value + "' Category: '" + leaderboardID + "' PlayerID: '" + userID + "' Date: '" + date + "'";
 		}
 	}
 
@@ -132,26 +88,10 @@ namespace UnityEngine.SocialPlatforms.Impl
 
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
-		public DateTime lastReportedDate { get; internal set; }
 
 		public bool completed
 		{
 			get { return percentCompleted >= 100.0; }
-		}
-
-		public bool hidden
-		{
-			get { return false; }
-		}
-
-		public void ReportProgress(Action<bool> callback)
-		{
-			Social.ReportProgress(id, percentCompleted, callback);
-		}
-
-		public override string ToString()
-		{
-			return id + " - " + percentCompleted + " - " + completed + " - " + hidden + " - " + lastReportedDate;
 		}
 	}
 }
@@ -214,7 +154,6 @@ namespace UnityEngine
 			{
 				a.percentCompleted = progress;
 			}
-			a.lastReportedDate = DateTime.Now;
 			if (callback != null)
 			{
 				callback(true);

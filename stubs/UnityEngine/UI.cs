@@ -7,36 +7,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode
-	{
-		ScreenSpaceOverlay,
-		ScreenSpaceCamera,
-		WorldSpace
-	}
-
-	public enum TextAnchor
-	{
-		UpperLeft,
-		UpperCenter,
-		UpperRight,
-		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
-	}
-
-	public class Font : Object
-	{
-	}
-
 	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-		public int sortingOrder;
-		public Camera worldCamera;
 	}
 }
 
@@ -60,17 +33,11 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField]
 		private string m_Text = "";
-		public Font font;
 		public int fontSize = 14;
-		public TextAnchor alignment = TextAnchor.UpperLeft;
 
 		public virtual string text
 		{
@@ -91,36 +58,11 @@ namespace UnityEngine.UI
 				return longest * fontSize * 0.5f;
 			}
 		}
-
-		public virtual float preferredHeight
-		{
-			get { return m_Text.Split('\n').Length * fontSize; }
-		}
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		public enum Type
-		{
-			Simple,
-			Sliced,
-			Tiled,
-			Filled
-		}
-
-		public enum FillMethod
-		{
-			Horizontal,
-			Vertical,
-			Radial90,
-			Radial180,
-			Radial360
-		}
-
 		public Sprite sprite;
-		public Type type = Type.Simple;
-		public FillMethod fillMethod = FillMethod.Radial360;
-		public bool preserveAspect;
 		[SerializeField]
 		private float m_FillAmount = 1f;
 
@@ -134,11 +76,6 @@ namespace UnityEngine.UI
 		public virtual float preferredWidth
 		{
 			get { return sprite == null ? 0f : sprite.rect.width; }
-		}
-
-		public virtual float preferredHeight
-		{
-			get { return sprite == null ? 0f : sprite.rect.height; }
 		}
 
 		public virtual void SetNativeSize()
@@ -163,11 +100,6 @@ namespace UnityEngine.UI
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
 		}
-
-		public virtual bool IsInteractable()
-		{
-			return m_Interactable;
-		}
 	}
 
 	public class Button : Selectable
@@ -183,7 +115,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return m_OnClick; }
-			set { m_OnClick = value; }
 		}
 	}
 
@@ -205,8 +136,7 @@ namespace UnityEngine.UI
 		public enum ScaleMode
 		{
 			ConstantPixelSize,
-			ScaleWithScreenSize,
-			ConstantPhysicalSize
+			ScaleWithScreenSize
 		}
 
 		public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;

@@ -8,11 +8,10 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	// Usable as `yield return www` (resumes on a later frame, once isDone).
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
-		readonly string m_Url;
 		Task<byte[]> m_Request;
 		byte[] m_Bytes;
 		string m_Error;
@@ -22,7 +21,6 @@ namespace UnityEngine
 		// (missing: "404 Not Found"); without it, a real request with a short timeout.
 		public WWW(string url)
 		{
-			m_Url = url;
 			Uri uri;
 			bool web = Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
 			if (!web)
@@ -84,11 +82,6 @@ namespace UnityEngine
 			m_Done = true;
 		}
 
-		public string url
-		{
-			get { return m_Url; }
-		}
-
 		public bool isDone
 		{
 			get
@@ -96,11 +89,6 @@ namespace UnityEngine
 				Poll();
 				return m_Done;
 			}
-		}
-
-		public float progress
-		{
-			get { return isDone ? 1f : 0f; }
 		}
 
 		public override bool keepWaiting
@@ -135,10 +123,6 @@ namespace UnityEngine
 				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 }

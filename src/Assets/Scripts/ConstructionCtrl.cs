@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,47 +61,9 @@ public class ConstructionCtrl : MonoBehaviour
 
 	private void ShowTime()
 	{
-		if (this.timeText == null)
+		if (this.timeText != null)
 		{
-			return;
+			this.timeText.text = GameMgr.instance.tutorialPanel.GetComponent<tutorialCtrl>().GetRemainTime(this.time);
 		}
-
-		double t = this.time;
-		StringBuilder s = new StringBuilder();
-		int hour = (int)(t / 3600);
-		t -= hour * 3600;
-		int min = (int)(t / 60);
-		int sec = (int)(t % 60);
-
-		if (hour > 0)
-		{
-			s.Append(hour.ToString());
-			s.Append(DataMgr.instance.GetLocalText("hour"));
-		}
-
-		if (min > 0)
-		{
-			s.Append(min.ToString());
-			s.Append(DataMgr.instance.GetLocalText("min"));
-		}
-
-		if (sec > 0)
-		{
-			if (s.Length > 0)
-			{
-				s.Append(" ");
-			}
-
-			s.Append(sec.ToString());
-			s.Append(DataMgr.instance.GetLocalText("sec"));
-		}
-
-		if (s.Length == 0)
-		{
-			s.Append("0");
-			s.Append(DataMgr.instance.GetLocalText("sec"));
-		}
-
-		this.timeText.text = s.ToString();
 	}
 }

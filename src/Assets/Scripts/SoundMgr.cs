@@ -35,16 +35,11 @@ public class SoundMgr : MonoBehaviour
 		instance = this;
 
 		this.audioSource = this.GetComponent<AudioSource>();
-
-		if (this.audioSource == null)
-		{
-			this.audioSource = this.gameObject.AddComponent<AudioSource>();
-		}
 	}
 
 	public void PlaySound(AudioClip clip)
 	{
-		if (clip == null || DataMgr.instance == null || !DataMgr.instance.isSoundOn)
+		if (!DataMgr.instance.isSoundOn)
 		{
 			return;
 		}

@@ -798,7 +798,7 @@ public class tutorialCtrl : MonoBehaviour
 		ShowGetMaterial (GameMgr.instance.rewardMaterial, true);
 	}
 
-	string GetRemainTime (double t)
+	public string GetRemainTime (double t)
 	{
 		StringBuilder s= new StringBuilder();
 		int hour = (int)(t / 3600);
