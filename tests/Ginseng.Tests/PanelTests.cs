@@ -49,7 +49,7 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void J11_HouseIsBuiltFinishedWithGoldAndChosen()
+		public void J11_J25_HouseIsBuiltWithItsLocalPushFinishedWithGoldAndChosen()
 		{
 			Play.StartPlayed("1,000,000", 3000);
 			Play.User.AddMaterialCount(MATERIAL_TYPE.WOOD, 3, true);

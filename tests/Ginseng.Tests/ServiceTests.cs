@@ -193,24 +193,6 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void HouseConstructionSetsTheLocalPushAndFinishingItWithGoldCancelsIt()
-		{
-			Play.StartPlayed("100000000", 5000);
-			BuildHouse2();
-			Play.Gm.CloseBottomPanel();
-			Assert.Matches("LocalPush set id=1 in 1(199|200)s", Play.Log.FindLast(l => l.StartsWith("LocalPush")));
-			Play.Run(1f);
-			Play.Click(Play.Gm.constructionParent, "Button");
-			Play.Run(1f);
-			Play.ClickText(Tc.constructPanel, "Text_Construct_gold");
-			Play.Run(0.5f);
-			Assert.Equal("LocalPush cancel id=1", Play.Log.FindLast(l => l.StartsWith("LocalPush")));
-			Assert.Equal(0, Play.Gm.houseConstructTime);
-			Assert.Equal("3,100", Play.User.GetGold().ToCommaString());
-			Play.AssertClean();
-		}
-
-		[Fact]
 		public void ABrokenSaveFileIsReplacedByTheBackupCopy()
 		{
 			Play.StartPlayed("0", 500);
