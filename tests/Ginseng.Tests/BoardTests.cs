@@ -285,6 +285,21 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
+		public void TheRandomSlotWithTooLittleGoldShowsTheShortageAndDrawsNothing()
+		{
+			Play.StartPlayed("0", 199);
+			Play.Click(Canvas, "Button_card_3");
+			Assert.Equal(DataMgr.instance.GetLocalText("askRandomNoCost"), Play.Tutorial.tutorialText.text);
+			Assert.False(Play.Tutorial.buttonY.activeSelf);
+			Next();
+			Play.Run(1f);
+			Assert.False(Dialog.activeSelf);
+			Assert.Equal("199", Play.User.GetGold().ToString());
+			Assert.Equal(0, Play.Gm._card[3].Get());
+			Play.AssertClean();
+		}
+
+		[Fact]
 		public void WormEatsFingerGivesOneMoreDragAndMansourDoublesTheHarvest()
 		{
 			StartOnBoard(Board(), u =>

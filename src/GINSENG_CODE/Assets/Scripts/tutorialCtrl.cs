@@ -1903,14 +1903,14 @@ public class tutorialCtrl : MonoBehaviour
 				}
 			}
 		});
-		buttonY.GetComponentInChildren<Text> ().text = DataMgr.instance.GetLocalText ("yes");
+		buttonY.GetComponentInChildren<Text> (true).text = DataMgr.instance.GetLocalText ("yes");
 		Button btnN = buttonN.GetComponent<Button> ();
 		btnN.onClick.RemoveAllListeners ();
 		btnN.onClick.AddListener (() =>
 		{
 			HideExit ();
 		});
-		buttonN.GetComponentInChildren<Text> ().text = DataMgr.instance.GetLocalText ("no");
+		buttonN.GetComponentInChildren<Text> (true).text = DataMgr.instance.GetLocalText ("no");
 	}
 
 	//RandomBox 획득 출력 부분
