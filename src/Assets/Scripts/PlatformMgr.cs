@@ -46,36 +46,12 @@ public class PlatformMgr : MonoBehaviour
 
 	public void ShowLeaderboardUI()
 	{
-		if (Social.localUser.authenticated)
-		{
-			Social.ShowLeaderboardUI();
-			return;
-		}
-
-		Social.localUser.Authenticate((bool success) =>
-		{
-			if (success)
-			{
-				Social.ShowLeaderboardUI();
-			}
-		});
+		Social.ShowLeaderboardUI();
 	}
 
 	public void ShowAchievementUI()
 	{
-		if (Social.localUser.authenticated)
-		{
-			Social.ShowAchievementsUI();
-			return;
-		}
-
-		Social.localUser.Authenticate((bool success) =>
-		{
-			if (success)
-			{
-				Social.ShowAchievementsUI();
-			}
-		});
+		Social.ShowAchievementsUI();
 	}
 
 	private string GetLeaderboardId(int board)

@@ -7,17 +7,11 @@ public class TrashCtrl : MonoBehaviour
 	{
 		SpriteRenderer sr = this.GetComponent<SpriteRenderer>();
 
-		if (sr != null)
-		{
-			sr.sortingOrder = 9;
-		}
+		sr.sortingOrder = 9;
 
 		yield return new WaitForSeconds(1f);
 
-		if (sr != null)
-		{
-			sr.sortingOrder = 15;
-		}
+		sr.sortingOrder = 15;
 
 		Vector3 start = this.transform.position;
 		Vector3 end = GameMgr.instance.garbageCan.transform.position;
