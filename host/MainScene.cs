@@ -1,5 +1,5 @@
 // Scene "MainScene" (build index 1): the board, the HUD, the menu, the bottom panel (PanelCtrl), the tutorial panel
-// (tutorialCtrl), pets, items and GameMgr with every reference it uses (SCENES.md section 2).
+// (tutorialCtrl), pets, items and GameMgr with every reference it uses.
 using DataType;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -145,6 +145,7 @@ internal static class MainScene
 		gm.startText = Moving(canvas, "startText");
 		gm.oneMoreText = Moving(canvas, "oneMoreText");
 		gm.growEndText = Moving(canvas, "growEndText");
+		gm.growEndText.text = "재배 끝!";
 		gm.chanceCardText = Moving(canvas, "chanceCardText");
 
 		gm.manTalk = Ui(canvas, "manTalk", false);
