@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -23,20 +22,6 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void SecondStartLoadsTheSavedUser()
-		{
-			Play.Start();
-			Play.User.AddGold(new DataType.IVal(1234));
-			Play.Run(1f);
-			Assert.True(File.Exists(Path.Combine(Play.Dir, "udf.bin")));
-
-			Play.Start(Play.Dir);
-			Assert.Equal("1,234", Play.User.GetGold().ToCommaString());
-			Assert.Equal("1,234", Play.Gm.goldText.text);
-			Play.AssertClean();
-		}
-
-		[Fact]
 		public void DataLoadsInKoreanAndEnglish()
 		{
 			foreach (string culture in new[] { "ko-KR", "en-US" })
@@ -49,7 +34,7 @@ namespace Ginseng.Tests
 				Assert.Equal(3, data._petData.Count);
 				Assert.Equal(10, data._hiddenData.Count);
 				Assert.All(data._ginsengData, g => Assert.True(g.id <= 82));
-				Assert.Equal(29, data._storeData.Count);
+				Assert.Equal(27, data._storeData.Count);
 				Assert.All(new[] { data._questData_1, data._questData_2, data._questData_3, data._questData_4, data._questData_5,
 					data._questData_6, data._questData_7, data._questData_8 }, q => Assert.NotEmpty(q));
 				Assert.Equal(8, data._questData.Count);

@@ -12,12 +12,7 @@ public class BoxCtrl : MonoBehaviour
 			yield break;
 		}
 
-		ParticleSystem ps = this.GetComponentInChildren<ParticleSystem>();
-
-		if (ps != null)
-		{
-			ps.Play();
-		}
+		this.GetComponentInChildren<ParticleSystem>().Play();
 	}
 
 	public IEnumerator OpenAndRemove()

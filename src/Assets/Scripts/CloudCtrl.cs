@@ -6,12 +6,7 @@ public class CloudCtrl : MonoBehaviour
 	public void Move()
 	{
 		Vector3 pos = this.transform.position;
-		float endX = pos.x - 12f;
-
-		if (GameMgr.instance.cloudEndPos != null)
-		{
-			endX = GameMgr.instance.cloudEndPos.transform.position.x;
-		}
+		float endX = GameMgr.instance.cloudEndPos.transform.position.x;
 
 		float speed = UnityEngine.Random.Range(0.3f, 0.8f);
 

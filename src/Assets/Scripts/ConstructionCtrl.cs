@@ -61,9 +61,6 @@ public class ConstructionCtrl : MonoBehaviour
 
 	private void ShowTime()
 	{
-		if (this.timeText != null)
-		{
-			this.timeText.text = GameMgr.instance.tutorialPanel.GetComponent<tutorialCtrl>().GetRemainTime(this.time);
-		}
+		this.timeText.text = GameMgr.instance.tutorialPanel.GetComponent<tutorialCtrl>().GetRemainTime(this.time);
 	}
 }

@@ -4,41 +4,22 @@ using UnityEngine;
 
 public class WormCtrl : MonoBehaviour
 {
-	private bool isInit = false;
-	private Vector3 oriPos;
 	private float biteTime = 0.12f;
 
 	// count : 이번 지렁이 뒤에 남은 지렁이 수
 	public void MoveIn(bool isSuper, int count)
 	{
-		if (!this.isInit)
-		{
-			this.isInit = true;
-			this.oriPos = this.transform.position;
-		}
-
 		this.StopAllCoroutines();
 		this.StartCoroutine(this.EatAttr(isSuper, count));
 	}
 
 	private IEnumerator EatAttr(bool isSuper, int count)
 	{
-		Vector3 startPos = this.oriPos;
-		Vector3 endPos = GameMgr.instance.pot.transform.position;
 		GameObject[] wormPos = GameMgr.instance.wormPos;
+		Vector3 startPos = wormPos[0].transform.position;
+		Vector3 endPos = wormPos[wormPos.Length - 1].transform.position;
 
-		if (wormPos != null && wormPos.Length >= 2)
-		{
-			startPos = wormPos[0].transform.position;
-			endPos = wormPos[wormPos.Length - 1].transform.position;
-		}
-
-		SpriteRenderer sr = this.GetComponent<SpriteRenderer>();
-
-		if (sr != null)
-		{
-			sr.color = isSuper ? (Color)new Color32(0, 255, 1, 255) : new Color(1, 1, 1, 1);
-		}
+		this.GetComponent<SpriteRenderer>().color = isSuper ? (Color)new Color32(0, 255, 1, 255) : new Color(1, 1, 1, 1);
 
 		this.transform.position = startPos;
 
