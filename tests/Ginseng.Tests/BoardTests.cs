@@ -147,9 +147,10 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void DragOntoANeighbourSwapsLinesUpThreeIntoThePotAndRefills()
+		public void DragOntoANeighbourLinesUpThreeIntoThePotRefillsAndAFullComboBarAddsAYear()
 		{
 			StartOnBoard(Match);
+			Assert.Equal("0", Paper);
 			Play.Drag(8, 2);
 			Assert.Equal("Attr_1", Play.Gm._imgs[2].tag);
 			Assert.Equal("Attr_3", Play.Gm._imgs[8].tag);
@@ -168,24 +169,14 @@ namespace Ginseng.Tests
 				Assert.Equal(Play.Find("Block_" + i).transform.position, attr.transform.position);
 				Assert.Equal("Attr_" + saved[i].Get(), attr.tag);
 			}
-			Play.AssertClean();
-		}
-
-		[Fact]
-		public void AFullComboBarAddsAYearAndAMoveWithoutItEndsTheGrowing()
-		{
-			StartOnBoard(Match);
-			Assert.Equal("0", Paper);
-			Play.Drag(8, 2);
-			Until(() => Paper == "1");
 			Assert.Equal("1", Paper);
 			Assert.Equal("0/4", Play.Gm.comboBarText.text);
-			Play.Run(1f);
 			Assert.Equal(1, Play.User.GetYear());
 
+			// A move without a line ends the growing.
 			Play.Drag(0, 1, 0);
 			Until(() => Play.Gm.growEndText.gameObject.activeSelf, 10f);
-			Assert.True(Play.Gm.growEndText.gameObject.activeSelf);
+			Assert.NotEqual("", Play.Gm.growEndText.text);
 			Play.AssertClean();
 		}
 

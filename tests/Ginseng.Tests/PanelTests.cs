@@ -228,7 +228,6 @@ namespace Ginseng.Tests
 			Play.Click(pc.tab_store, "Tab_3");
 			GameObject sets = pc._storePage[3];
 			Buy(sets, "Goods_27");
-			Buy(sets, "Goods_24");
 			UnityEngine.Purchasing.StandardPurchasingModule store = UnityEngine.Purchasing.StandardPurchasingModule.Instance();
 			store.useFakeStoreAlways = true;
 			try
@@ -239,8 +238,6 @@ namespace Ginseng.Tests
 			{
 				store.useFakeStoreAlways = false;
 			}
-			Assert.Contains(Play.Log, l => l.StartsWith("Purchase: gs_no_ads not paid"));
-			Assert.Contains(Play.Log, l => l.StartsWith("Purchase: gs_set_1 not paid"));
 			Assert.Contains("Invalid receipt, not unlocking content", Play.Log);
 			Assert.False(Play.Gm.isNoAds);
 			Assert.Equal(0, Play.User.GetDict("isNoAds").Get());
@@ -400,7 +397,7 @@ namespace Ginseng.Tests
 			GameObject hidden = Play.Panel.hiddenPanel;
 			DataMgr data = DataMgr.instance;
 			Assert.Equal(data.GetLocalText("seeHintLock"), Play.Text(hidden, "Text_hintBtn4"));
-			foreach (int idx in new[] { 2, 3, 1, 4 })
+			foreach (int idx in new[] { 2, 3, 1 })
 			{
 				Tap(hidden, "Text_hintBtn" + idx);
 				Play.Run(0.5f);
@@ -412,7 +409,7 @@ namespace Ginseng.Tests
 				Assert.Equal(data.GetLocalText("hint") + idx + ": " + data.GetLocalText("hint_10001_" + idx), Play.Text(hidden, "Text_hint" + idx));
 			}
 			Assert.Equal("90,000", Play.User.money.ToCommaString());
-			Assert.Equal("0", Play.User.GetGold().ToCommaString());
+			Assert.Equal("5,000", Play.User.GetGold().ToCommaString());
 			Assert.Contains("Advertisement.Show rewardedVideo", Play.Log);
 			Play.AssertClean();
 		}

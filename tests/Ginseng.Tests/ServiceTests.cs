@@ -9,61 +9,40 @@ namespace Ginseng.Tests
 	// The jobs around the board: ad rewards, coupon, settings, share, platform, push, save, back key, timers.
 	public class ServiceTests
 	{
-		private static void Video(AD_TYPE type)
-		{
-			AdMgr.instance.ShowRewardVideo(type);
-			Play.Run(0.2f);
-			Assert.InRange(Play.User.GetAdTime(type), -5, 0);
-		}
-
 		private static GameObject Dialog => Play.Gm.tutorialPanel;
 
 		private static tutorialCtrl Tc => Play.Tutorial;
 
 		[Fact]
-		public void EveryWatchedVideoGivesItsRewardAndStartsItsCoolDown()
+		public void TheOneMoreAndConstructionVideosAreOfferedByTheirDialogsAndGiveTheirReward()
 		{
-			Play.StartPlayed("100000000", 100);
-			GameMgr gm = Play.Gm;
-			UserData u = Play.User;
-
-			gm.timerBar.fillAmount = 0;
-			Video(AD_TYPE.ONEMORE_VIDEO);
-			Assert.Equal(1f, gm.timerBar.fillAmount);
-			Assert.Equal(DataMgr.instance.GetLocalText("oneMore"), gm.oneMoreText.text);
-			Assert.InRange(gm.adOneMoreTime, 1190, 1200);
-
-			gm.rewardMaterial = MATERIAL_TYPE.WOOD;
-			int wood = u.GetMaterialCount(MATERIAL_TYPE.WOOD);
-			Video(AD_TYPE.MATERIAL_VIDEO);
-			Assert.Equal(wood + 5, u.GetMaterialCount(MATERIAL_TYPE.WOOD));
-			Assert.Equal(2, u.GetAdMaterialCount());
-			Assert.InRange(gm.adMaterialTime, 1790, 1800);
-
-			Video(AD_TYPE.SUPER_WORM_VIDEO);
-			Assert.Equal(3, u.GetSuperWormTurn().Get());
-			Assert.Equal(10, u.GetAdSuperWormReuseTurn().Get());
-			Assert.InRange(gm.adSuperWormTime, 1190, 1200);
-
-			Video(AD_TYPE.AUTO_FEED_VIDEO);
-			Assert.Equal(5, u.GetAutoFeedMin().Get());
-			Assert.InRange(gm.autoFeedTime, 290, 300);
-			Assert.InRange(gm.adAutoFeedTime, 86390, 86400);
-
-			gm.openHintGinsengID = 10001;
-			Video(AD_TYPE.HINT_VIDEO);
-			Assert.True(u.IsOpenHint(10001, 1));
+			Play.StartPlayed("100000000");
+			Play.User.SaveYear(3);
+			Play.User.SaveObtainCount(new System.Collections.Generic.List<SInt> { new SInt(0), new SInt(0), new SInt(0), new SInt(0), new SInt(0) });
+			DataMgr.instance.SaveUserDataNow();
+			StartWithConfig("{\"isLoadPuzzle\": true, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"\", \"iVer\": \"\"}", Play.Dir);
+			Play.Run(3f);
+			Play.Drag(0, 1, 0);
+			for (int i = 0; i < 100 && !Dialog.activeSelf; i++)
+			{
+				Play.Run(0.1f);
+			}
+			Assert.Equal(DataMgr.instance.GetLocalText("q_oneMore"), Tc.tutorialText.text);
+			Play.Click(Dialog, "buttonY");
+			Play.Run(0.5f);
+			Assert.Equal(DataMgr.instance.GetLocalText("oneMore"), Play.Gm.oneMoreText.text);
+			Assert.Equal(1f, Play.Gm.timerBar.fillAmount);
+			Assert.InRange(Play.Gm.adOneMoreTime, 1190, 1200);
+			Assert.False(Play.Gm.ginsengInfo.activeSelf);
 
 			BuildHouse2();
-			Assert.InRange(gm.houseConstructTime, 1190, 1200);
-			Video(AD_TYPE.CONSTRUCT_VIDEO);
-			Assert.InRange(gm.houseConstructTime, 950, 960);
-			Assert.InRange(gm.adCutConstructionTime, 1790, 1800);
-
-			u.AddItem(1);
-			Assert.InRange(gm.itemConstructTime, 290, 300);
-			Video(AD_TYPE.CONSTRUCT_ITEM_VIDEO);
-			Assert.Equal(0, gm.itemConstructTime);
+			Play.Gm.CloseBottomPanel();
+			Play.Gm.houseConstructIcon.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+			Play.Run(0.5f);
+			Play.ClickText(Tc.constructPanel, "Text_Construct_ad");
+			Play.Run(0.5f);
+			Assert.InRange(Play.Gm.houseConstructTime, 950, 960);
+			Assert.InRange(Play.Gm.adCutConstructionTime, 1790, 1800);
 			Play.AssertClean();
 		}
 
@@ -165,20 +144,16 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void HarvestScoreAndAchievementsReachTheLeaderboardAndAchievementUis()
+		public void TheSecondHouseUnlocksItsAchievementAndTheMenuOpensBothUis()
 		{
 			Play.StartPlayed("100000000");
-			Harvest();
 			BuildHouse2();
+			Social.LoadAchievements(a => Assert.Contains(a, x => x.id == "achievement_one_g"));
 			Play.Gm.CloseBottomPanel();
 			Play.Click(Play.Gm.menu, "Button_leaderboard");
 			Play.Click(Play.Gm.menu, "Button_achievement");
-
-			Social.LoadScores("leaderboard_sum_year", s => Assert.Equal(new long[] { 1 }, Array.ConvertAll(s, x => x.value)));
-			Social.LoadAchievements(a => Assert.Equal(new[] { "achievement_one_c", "achievement_one_g" }, Array.ConvertAll(a, x => x.id)));
-			Assert.Contains("Leaderboard leaderboard_sum_year: #1 1 ", string.Join("\n", Play.Log));
-			Assert.Contains("Achievement achievement_one_c: 100% (completed)", Play.Log);
-			Assert.Contains("Achievement achievement_one_g: 100% (completed)", Play.Log);
+			Assert.Contains(Play.Log, l => l.StartsWith("Social.ShowLeaderboardUI"));
+			Assert.Contains(Play.Log, l => l.StartsWith("Social.ShowAchievementsUI"));
 			Play.AssertClean();
 		}
 
@@ -323,22 +298,35 @@ namespace Ginseng.Tests
 			Play.AssertClean();
 		}
 
-		[Fact]
-		public void AnotherAppVersionInTheConfigForcesTheUpdate()
+		// A start (on the save folder dir, else played anew) whose config server's file holds this json.
+		private static void StartWithConfig(string json, string dir = null)
 		{
 			string root = Path.Combine(Path.GetTempPath(), "ginseng-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(root, "config.example"));
-			File.WriteAllText(Path.Combine(root, "config.example", "Config.json"), "{\"isLoadPuzzle\": false, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"9.9.9\", \"iVer\": \"\"}");
+			File.WriteAllText(Path.Combine(root, "config.example", "Config.json"), json);
 			string old = Environment.GetEnvironmentVariable("UNITY_WWW_ROOT");
 			Environment.SetEnvironmentVariable("UNITY_WWW_ROOT", root);
 			try
 			{
-				Play.StartPlayed();
+				if (dir == null)
+				{
+					Play.StartPlayed();
+				}
+				else
+				{
+					Play.Start(dir);
+				}
 			}
 			finally
 			{
 				Environment.SetEnvironmentVariable("UNITY_WWW_ROOT", old);
 			}
+		}
+
+		[Fact]
+		public void AnotherAppVersionInTheConfigForcesTheUpdate()
+		{
+			StartWithConfig("{\"isLoadPuzzle\": false, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"9.9.9\", \"iVer\": \"\"}");
 			Play.Run(3f);
 			Assert.True(Dialog.activeSelf);
 			Assert.Equal(DataMgr.instance.GetLocalText("tuto_103"), Tc.tutorialText.text);

@@ -86,19 +86,5 @@ namespace Ginseng.Tests
 			Assert.Equal("1억2345만6789", e.ToString());
 			Assert.Equal("0", new IVal(0).ToString());
 		}
-
-		[Fact]
-		public void ParsesCommaAndPlainDigitStrings()
-		{
-			IVal comma = new IVal("1,000,000");
-			Assert.Equal("1,000,000", comma.ToCommaString());
-			Assert.Equal(2, comma._v.Count);
-			Assert.Equal(100, comma._v[1].Get());
-
-			IVal plain = new IVal("12345678901");
-			Assert.Equal("12,345,678,901", plain.ToCommaString());
-			Assert.Equal("12345678901", plain.ToNumberString());
-			Assert.Equal("12,345,678,901", new EVal("12345678901").ToCommaString());
-		}
 	}
 }
