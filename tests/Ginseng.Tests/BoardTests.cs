@@ -49,32 +49,14 @@ namespace Ginseng.Tests
 			Play.Start(Play.Dir);
 		}
 
-		private static List<SInt> Ints(params int[] values)
-		{
-			List<SInt> l = new List<SInt>();
-			foreach (int v in values)
-			{
-				l.Add(new SInt(v));
-			}
-			return l;
-		}
-
 		private static List<SInt> Boxes(params int[] at)
 		{
-			List<SInt> l = Ints(new int[36]);
+			List<SInt> l = Play.Ints(new int[36]);
 			foreach (int i in at)
 			{
 				l[i].Set(1);
 			}
 			return l;
-		}
-
-		private static void Until(Func<bool> done, float seconds = 30f)
-		{
-			for (float t = 0; t < seconds && !done(); t += 0.1f)
-			{
-				Play.Run(0.1f);
-			}
 		}
 
 		private static string Tags()
@@ -92,7 +74,7 @@ namespace Ginseng.Tests
 		// Waits for the dialog's next arrow, then clicks the button named so.
 		private static void Next(string button = "nextButton")
 		{
-			Until(() => Play.Tutorial.nextButton.activeSelf, 10f);
+			Play.Until(() => Play.Tutorial.nextButton.activeSelf, 10f);
 			Play.Click(Dialog, button);
 		}
 
@@ -116,7 +98,7 @@ namespace Ginseng.Tests
 
 			// The finger's paths of boards 0, 1 and 2: each meets its combo target (3, 6, 9).
 			Play.Drag(13, 14, 15, 16, 17);
-			Until(() => Play.User.GetTutorialStep() == 1);
+			Play.Until(() => Play.User.GetTutorialStep() == 1);
 			Assert.Equal(1, Play.User.GetTutorialStep());
 			Play.Run(3f);
 			Assert.Equal(Tuto(8), Play.Tutorial.tutorialText.text);
@@ -124,14 +106,14 @@ namespace Ginseng.Tests
 			Next();
 
 			Play.Drag(13, 14, 15, 16, 22, 28, 34);
-			Until(() => Play.User.GetTutorialStep() == 2);
+			Play.Until(() => Play.User.GetTutorialStep() == 2);
 			Assert.Equal(2, Play.User.GetTutorialStep());
 			Next();
 			Next();
 			Next();
 
 			Play.Drag(12, 18, 19, 20, 21, 15, 9, 3);
-			Until(() => Play.User.GetTutorialStep() == 3);
+			Play.Until(() => Play.User.GetTutorialStep() == 3);
 			Assert.Equal(3, Play.User.GetTutorialStep());
 			for (int n = 20; n < 28; n++)
 			{
@@ -155,7 +137,7 @@ namespace Ginseng.Tests
 			Assert.Equal("Attr_1", Play.Gm._imgs[2].tag);
 			Assert.Equal("Attr_3", Play.Gm._imgs[8].tag);
 
-			Until(() => Play.Gm.comboBarText.text == "3/3");
+			Play.Until(() => Play.Gm.comboBarText.text == "3/3");
 			Assert.Equal("3/3", Play.Gm.comboBarText.text);
 			Assert.Equal("3", Play.Gm._obtainText[0].text);
 			Assert.Equal(string.Format(DataMgr.instance.GetLocalText("totalObtain"), 3), Play.Gm.totalObtainText.text);
@@ -175,7 +157,7 @@ namespace Ginseng.Tests
 
 			// A move without a line ends the growing.
 			Play.Drag(0, 1, 0);
-			Until(() => Play.Gm.growEndText.gameObject.activeSelf, 10f);
+			Play.Until(() => Play.Gm.growEndText.gameObject.activeSelf, 10f);
 			Assert.NotEqual("", Play.Gm.growEndText.text);
 			Play.AssertClean();
 		}
@@ -185,14 +167,14 @@ namespace Ginseng.Tests
 		{
 			StartOnBoard(Board(), null, "100");
 			Play.Drag(0, 1, 0);
-			Until(() => Play.Gm.ginsengInfo.activeSelf);
+			Play.Until(() => Play.Gm.ginsengInfo.activeSelf);
 			int id = Play.Gm.ginsengId;
 			GinsengInfo info = DataMgr.instance._ginsengData.Find(x => x.id == id);
 			Play.Run(0.5f);
 			Assert.Equal(DataMgr.instance.GetLocalText("ginsengName_" + id), Play.Text(Play.Gm.ginsengInfo, "GinsengName"));
 			Assert.Equal(string.Format(DataMgr.instance.GetLocalText("price"), info.or.ToString()), Play.Text(Play.Gm.ginsengInfo, "GinsengPrice"));
 
-			Until(() => Play.Gm.startText.gameObject.activeSelf);
+			Play.Until(() => Play.Gm.startText.gameObject.activeSelf);
 			IVal money = new IVal(100);
 			money.Add(info.or);
 			Assert.Equal(money.ToString(), Play.User.money.ToString());
@@ -241,8 +223,8 @@ namespace Ginseng.Tests
 			// Row 0 reads 1 1 3 1 1 2: dragging 8 up onto 2 lines up five of colour 1, refilled by five new ones.
 			StartOnBoard(Board(1, 1, 3, 1, 4, 1, 5, 2, 8, 1), u =>
 			{
-				u.SaveCard(Ints((int)CARD_TYPE.SLOW, (int)CARD_TYPE.NO_ATTR_3, 0, 0));
-				u.SaveCardLife(Ints(1, 1, 0, 0));
+				u.SaveCard(Play.Ints((int)CARD_TYPE.SLOW, (int)CARD_TYPE.NO_ATTR_3, 0, 0));
+				u.SaveCardLife(Play.Ints(1, 1, 0, 0));
 			}, "0", 200);
 			Play.Click(Canvas, "Button_card_0");
 			Play.Run(1f);
@@ -255,7 +237,7 @@ namespace Ginseng.Tests
 			// SLOW: the timer ticks every 0.2 s (5 ticks in a 1 s hold); NO_ATTR_3: the refill of row 0 has no colour 3.
 			Play.Drag(8, 8, 8, 8, 8, 8, 8, 8, 8, 8, 2);
 			Assert.Equal("4.5", Play.Gm.countText.text);
-			Until(() => Paper == "1");
+			Play.Until(() => Paper == "1");
 			for (int i = 0; i < 5; i++)
 			{
 				Assert.NotEqual("Attr_3", Play.Gm._imgs[i].tag);
@@ -295,28 +277,28 @@ namespace Ginseng.Tests
 		{
 			StartOnBoard(Board(), u =>
 			{
-				u.SaveCard(Ints((int)CARD_TYPE.WORM, (int)CARD_TYPE.FINGER, (int)CARD_TYPE.MANSOUR, 0));
-				u.SaveCardLife(Ints(1, 1, 1, 0));
+				u.SaveCard(Play.Ints((int)CARD_TYPE.WORM, (int)CARD_TYPE.FINGER, (int)CARD_TYPE.MANSOUR, 0));
+				u.SaveCardLife(Play.Ints(1, 1, 1, 0));
 			}, "100");
 
 			// No line: the worm eats 6 attributes into the pot (its last use); 6 of 3 fill the bar, a year.
 			Play.Drag(0, 1, 0);
-			Until(() => Paper == "1");
+			Play.Until(() => Paper == "1");
 			Assert.Equal(string.Format(DataMgr.instance.GetLocalText("totalObtain"), 6), Play.Gm.totalObtainText.text);
 			Assert.Equal("3/4", Play.Gm.comboBarText.text);
 			Assert.Equal(0, Play.Gm._card[0].Get());
 
 			// 3 of 4: the finger card gives one more drag instead of the harvest.
 			Play.Drag(0, 1, 0);
-			Until(() => Play.Gm.oneMoreText.gameObject.activeSelf, 10f);
+			Play.Until(() => Play.Gm.oneMoreText.gameObject.activeSelf, 10f);
 			Assert.Equal(DataMgr.instance.GetLocalText("oneMore"), Play.Gm.oneMoreText.text);
 			Assert.Equal(0, Play.Gm._card[1].Get());
 			Play.Run(3f);
 
 			Play.Drag(0, 1, 0);
-			Until(() => Play.Gm.ginsengInfo.activeSelf);
+			Play.Until(() => Play.Gm.ginsengInfo.activeSelf);
 			GinsengInfo info = DataMgr.instance._ginsengData.Find(x => x.id == Play.Gm.ginsengId);
-			Until(() => Play.Gm.startText.gameObject.activeSelf);
+			Play.Until(() => Play.Gm.startText.gameObject.activeSelf);
 			IVal money = new IVal(100);
 			money.Add(info.or.Mul(new IVal(2)));
 			Assert.Equal(money.ToString(), Play.User.money.ToString());
@@ -328,7 +310,7 @@ namespace Ginseng.Tests
 		public void SuperWormComesByAdThenBy1000Gold()
 		{
 			Play.StartPlayed("0", 1000);
-			Until(() => Play.Gm.superWormBtn.activeSelf, 70f);
+			Play.Until(() => Play.Gm.superWormBtn.activeSelf, 70f);
 			Play.Run(1f);
 			Play.Gm.superWormBtn.GetComponent<Button>().onClick.Invoke();
 			Play.ClickText(Dialog, "Text_SuperWorm_ad");
@@ -337,7 +319,7 @@ namespace Ginseng.Tests
 			Assert.Equal(1, Play.User.GetDict("isUseAdSuperWorm").Get());
 			Assert.Equal("c_worm", Play.Gm._cardPos[5].transform.GetChild(0).tag);
 
-			Until(() => Play.Gm.superWormBtn.activeSelf, 90f);
+			Play.Until(() => Play.Gm.superWormBtn.activeSelf, 90f);
 			Assert.True(Play.Gm.superWormBtn.activeSelf);
 			Play.Run(1f);
 			Play.Gm.superWormBtn.GetComponent<Button>().onClick.Invoke();

@@ -74,6 +74,25 @@ namespace Ginseng.Tests
 			Engine.Run(seconds);
 		}
 
+		// Frames of 0.1 s until done holds, for seconds at most.
+		public static void Until(Func<bool> done, float seconds = 30f)
+		{
+			for (float t = 0; t < seconds && !done(); t += 0.1f)
+			{
+				Run(0.1f);
+			}
+		}
+
+		public static List<SInt> Ints(params int[] values)
+		{
+			List<SInt> l = new List<SInt>();
+			foreach (int v in values)
+			{
+				l.Add(new SInt(v));
+			}
+			return l;
+		}
+
 		public static GameObject Find(string name)
 		{
 			GameObject go = GameObject.Find(name);

@@ -18,15 +18,12 @@ namespace Ginseng.Tests
 		{
 			Play.StartPlayed("100000000");
 			Play.User.SaveYear(3);
-			Play.User.SaveObtainCount(new System.Collections.Generic.List<SInt> { new SInt(0), new SInt(0), new SInt(0), new SInt(0), new SInt(0) });
+			Play.User.SaveObtainCount(Play.Ints(0, 0, 0, 0, 0));
 			DataMgr.instance.SaveUserDataNow();
-			StartWithConfig("{\"isLoadPuzzle\": true, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"\", \"iVer\": \"\"}", Play.Dir);
+			StartWithConfig("{\"isLoadPuzzle\": true, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"\", \"iVer\": \"\"}", () => Play.Start(Play.Dir));
 			Play.Run(3f);
 			Play.Drag(0, 1, 0);
-			for (int i = 0; i < 100 && !Dialog.activeSelf; i++)
-			{
-				Play.Run(0.1f);
-			}
+			Play.Until(() => Dialog.activeSelf, 10f);
 			Assert.Equal(DataMgr.instance.GetLocalText("q_oneMore"), Tc.tutorialText.text);
 			Play.Click(Dialog, "buttonY");
 			Play.Run(0.5f);
@@ -298,8 +295,8 @@ namespace Ginseng.Tests
 			Play.AssertClean();
 		}
 
-		// A start (on the save folder dir, else played anew) whose config server's file holds this json.
-		private static void StartWithConfig(string json, string dir = null)
+		// A start whose config server's file holds this json.
+		private static void StartWithConfig(string json, Action start)
 		{
 			string root = Path.Combine(Path.GetTempPath(), "ginseng-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(root, "config.example"));
@@ -308,14 +305,7 @@ namespace Ginseng.Tests
 			Environment.SetEnvironmentVariable("UNITY_WWW_ROOT", root);
 			try
 			{
-				if (dir == null)
-				{
-					Play.StartPlayed();
-				}
-				else
-				{
-					Play.Start(dir);
-				}
+				start();
 			}
 			finally
 			{
@@ -326,7 +316,7 @@ namespace Ginseng.Tests
 		[Fact]
 		public void AnotherAppVersionInTheConfigForcesTheUpdate()
 		{
-			StartWithConfig("{\"isLoadPuzzle\": false, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"9.9.9\", \"iVer\": \"\"}");
+			StartWithConfig("{\"isLoadPuzzle\": false, \"coupon\": \"\", \"iosOff\": \"\", \"aVer\": \"9.9.9\", \"iVer\": \"\"}", () => Play.StartPlayed());
 			Play.Run(3f);
 			Assert.True(Dialog.activeSelf);
 			Assert.Equal(DataMgr.instance.GetLocalText("tuto_103"), Tc.tutorialText.text);
