@@ -75,6 +75,15 @@ namespace Ginseng.Tests
 			Play.Run(0.5f);
 			GameObject construct = Play.Tutorial.constructPanel;
 			Assert.Equal("1,900", Play.Text(construct, "Text_Construct_price"));
+			// With too little gold the button is off, and finishing with gold takes nothing and finishes nothing.
+			Play.User.SubGold(new IVal(2000));
+			Play.Run(1f);
+			Assert.False(Child(construct, "Text_Construct_gold").interactable);
+			Play.User.ConstructCompleteGold();
+			Assert.Equal("1,000", Play.User.GetGold().ToCommaString());
+			Assert.True(Play.Gm.houseConstructTime > 0);
+			Play.User.AddGold(new IVal(2000));
+			Play.Run(1f);
 			Tap(construct, "Text_Construct_gold");
 			Play.Run(1f);
 			Assert.Equal("1,100", Play.User.GetGold().ToCommaString());
@@ -175,10 +184,15 @@ namespace Ginseng.Tests
 		public void J14_AMetQuestIsNoticedPaidAndMovesToItsNextStep()
 		{
 			Play.StartPlayed("100,000");
+			// A second line asks for the cat: buying the dog completes line 7 and leaves it open.
+			QuestInfo cat = DataMgr.instance._questData.Find(x => x.number == 8);
+			cat.type = QUEST_TYPE.PET_BUY;
+			cat.val.Set(2);
 			Play.Gm.OpenPetPanel(1);
 			Play.Run(0.3f);
 			Tap(Play.Panel.petPanel, "Text_buy");
 			Play.Run(0.5f);
+			Assert.Equal(0, Play.User.GetQuestCompleteAlready(8));
 			Assert.True(Play.Gm.completeNotice.activeSelf);
 			Assert.Contains(DataMgr.instance.GetLocalText("pet_dog"), Play.Gm.completeNoticeText.text);
 			Assert.True(Play.Gm.notice_quest.activeSelf);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using DataType;
 using UnityEngine;
@@ -165,7 +166,7 @@ namespace Ginseng.Tests
 		}
 
 		[Fact]
-		public void ABrokenSaveFileIsReplacedByTheBackupCopy()
+		public void ABrokenSaveFileIsReplacedByTheBackupCopyAndAnOldFormatSaveIsCarriedOver()
 		{
 			Play.StartPlayed("0", 500);
 			Play.Run(301f);
@@ -181,6 +182,19 @@ namespace Ginseng.Tests
 			Assert.Equal("500", Play.Gm.goldText.text);
 			Assert.Equal(0, PlayerPrefs.GetInt("isNeedLoadBackup"));
 			Assert.Contains("FormatException", Assert.Single(Play.Faults));
+
+			// Only the old format's file: its money moves into the new save and the settings stay.
+			UserInfo old = new UserInfo { money = new EVal(123456), _dict = new Dictionary<string, SInt> { { "houseId", new SInt(1) } },
+				_list = new Dictionary<string, List<SInt>>(), _time = new Dictionary<string, DateTime>() };
+			PlayerPrefs.SetInt("isSoundOff", 1);
+			PlayerPrefs.Save();
+			File.Delete(save);
+			File.Delete(save + ".tmp");
+			DataMgr.instance.BinarySerialize(new List<UserInfo> { old }, Path.Combine(Play.Dir, "ud.bin"));
+			Play.Start(Play.Dir);
+			Assert.Equal("123,456", Play.User.money.ToCommaString());
+			Assert.Equal(1, PlayerPrefs.GetInt("isSoundOff"));
+			Play.AssertClean();
 		}
 
 		[Fact]

@@ -900,10 +900,13 @@ public class DataMgr : MonoBehaviour
 
     private void InitUserData(DataType.UserInfo data = null)
     {
-        playTime = 0;
-        playYear = 0;
-        PlayerPrefs.DeleteAll();
-        DataType.UserData info = new DataType.UserData(0);
+        if (data == null)
+        {
+            playTime = 0;
+            playYear = 0;
+            PlayerPrefs.DeleteAll();
+        }
+        DataType.UserData info = data == null ? new DataType.UserData(0) : new DataType.UserData(data);
 
         info.InitHouseList();
 
@@ -999,6 +1002,7 @@ public class DataMgr : MonoBehaviour
             for (int i = 0; i < questList.Count; i++)
             {
                 DataType.QuestInfo info = questList[i];
+                isComplete = false;
 
                 if (info.id == 0)
                     continue;

@@ -726,8 +726,6 @@ namespace DataType
         // 골드로 건설 완료하기
         public void ConstructCompleteGold() {
 
-			DataMgr.instance.CheckQuestComplete(QUEST_TYPE.FAST_CONSTRUCT, new IVal(1));
-
 			// 가격
 			IVal cost = new IVal(0);
 
@@ -743,8 +741,11 @@ namespace DataType
 					sb_retent.Append(" ");
 					sb_retent.Append(k_cnt.ToString());
 					AdbrixMgr.instance.Adbrix_retention(sb_retent.ToString());
+				} else {
+					return;
 				}
 			}
+			DataMgr.instance.CheckQuestComplete(QUEST_TYPE.FAST_CONSTRUCT, new IVal(1));
 			ConstructCompleteNow();
         }
 
