@@ -26,6 +26,14 @@ namespace Ginseng.Tests
 			Assert.Equal("10,000", i.ToCommaString());
 			i.Add(new IVal("99999990000"));
 			Assert.Equal("100,000,000,000", i.ToCommaString());
+			// The carry runs on through the 9999 chunks above the added one.
+			DataMgr.instance.isEnglish = false;
+			i = new IVal(99999999);
+			i.Add(1);
+			Assert.Equal("1억", i.ToString());
+			YVal y = new YVal(99999999);
+			y.Add(new YVal(1));
+			Assert.Equal("1억", new IVal(y).ToString());
 
 			EVal e = new EVal(99999999);
 			e.Add(1);
@@ -67,10 +75,20 @@ namespace Ginseng.Tests
 			Assert.False(new IVal(9999).BiggerThan(new IVal(10000)));
 			Assert.False(new IVal(10000).BiggerThan(new IVal(10000)));
 			Assert.True(new IVal("200010000").BiggerThan(new IVal("100099999")));
+			Assert.True(new YVal(10000).BiggerThan(new YVal(5)));
+			Assert.False(new YVal(10005).IsSame(new YVal(5)));
 
 			Assert.True(new EVal(10000).BiggerThan(new EVal(9999)));
 			Assert.False(new EVal(9999).BiggerThan(new EVal(10000)));
 			Assert.False(new EVal(10000).BiggerThan(new EVal(10000)));
+		}
+
+		[Fact]
+		public void PercentBringsBothValuesToOneScale()
+		{
+			Assert.Equal(0.5f, new IVal(5000).Percent(new IVal(10000)));
+			Assert.Equal(2000f, new IVal(100000000).Percent(new IVal(50000)));
+			Assert.Equal(2000f, new EVal(100000000).Percent(new EVal(50000)));
 		}
 
 		[Fact]

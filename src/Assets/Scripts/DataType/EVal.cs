@@ -407,6 +407,10 @@ namespace DataType
                 {
                     num2 *= 10000;
                 }
+                if (biggerNumIndex > biggerNumIndex2)
+                {
+                    num *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
+                }
             }
             else
             {

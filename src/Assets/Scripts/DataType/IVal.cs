@@ -144,14 +144,14 @@ namespace DataType
         public void Add(IVal val)
         {
             int y = 0;
-            for (int i = 0; i < val._v.Count; i++)
+            for (int i = 0; i < val._v.Count || (i < _v.Count && _v[i].Get() >= 10000); i++)
             {
                 if (_v.Count == i)
                 {
                     _v.Add(new SInt(0));
                 }
                 int x = _v[i].Get();
-                x += val._v[i].Get();
+                x += i < val._v.Count ? val._v[i].Get() : 0;
                 if (x >= 10000)
                 {
                     y = x / 10000;
@@ -335,7 +335,7 @@ namespace DataType
             int biggerNumIndex = 0;
             int biggerNumIndex2 = 0;
 
-            for (int i = 0; i < targetVal._v.Count; i++)
+            for (int i = 0; i < targetVal._v.Count || i < _v.Count; i++)
             {
                 if (_v.Count == i)
                 {
@@ -346,7 +346,7 @@ namespace DataType
                     biggerNumIndex = i;
                 }
 
-                if (targetVal._v[i].Get() > 0)
+                if (i < targetVal._v.Count && targetVal._v[i].Get() > 0)
                 {
                     biggerNumIndex2 = i;
                 }
@@ -371,6 +371,10 @@ namespace DataType
                 if (biggerNumIndex2 - biggerNumIndex == 1)
                 {
                     num2 *= 10000;
+                }
+                if (biggerNumIndex > biggerNumIndex2)
+                {
+                    num *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
                 }
             }
             else

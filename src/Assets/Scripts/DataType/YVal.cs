@@ -54,13 +54,13 @@ namespace DataType
         public void Add(YVal val)
         {
             int y = 0;
-            for (int i = 0; i < val._v.Count; i++)
+            for (int i = 0; i < val._v.Count || (i < _v.Count && _v[i] >= 10000); i++)
             {
                 if (_v.Count == i)
                 {
                     _v.Add(0);
                 }
-                _v[i] += val._v[i];
+                _v[i] += i < val._v.Count ? val._v[i] : 0;
                 if (_v[i] >= 10000)
                 {
                     y = _v[i] / 10000;
@@ -124,6 +124,11 @@ namespace DataType
 
         public bool IsSame(YVal val)
         {
+            for (int i = val._v.Count; i < _v.Count; i++)
+            {
+                if (_v[i] > 0) return false;
+            }
+
             for (int i = 0; i < val._v.Count; i++)
             {
                 if (_v.Count == i)
@@ -141,6 +146,12 @@ namespace DataType
         public bool BiggerThan(YVal val)
         {
             bool num = false;
+
+            for (int i = val._v.Count; i < _v.Count; i++)
+            {
+                if (_v[i] > 0) return true;
+            }
+
             for (int i = 0; i < val._v.Count; i++)
             {
                 if (_v.Count == i)
