@@ -41,7 +41,23 @@ namespace Ginseng.Tests
 			Play.Run(0.5f);
 			Assert.InRange(Play.Gm.houseConstructTime, 950, 960);
 			Assert.InRange(Play.Gm.adCutConstructionTime, 1790, 1800);
+
+			// Opened again in the ad's cool-down, the dialog counts the time down with one refresh a second, not more.
+			Play.Gm.houseConstructIcon.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+			Play.Run(1.5f);
+			string shown = Play.Text(Tc.constructPanel, "Text_Construct_ad");
+			int running = Coroutines();
+			Play.Run(5f);
+			Assert.NotEqual(shown, Play.Text(Tc.constructPanel, "Text_Construct_ad"));
+			Assert.InRange(Coroutines(), running - 2, running + 2);
 			Play.AssertClean();
+		}
+
+		// The coroutines running in the engine.
+		private static int Coroutines()
+		{
+			System.Reflection.FieldInfo f = typeof(Engine).Assembly.GetType("UnityEngine.World").GetField("coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			return ((System.Collections.IList)f.GetValue(null)).Count;
 		}
 
 		private static void Coupon(string code)

@@ -1198,7 +1198,7 @@ public class tutorialCtrl : MonoBehaviour
 							text[i].text = string.Format(DataMgr.instance.GetLocalText("construct_adNo"),GetRemainTime(GameMgr.instance.adCutConstructionTime));
 							text[i].color = new Color(1f,0f,0f,1f);
 							
-							StartCoroutine(RefreshAdBanner());
+							isRefreshTime = true;
 						}
 						else
 						{
@@ -1290,7 +1290,7 @@ public class tutorialCtrl : MonoBehaviour
 						}
 					}
 
-					StartCoroutine(RefreshAdBanner());
+					isRefreshTime = true;
 				}
 
 				if(text[i].name=="Text_SuperWorm_ad")
