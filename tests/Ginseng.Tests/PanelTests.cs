@@ -184,7 +184,7 @@ namespace Ginseng.Tests
 		public void J14_AMetQuestIsNoticedPaidAndMovesToItsNextStep()
 		{
 			Play.StartPlayed("100,000");
-			// A second line asks for the cat: buying the dog completes line 7 and leaves it open.
+			// Line 8 asks for the cat as well: buying the dog completes line 7 and leaves line 8 open.
 			QuestInfo cat = DataMgr.instance._questData.Find(x => x.number == 8);
 			cat.type = QUEST_TYPE.PET_BUY;
 			cat.val.Set(2);
