@@ -511,7 +511,7 @@ public class GameMgr : MonoBehaviour
 
 		if (year.Get() > 0)
 		{
-			this._obtain = this.user.GetOtainCount();
+			this._obtain = this.user.GetObtainCount();
 
 			for (int i = 0; i < this._obtain.Count; i++)
 			{
@@ -3827,7 +3827,7 @@ public class GameMgr : MonoBehaviour
 		AdbrixMgr.instance.Adbrix_firstTimeExperience(this.sb.ToString());
 		AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 
-		PlatformMgr.instance.ReportScore(1, this.user.GetSumYear(maxComboCount));
+		PlatformMgr.instance.ReportScore(1, this.user.AddSumYear(maxComboCount));
 	}
 
 	#endregion

@@ -1037,7 +1037,7 @@ namespace DataType
 			AdbrixMgr.instance.Adbrix_retention(sb.ToString());
 		}
 
-        public int GetSumYear(int y) {
+        public int AddSumYear(int y) {
             int sumYear = GetDict("sumYear").Get();
 			sumYear += y;
 			SetDict("sumYear", sumYear);
@@ -1206,7 +1206,7 @@ namespace DataType
 		}
 
 		// 획득한 캐릭터 숫자
-		public List<SInt> GetOtainCount() {
+		public List<SInt> GetObtainCount() {
 
 			return _list["obtainCount"];
 		}
