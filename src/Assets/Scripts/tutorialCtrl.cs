@@ -79,7 +79,7 @@ public class tutorialCtrl : MonoBehaviour
 	public GameObject tutoRandomCardBtn;
 	public GameObject pointFinger;
 	
-	private string goodsName=string.Empty;
+	private string customText=string.Empty;
 	
 	public DataType.BANNER_TYPE bType = DataType.BANNER_TYPE.NONE;
 	public GameObject stopButton;
@@ -160,14 +160,14 @@ public class tutorialCtrl : MonoBehaviour
 		SetAdBanner (false);
 	}
 	
-	public void ShowTutorial(int num, string goodsName="")
+	public void ShowTutorial(int num, string customText="")
 	{
 		isShowExit = false;
 		darkPanel = this.gameObject.GetComponent<Image> ();
 		PlayText = ShowText ();
 
 		tutoNum = num;
-		this.goodsName = goodsName;
+		this.customText = customText;
 
 		StartCoroutine (FadeIn());
 		StartCoroutine(PlayText);
@@ -176,7 +176,7 @@ public class tutorialCtrl : MonoBehaviour
 	public void HideTutorial()
 	{
 		StartCoroutine (FadeOut());
-		goodsName = string.Empty;
+		customText = string.Empty;
 		this.gameObject.SetActive (false);
 	}
 
@@ -225,9 +225,9 @@ public class tutorialCtrl : MonoBehaviour
 		buttonY.SetActive (false);
 		buttonN.SetActive (false);
 
-		if(goodsName.Length>0)
+		if(customText.Length>0)
 		{
-			str = goodsName;
+			str = customText;
 		}
 		else
 		{
@@ -491,14 +491,14 @@ public class tutorialCtrl : MonoBehaviour
 		pointFinger.SetActive (true);
 
 		RectTransform rt = pointFinger.GetComponent<RectTransform> ();
-		Vector2 fingerOriPos = rt.anchoredPosition;
-		Vector2 pos2 = fingerOriPos + new Vector2 (0, -20f);
+		Vector2 startPos = rt.anchoredPosition;
+		Vector2 pos2 = startPos + new Vector2 (0, -20f);
 		
 		while (pointFinger.activeSelf)
 		{
 			rt.anchoredPosition = pos2;
 			yield return new WaitForSeconds(0.5f);
-			rt.anchoredPosition = fingerOriPos;
+			rt.anchoredPosition = startPos;
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
@@ -1132,7 +1132,7 @@ public class tutorialCtrl : MonoBehaviour
 		else
 		{
 			Button buyButton = null;
-			bool isGetButton = true;
+			bool canBuyGoldWorm = true;
 
 			bool isRefreshTime = false;
 
@@ -1341,7 +1341,7 @@ public class tutorialCtrl : MonoBehaviour
 				{
 					if(GameMgr.instance.isUseGoldSuperWorm)
 					{
-						isGetButton=false;
+						canBuyGoldWorm=false;
 						text[i].text = DataMgr.instance.GetLocalText("superWormGoldAlready");
 						text[i].color = new Color(1f,0f,0f,1f);
 						text[i].fontSize=45;
@@ -1349,7 +1349,7 @@ public class tutorialCtrl : MonoBehaviour
 					//이전에 획득한 것인데 아직 슈퍼웜 사용중일 때
 					else if(GameMgr.instance.goldSuperWormTime>0)
 					{
-						isGetButton=false;
+						canBuyGoldWorm=false;
 						text[i].text = string.Format(DataMgr.instance.GetLocalText("superWormGoldNo"),GetRemainTime(GameMgr.instance.goldSuperWormTime));
 						text[i].color = new Color(1f,0f,0f,1f);
 						text[i].fontSize=45;
@@ -1363,7 +1363,7 @@ public class tutorialCtrl : MonoBehaviour
 						sb.Append(GameMgr.instance.goldSuperWormReuseTurn.Get());
 						sb.Append(DataMgr.instance.GetLocalText("turn"));
 						
-						isGetButton=false;
+						canBuyGoldWorm=false;
 						text[i].text = string.Format(DataMgr.instance.GetLocalText("superWormGoldNo"),sb.ToString());
 						text[i].color = new Color(1f,0f,0f,1f);
 						text[i].fontSize=45;
@@ -1410,16 +1410,16 @@ public class tutorialCtrl : MonoBehaviour
 												StringBuilder key = new StringBuilder();
 												key.Length=0;
 												key.Append("buy_item_superworm");
-												int normalCount = PlayerPrefs.GetInt(key.ToString());
-												normalCount++;		//구입 횟수
-												PlayerPrefs.SetInt(key.ToString(),normalCount);
-												if(normalCount==1 || normalCount==3 || normalCount==5 || normalCount==10 || normalCount==15)
+												int buyCount = PlayerPrefs.GetInt(key.ToString());
+												buyCount++;		//구입 횟수
+												PlayerPrefs.SetInt(key.ToString(),buyCount);
+												if(buyCount==1 || buyCount==3 || buyCount==5 || buyCount==10 || buyCount==15)
 												{
 													key.Append(" ");
-													key.Append(normalCount.ToString());
+													key.Append(buyCount.ToString());
 													AdbrixMgr.instance.Adbrix_retention(key.ToString());
 												}
-												else if(normalCount==20)
+												else if(buyCount==20)
 												{
 													key.Append(" 20over");
 													AdbrixMgr.instance.Adbrix_retention(key.ToString());
@@ -1433,7 +1433,7 @@ public class tutorialCtrl : MonoBehaviour
 					}
 					else
 					{
-						isGetButton=false;
+						canBuyGoldWorm=false;
 						text[i].color = new Color (1f, 0f, 0f, 1f);
 					}
 					
@@ -1571,7 +1571,7 @@ public class tutorialCtrl : MonoBehaviour
 
 			if(buyButton!=null)
 			{
-				buyButton.interactable=isGetButton;	
+				buyButton.interactable=canBuyGoldWorm;	
 			}
 
 			if(isRefreshTime)
@@ -2176,13 +2176,13 @@ public class tutorialCtrl : MonoBehaviour
 			RectTransform rt = g.GetComponent<RectTransform> ();
 			rt.localScale = new Vector3 (0.5f, 0.5f, 1f);
 			
-			Hashtable test = new Hashtable ();
-			test.Add ("obj", (object)g);
-			test.Add ("time", 0.5f);
-			test.Add ("position", (object)pos_pot.transform.position);
-			test.Add ("callback", (object)string.Empty);
+			Hashtable moveArgs = new Hashtable ();
+			moveArgs.Add ("obj", (object)g);
+			moveArgs.Add ("time", 0.5f);
+			moveArgs.Add ("position", (object)pos_pot.transform.position);
+			moveArgs.Add ("callback", (object)string.Empty);
 			
-			Move (test);
+			Move (moveArgs);
 			
 			iTween.ScaleTo (g, new Vector3 (0.3f, 0.3f, 1), 0.5f);
 
