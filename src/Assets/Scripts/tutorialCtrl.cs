@@ -805,7 +805,6 @@ public class tutorialCtrl : MonoBehaviour
 		t -= hour * 3600;
 		int min = (int)(t / 60);
 		int sec = (int)(t % 60);
-		s.Length = 0;
 		
 		if(hour>0)
 		{
@@ -1408,7 +1407,6 @@ public class tutorialCtrl : MonoBehaviour
 												DataMgr.instance.user.SetGoldSuperWormTime();
 
 												StringBuilder key = new StringBuilder();
-												key.Length=0;
 												key.Append("buy_item_superworm");
 												int buyCount = PlayerPrefs.GetInt(key.ToString());
 												buyCount++;		//구입 횟수
@@ -2008,7 +2006,7 @@ public class tutorialCtrl : MonoBehaviour
 					break;
 				}
 				
-				GameObject obj = (GameObject)Instantiate (random_res, random_res.transform.position, random_res.transform.rotation);
+				GameObject obj = Instantiate (random_res, random_res.transform.position, random_res.transform.rotation);
 				obj.transform.SetParent (random_res.transform.parent);
 				obj.GetComponent<RectTransform> ().localScale = random_res.GetComponent<RectTransform> ().localScale;
 				obj.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
@@ -2090,7 +2088,7 @@ public class tutorialCtrl : MonoBehaviour
 				break;
 			}
 			
-			GameObject obj = (GameObject)Instantiate (random_res, random_res.transform.position, random_res.transform.rotation);
+			GameObject obj = Instantiate (random_res, random_res.transform.position, random_res.transform.rotation);
 			obj.transform.SetParent (random_res.transform.parent);
 			obj.GetComponent<RectTransform> ().localScale = random_res.GetComponent<RectTransform> ().localScale;
 			obj.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
@@ -2177,10 +2175,10 @@ public class tutorialCtrl : MonoBehaviour
 			rt.localScale = new Vector3 (0.5f, 0.5f, 1f);
 			
 			Hashtable moveArgs = new Hashtable ();
-			moveArgs.Add ("obj", (object)g);
+			moveArgs.Add ("obj", g);
 			moveArgs.Add ("time", 0.5f);
-			moveArgs.Add ("position", (object)pos_pot.transform.position);
-			moveArgs.Add ("callback", (object)string.Empty);
+			moveArgs.Add ("position", pos_pot.transform.position);
+			moveArgs.Add ("callback", string.Empty);
 			
 			Move (moveArgs);
 			
@@ -2258,7 +2256,7 @@ public class tutorialCtrl : MonoBehaviour
 		htto.Add ("time", (float)ht ["time"]);
 		htto.Add ("easetype", iTween.EaseType.easeOutSine);
 		
-		string callback = (string)ht [("callback")];
+		string callback = (string)ht ["callback"];
 		
 		if (callback.Length > 0)
 		{
