@@ -302,12 +302,12 @@ public class tutorialCtrl : MonoBehaviour
 			//firstRandomBoxPanel
 			if(tutoNum==47)
 			{
-				GameMgr.instance.OpenBottomPanel(3);
+				GameMgr.instance.OpenBottomPanel((int)DataType.PANEL_TYPE.COLLECTION);
 			}
 			//firstAutoMaterialPanel
 			if(tutoNum==53)
 			{
-				GameMgr.instance.OpenBottomPanel(6);
+				GameMgr.instance.OpenBottomPanel((int)DataType.PANEL_TYPE.PET);
 			}
 
 			//속성 튜토리얼 끝나고 메뉴버튼 튜토리얼로 넘어가기
@@ -318,7 +318,7 @@ public class tutorialCtrl : MonoBehaviour
 			
 			if(tutoNum==29)
 			{
-				for(int i=0; i<36; i++)
+				for(int i=0; i<GameMgr.GEMSIZE * GameMgr.GEMSIZE; i++)
 				{
 					sb.Length=0;
 					sb.Append("Imgs_");
@@ -2124,7 +2124,7 @@ public class tutorialCtrl : MonoBehaviour
 		
 		GameMgr.instance.isNoBackKey = false;
 		isShowExit = false;
-		if(GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type==4)
+		if(GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type==(int)DataType.PANEL_TYPE.LAB)
 		{
 			GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 		}
@@ -2225,7 +2225,7 @@ public class tutorialCtrl : MonoBehaviour
 		GameMgr.instance.isNoBackKey = false;
 		isShowExit = false;
 		this.gameObject.SetActive (false);
-		GameMgr.instance.OpenBottomPanel (4);
+		GameMgr.instance.OpenBottomPanel ((int)DataType.PANEL_TYPE.LAB);
 	}
 
 	//불 이미지 흔들림 작업
