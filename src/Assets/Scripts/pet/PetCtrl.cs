@@ -3,7 +3,7 @@ using UnityEngine;
 public class PetCtrl : MonoBehaviour
 {
     public DataType.PetInfo info;
-    _2dxFX_PlasmaRainbow c;
+    _2dxFX_PlasmaRainbow plasmaRainbow;
     public bool isChangeColor = false;
     public bool isHungry = false;
     public bool isDie = false;
@@ -14,21 +14,21 @@ public class PetCtrl : MonoBehaviour
     }
     public void StartColorChange()
     {
-        if (c == null)
+        if (plasmaRainbow == null)
         {
-            c = gameObject.AddComponent<_2dxFX_PlasmaRainbow>();
+            plasmaRainbow = gameObject.AddComponent<_2dxFX_PlasmaRainbow>();
         }
         isChangeColor = true;
-        c.enabled = true;
+        plasmaRainbow.enabled = true;
     }
     public void StopColorChange()
     {
-        if (c == null)
+        if (plasmaRainbow == null)
         {
-            c = gameObject.AddComponent<_2dxFX_PlasmaRainbow>();
+            plasmaRainbow = gameObject.AddComponent<_2dxFX_PlasmaRainbow>();
         }
         isChangeColor = false;
-        c.enabled = false;
+        plasmaRainbow.enabled = false;
     }
     public void SetHungry(bool isHungry)
     {
