@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using System.Text;
 
 public class HitCtrl : MonoBehaviour {
-	Vector3 pos = new Vector3(0f, 0f, 0f);
-	Color oc = new Color(1f, 1f, 1f, 1f);
+	Vector3 oriPos = new Vector3(0f, 0f, 0f);
+	Color oriColor = new Color(1f, 1f, 1f, 1f);
 
 	StringBuilder sb;
 	Text t;
@@ -13,8 +13,8 @@ public class HitCtrl : MonoBehaviour {
 	void OnEnable() {
 		if (t == null) {
 			t = gameObject.GetComponent<Text>();
-			pos = gameObject.transform.position;
-			oc = t.color;
+			oriPos = gameObject.transform.position;
+			oriColor = t.color;
 		}
 
 		t.text = string.Format(DataMgr.instance.GetLocalText("hit"), GameMgr.instance.hitCount.ToString());
@@ -27,13 +27,13 @@ public class HitCtrl : MonoBehaviour {
 	}
 
 	void Move() {
-		gameObject.transform.position = pos;
-		t.color = oc;
+		gameObject.transform.position = oriPos;
+		t.color = oriColor;
 		StartCoroutine(BlinkText());
 		Shake();
 
 		var arg = new Hashtable();
-		arg.Add("position", pos);
+		arg.Add("position", oriPos);
 		arg.Add("delay", 0.8f);
 		arg.Add("time", 0.1f);
 		arg.Add("easetype", iTween.EaseType.easeInQuad);
