@@ -107,12 +107,12 @@ public class GinsengCtrl : MonoBehaviour {
 		StartCoroutine(FadeIn(GameMgr.instance.ginsengPanel));
 	}
 	
-	IEnumerator FadeIn(GameObject obj) {
+	IEnumerator FadeIn(GameObject panel) {
 		float alpha = 0f;
 		while (alpha <= 0.7f) {
-			Color c = obj.GetComponent<Image>().color;
+			Color c = panel.GetComponent<Image>().color;
 			c.a = alpha;
-			obj.GetComponent<Image>().color = c;
+			panel.GetComponent<Image>().color = c;
 
 			yield return null;
 
@@ -120,12 +120,12 @@ public class GinsengCtrl : MonoBehaviour {
 		}
 	}
 
-	IEnumerator FadeOut(GameObject obj) {
-		float alpha = obj.GetComponent<Image>().color.a;
+	IEnumerator FadeOut(GameObject panel) {
+		float alpha = panel.GetComponent<Image>().color.a;
 		while (alpha >= 0f) {
-			Color c = obj.GetComponent<Image>().color;
+			Color c = panel.GetComponent<Image>().color;
 			c.a = alpha;
-			obj.GetComponent<Image>().color = c;
+			panel.GetComponent<Image>().color = c;
 
 			yield return null;
 
