@@ -11,10 +11,10 @@ public class ManCtrl : MonoBehaviour {
 	}
 
 	void Move() {
-		int x = UnityEngine.Random.Range (-2, 3);
-		StartCoroutine (SetDirection (x));
+		int targetX = UnityEngine.Random.Range (-2, 3);
+		StartCoroutine (SetDirection (targetX));
 		Hashtable param = new Hashtable ();
-		param.Add ("position", new Vector3 (x, gameObject.transform.position.y, gameObject.transform.position.z));
+		param.Add ("position", new Vector3 (targetX, gameObject.transform.position.y, gameObject.transform.position.z));
 		param.Add ("time", 3f);
 		param.Add ("delay", 3f);
 		param.Add ("easeType", iTween.EaseType.linear);
@@ -22,10 +22,10 @@ public class ManCtrl : MonoBehaviour {
 		iTween.MoveTo (gameObject, param);
 
 	}
-	IEnumerator SetDirection(int d) {
+	IEnumerator SetDirection(int targetX) {
 		yield return new WaitForSeconds (3f);
 
-		if (d < gameObject.transform.position.x) {
+		if (targetX < gameObject.transform.position.x) {
 			gameObject.transform.localScale = new Vector3 (-1f, 1f, 1f);
 		} else {
 			gameObject.transform.localScale = new Vector3 (1f, 1f, 1f);
