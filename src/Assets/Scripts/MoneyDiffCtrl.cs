@@ -28,9 +28,9 @@ public class MoneyDiffCtrl : MonoBehaviour
 		StartCoroutine (FadeOut ());
 	}
 	IEnumerator FadeOut() {
-		for (float i = 1f; i >= 0; i -= 0.1f) {
+		for (float alpha = 1f; alpha >= 0; alpha -= 0.1f) {
 			Color c = gameObject.GetComponent<Text> ().color;
-			c.a = i;
+			c.a = alpha;
 			gameObject.GetComponent<Text> ().color = c;
 			yield return null;
 		}
