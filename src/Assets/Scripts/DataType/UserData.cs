@@ -112,17 +112,17 @@ namespace DataType
 
                 if (!IsHaveHouse(info.id) && !info.cost.BiggerThan(money) && GameMgr.instance.houseConstructTime == 0 && GameMgr.instance.houseConstructIcon == null) {
                     // 재료도 있는지 체크
-					bool b = true;
+					bool hasMaterials = true;
 					for (int j = 0; j < (int)MATERIAL_TYPE.MAX; j++) {
 
-						int c = info._m[j].Get();
+						int need = info._m[j].Get();
 
-						if (c > 0 && DataMgr.instance.user.GetMaterialCount((MATERIAL_TYPE)j) < c) {
-							b = false;
+						if (need > 0 && DataMgr.instance.user.GetMaterialCount((MATERIAL_TYPE)j) < need) {
+							hasMaterials = false;
 						}
 					}
 					
-                    if (b) {
+                    if (hasMaterials) {
 						PlayerPrefs.SetInt("isNoticeHouse", 1);
 						return;
 					} 
@@ -322,11 +322,11 @@ namespace DataType
 				 
 				StringBuilder sb_retent = new StringBuilder();
 				sb_retent.Append("buy_house");
-				int k_cnt = PlayerPrefs.GetInt(sb_retent.ToString());
-				k_cnt++;
-				PlayerPrefs.SetInt(sb_retent.ToString(), k_cnt);
+				int buyCount = PlayerPrefs.GetInt(sb_retent.ToString());
+				buyCount++;
+				PlayerPrefs.SetInt(sb_retent.ToString(), buyCount);
 				sb_retent.Append(" ");
-				sb_retent.Append(k_cnt.ToString());
+				sb_retent.Append(buyCount.ToString());
 				AdbrixMgr.instance.Adbrix_retention(sb_retent.ToString());
             }
 
@@ -501,9 +501,9 @@ namespace DataType
 
 			if (_dict.ContainsKey(sb.ToString())) {
 
-				int y = _dict[sb.ToString()].Get();
+				int savedCount = _dict[sb.ToString()].Get();
 
-				if (v > y) {
+				if (v > savedCount) {
 					_dict[sb.ToString()].Set(v);
 				}
 			} else {
@@ -529,14 +529,14 @@ namespace DataType
 			return _list[sb.ToString()];
 		}
 
-		public void SetHighAttr(List<SInt> l) {
+		public void SetHighAttr(List<SInt> attrs) {
 
-			List<SInt> l2 = GetHighAttr();
+			List<SInt> highAttr = GetHighAttr();
 
 			for(int i=0; i<(int)CHA_VALUE_TYPE.MAX; i++) {
-				int v2 = l[i].Get();
-				if (v2 > l2[i].Get()) {
-					l2[i].Set(v2);
+				int attr = attrs[i].Get();
+				if (attr > highAttr[i].Get()) {
+					highAttr[i].Set(attr);
 				}
 			}
 			
@@ -649,10 +649,10 @@ namespace DataType
 
 			for (int j = 0; j < (int)MATERIAL_TYPE.MAX; j++) {
 
-				int c = houseInfo._m[j].Get();
+				int need = houseInfo._m[j].Get();
 
-				if (c > 0) {
-					DataMgr.instance.user.SubMaterialCount((MATERIAL_TYPE)j, c);
+				if (need > 0) {
+					DataMgr.instance.user.SubMaterialCount((MATERIAL_TYPE)j, need);
 				}
 			}
         }
@@ -735,11 +735,11 @@ namespace DataType
 					SubGold(cost);
 					StringBuilder sb_retent = new StringBuilder();
 					sb_retent.Append("buy_speed up_house");
-					int k_cnt = PlayerPrefs.GetInt(sb_retent.ToString());
-					k_cnt++;
-					PlayerPrefs.SetInt(sb_retent.ToString(), k_cnt);
+					int buyCount = PlayerPrefs.GetInt(sb_retent.ToString());
+					buyCount++;
+					PlayerPrefs.SetInt(sb_retent.ToString(), buyCount);
 					sb_retent.Append(" ");
-					sb_retent.Append(k_cnt.ToString());
+					sb_retent.Append(buyCount.ToString());
 					AdbrixMgr.instance.Adbrix_retention(sb_retent.ToString());
 				} else {
 					return;
@@ -817,10 +817,10 @@ namespace DataType
 
 			for (int j = 0; j < (int)MATERIAL_TYPE.MAX; j++) {
 
-				int c = info._m[j].Get();
+				int need = info._m[j].Get();
 
-				if (c > 0) {
-					DataMgr.instance.user.SubMaterialCount((MATERIAL_TYPE)j, c);
+				if (need > 0) {
+					DataMgr.instance.user.SubMaterialCount((MATERIAL_TYPE)j, need);
 				}
 			}
 
@@ -1107,7 +1107,7 @@ namespace DataType
 
 			List<SInt> l = _list["puzzle"];
 
-			if (l.Count < 36) {
+			if (l.Count < GameMgr.GEMSIZE * GameMgr.GEMSIZE) {
 				return false;
 			}
 
@@ -1186,7 +1186,7 @@ namespace DataType
 			if (!_list.ContainsKey("box")) {
 
 				List<SInt> l = new List<SInt>();
-                for (int i = 0; i < (int)(GameMgr.GEMSIZE * GameMgr.GEMSIZE); i++) {
+                for (int i = 0; i < GameMgr.GEMSIZE * GameMgr.GEMSIZE; i++) {
                     l.Add(new SInt(0));
                 }
 
@@ -1250,12 +1250,12 @@ namespace DataType
             return 0;
         }
 
-        public void SaveComboCount(int y) {
+        public void SaveComboCount(int count) {
 
             if (!_dict.ContainsKey("combo")) {
-                _dict.Add("combo", new SInt(y));
+                _dict.Add("combo", new SInt(count));
             } else {
-                _dict["combo"].Set(y);
+                _dict["combo"].Set(count);
             }
         }
 
@@ -1573,11 +1573,11 @@ namespace DataType
 
 				StringBuilder sb_retent = new StringBuilder();
 				sb_retent.Append("buy_pet");
-				int k_cnt = PlayerPrefs.GetInt(sb_retent.ToString());
-				k_cnt++;
-				PlayerPrefs.SetInt(sb_retent.ToString(), k_cnt);
+				int buyCount = PlayerPrefs.GetInt(sb_retent.ToString());
+				buyCount++;
+				PlayerPrefs.SetInt(sb_retent.ToString(), buyCount);
 				sb_retent.Append(" ");
-				sb_retent.Append(k_cnt.ToString());
+				sb_retent.Append(buyCount.ToString());
 				AdbrixMgr.instance.Adbrix_retention(sb_retent.ToString());
             }
 
