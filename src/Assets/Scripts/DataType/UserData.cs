@@ -400,7 +400,6 @@ namespace DataType
         public int GetQuestCompleteAlready(int number) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
             sb.Append("already_");
             sb.Append(number.ToString());
 
@@ -410,7 +409,6 @@ namespace DataType
         public void SetQuestCompleteAlready(int number, int v) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
             sb.Append("already_");
             sb.Append(number.ToString());
 
@@ -432,7 +430,6 @@ namespace DataType
 		public SInt GetQuestStep(int number) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("QuestStep_");
 			sb.Append(number.ToString());
 
@@ -446,7 +443,6 @@ namespace DataType
 			}
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("QuestStep_");
 			sb.Append(number.ToString());
 
@@ -457,7 +453,6 @@ namespace DataType
 		public SInt GetGrowCount(int year) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("GrowCount_");
 			sb.Append(year.ToString());
 
@@ -467,7 +462,6 @@ namespace DataType
 		public void AddGrowCount(int year) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("GrowCount_");
 			sb.Append(year.ToString());
 			
@@ -485,7 +479,6 @@ namespace DataType
 		public SInt GetMadeComboCount(int k) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("MadeComboCount_");
 			sb.Append(k.ToString());
 
@@ -495,7 +488,6 @@ namespace DataType
 		public void SetMadeComboCount(int k, int v) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("MadeComboCount_");
 			sb.Append(k.ToString());
 
@@ -515,7 +507,6 @@ namespace DataType
 		public List<SInt> GetHighAttr() {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("HighAttr");
 			
 			if (!_list.ContainsKey(sb.ToString())) {
@@ -883,8 +874,7 @@ namespace DataType
 				_list.Add("newGinseng", new List<SInt>());
 			}
 
-			SInt data = null;
-			data = _list["newGinseng"].Find(x => x.Get() == id);
+			SInt data = _list["newGinseng"].Find(x => x.Get() == id);
 			if (data != null) {
 				_list["newGinseng"].Remove(data);
 				if (_list["newGinseng"].Count == 0) {
@@ -931,8 +921,7 @@ namespace DataType
 				_list.Add("newHiddenGinseng", new List<SInt>());
 			}
 
-			SInt data = null;
-			data = _list["newHiddenGinseng"].Find(x => x.Get() == id);
+			SInt data = _list["newHiddenGinseng"].Find(x => x.Get() == id);
 			if (data != null) {
 				_list["newHiddenGinseng"].Remove(data);
 				if (_list["newHiddenGinseng"].Count == 0) {
@@ -1046,16 +1035,12 @@ namespace DataType
 
         public CollectionInfo GetCollectionInfo(int id) {
 
-			CollectionInfo info = null;
-
-			info = _collection.Find(x => x.id.Get() == id);
-            return info;
+            return _collection.Find(x => x.id.Get() == id);
 		}
 
 		public void SetCollectionInfo(int id, int year, IVal reward) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;			
 
 			if (id < 10000) {
 				sb.Append("gain_cha");
@@ -1265,7 +1250,6 @@ namespace DataType
 		public bool GetNewMaterial(MATERIAL_TYPE type) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("newMat_");
 			sb.Append(type.ToString());
 
@@ -1280,7 +1264,6 @@ namespace DataType
 		public void SetNewMaterial(MATERIAL_TYPE type, int val) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("newMat_");
 			sb.Append(type.ToString());
 
@@ -1302,7 +1285,6 @@ namespace DataType
             }
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("mat_");
 			sb.Append(type.ToString());
 
@@ -1325,7 +1307,6 @@ namespace DataType
 			}
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("mat_");
 			sb.Append(type.ToString());
 
@@ -1367,7 +1348,6 @@ namespace DataType
             }
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("mat_");
 			sb.Append(type.ToString());
 
@@ -1387,7 +1367,6 @@ namespace DataType
 		public int GetTrashCount(TRASH_TYPE type) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("trash_");
 			sb.Append(type.ToString());
 
@@ -1399,7 +1378,6 @@ namespace DataType
 
 		public void AddTrashCount(TRASH_TYPE type, int count) {
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("trash_");
 			sb.Append(type.ToString());
 
@@ -1417,7 +1395,6 @@ namespace DataType
 
 		public void SubTrashCount(TRASH_TYPE type, int count) {
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("trash_");
 			sb.Append(type.ToString());
 
@@ -1434,7 +1411,6 @@ namespace DataType
 		public double GetAdTime(AD_TYPE type) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("time_");
 			sb.Append(type.ToString());
 
@@ -1447,7 +1423,6 @@ namespace DataType
 		public void SetAdTime(AD_TYPE type) {
 
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("time_");
 			sb.Append(type.ToString());
 
