@@ -544,7 +544,7 @@ namespace DataType
 
 				var info = DataMgr.instance._petData[i];
 
-				if (IsHavePet(info.id) && info.type == 2) {
+				if (IsHavePet(info.id) && info.type == (int)PET_TYPE.CHANCE_RATE) {
 					
 					int feed = GetPetFeed(info.id);
 
@@ -577,7 +577,7 @@ namespace DataType
 
 				var info = DataMgr.instance._petData[i];
 
-				if (IsHavePet(info.id) && info.type == 1) {
+				if (IsHavePet(info.id) && info.type == (int)PET_TYPE.LIMIT_TIME) {
 
 					int feed = GetPetFeed(info.id);
 
@@ -971,7 +971,7 @@ namespace DataType
 				}
 			}
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 3) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.COLLECTION) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
         }
@@ -1327,7 +1327,7 @@ namespace DataType
 			}
 			PlayerPrefs.SetInt("isNoticeMaterial", 1);
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 4 && isRefresh) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.LAB && isRefresh) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
 
@@ -1582,7 +1582,7 @@ namespace DataType
 
 			SetDict(sb.ToString(), val);
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 6) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.PET) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
 
@@ -1600,15 +1600,15 @@ namespace DataType
 
 			SubMoney(cost);
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 6) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.PET) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
 
 			PetInfo info = DataMgr.instance._petData.Find(x => x.id == id);
 			if (info != null) {
-				if (info.type == 1 && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax) {
+				if (info.type == (int)PET_TYPE.LIMIT_TIME && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax) {
 					GameMgr.instance.TimerReset();
-				} else if (info.type == 2) {
+				} else if (info.type == (int)PET_TYPE.CHANCE_RATE) {
 					GameMgr.instance.SetChanceRate();
 				}
 			}
@@ -1653,7 +1653,7 @@ namespace DataType
             GameMgr.instance.notice_material.SetActive(true);
             PlayerPrefs.SetInt("isNoticeMaterial", 1);
 
-            if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 4) {
+            if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.LAB) {
                 GameMgr.instance.bottomPanelCtrl.RefreshPanel();
             }
         }
@@ -1692,7 +1692,7 @@ namespace DataType
 			}
 			PlayerPrefs.SetInt("isNoticeMaterial", 1);
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 4 && isRefresh) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.LAB && isRefresh) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
         }
@@ -1734,7 +1734,7 @@ namespace DataType
 
             PlayerPrefs.SetInt("isNoticeMaterial", 1);
 
-            if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 4 && isRefresh)
+            if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.LAB && isRefresh)
             {
                 GameMgr.instance.bottomPanelCtrl.RefreshPanel();
             }
@@ -1791,7 +1791,7 @@ namespace DataType
 			SetUpgradeId(type, val);
 			SubMoney(cost);
 
-			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == 6) {
+			if (GameMgr.instance.isBottomPanelShow && GameMgr.instance.bottomPanelCtrl.type == (int)PANEL_TYPE.PET) {
 				GameMgr.instance.bottomPanelCtrl.RefreshPanel();
 			}
 
