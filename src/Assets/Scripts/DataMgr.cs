@@ -106,12 +106,12 @@ public class DataMgr : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float width = 0.5625f; //1080*1920
+        float designAspect = 0.5625f; //1080*1920
 
         float screenRatio = (float)Screen.width / (float)Screen.height;
-        if (width >= screenRatio)
+        if (designAspect >= screenRatio)
         {
-            Camera.main.orthographicSize = width / screenRatio * 9.6f;
+            Camera.main.orthographicSize = designAspect / screenRatio * 9.6f;
         }
         else
         {
@@ -136,17 +136,17 @@ public class DataMgr : MonoBehaviour
         isSoundOn = PlayerPrefs.GetInt("isSoundOff") == 0;
     }
 
-    public string EncryData(string toEncrypt)
+    public string EncryptData(string toEncrypt)
     {
         byte[] keyArray = Encoding.UTF8.GetBytes (key);
         byte[] toEncryptArray = Encoding.UTF8.GetBytes (toEncrypt);
 
-        RijndaelManaged rDel = new RijndaelManaged ();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
-        rDel.Padding = PaddingMode.PKCS7;
+        RijndaelManaged rijndael = new RijndaelManaged ();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
+        rijndael.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform cTransform = rDel.CreateEncryptor ();
+        ICryptoTransform cTransform = rijndael.CreateEncryptor ();
         byte[] resultArray = cTransform.TransformFinalBlock (toEncryptArray, 0, toEncryptArray.Length);
         return System.Convert.ToBase64String (resultArray, 0, resultArray.Length);
     }
@@ -154,15 +154,15 @@ public class DataMgr : MonoBehaviour
     public string Decrypt(string toDecrypt)
     {
         byte[] keyArray = Encoding.UTF8.GetBytes (key);
-        byte[] toEncryptArray = System.Convert.FromBase64String (toDecrypt);
+        byte[] toDecryptArray = System.Convert.FromBase64String (toDecrypt);
 
-        RijndaelManaged rDel = new RijndaelManaged ();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
-        rDel.Padding = PaddingMode.PKCS7;
+        RijndaelManaged rijndael = new RijndaelManaged ();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
+        rijndael.Padding = PaddingMode.PKCS7;
 
-        ICryptoTransform cTransform = rDel.CreateDecryptor ();
-        byte[] resultArray = cTransform.TransformFinalBlock (toEncryptArray, 0, toEncryptArray.Length);
+        ICryptoTransform cTransform = rijndael.CreateDecryptor ();
+        byte[] resultArray = cTransform.TransformFinalBlock (toDecryptArray, 0, toDecryptArray.Length);
         return Encoding.UTF8.GetString (resultArray);
     }
 
@@ -172,7 +172,7 @@ public class DataMgr : MonoBehaviour
         MemoryStream ms = new MemoryStream();
         bf.Serialize(ms, t);
 
-        string str = EncryData(Convert.ToBase64String(ms.ToArray()));
+        string str = EncryptData(Convert.ToBase64String(ms.ToArray()));
         ms.Close();
 
         FileStream fs = new FileStream(filePath, FileMode.Create);
@@ -197,8 +197,7 @@ public class DataMgr : MonoBehaviour
 
         FileStream fs = new FileStream(filePath, FileMode.Open);
         StreamReader sr = new StreamReader(fs);
-        string str = null;
-        str = Decrypt(sr.ReadLine());
+        string str = Decrypt(sr.ReadLine());
         sr.Close();
         fs.Close();
 
@@ -214,8 +213,7 @@ public class DataMgr : MonoBehaviour
 
     public T BinaryDeserializeFromStreamingAssets<T>(string data)
     {
-        string str = null;
-        str = Decrypt(data);
+        string str = Decrypt(data);
 
         MemoryStream ms = new MemoryStream(Convert.FromBase64String(str));
         BinaryFormatter bf = new BinaryFormatter();
@@ -1499,7 +1497,7 @@ public class DataMgr : MonoBehaviour
 
             if (config.coupon != string.Empty)
             {
-                activeCouponCode = EncryData(config.coupon);
+                activeCouponCode = EncryptData(config.coupon);
             }
             else
             {
