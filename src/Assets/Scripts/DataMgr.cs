@@ -232,29 +232,29 @@ public class DataMgr : MonoBehaviour
 
         doc.Load("DataFiles/LocalData_KO.xml");
         XmlElement parent = doc["Info"];
-        List<DataType.LocalInfo> dataList = new List<DataType.LocalInfo>();
+        List<DataType.LocalInfo> localKoList = new List<DataType.LocalInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.LocalInfo info = new DataType.LocalInfo(childNode.GetAttribute("key"), childNode.GetAttribute("val"));
-            dataList.Add(info);
+            localKoList.Add(info);
         }
-        BinarySerialize(dataList, "Assets/StreamingAssets/lko.bin");
+        BinarySerialize(localKoList, "Assets/StreamingAssets/lko.bin");
 
         doc.Load("DataFiles/LocalData_EN.xml");
         parent = doc["Info"];
-        List<DataType.LocalInfo> dataList2 = new List<DataType.LocalInfo>();
+        List<DataType.LocalInfo> localEnList = new List<DataType.LocalInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.LocalInfo info = new DataType.LocalInfo(childNode.GetAttribute("key"), childNode.GetAttribute("val"));
-            dataList2.Add(info);
+            localEnList.Add(info);
         }
-        BinarySerialize(dataList2, "Assets/StreamingAssets/len.bin");
+        BinarySerialize(localEnList, "Assets/StreamingAssets/len.bin");
 
         ////////////////////
 
         doc.Load("DataFiles/HouseData.xml");
         parent = doc["Info"];
-        List<DataType.HouseInfo> dataList3 = new List<DataType.HouseInfo>();
+        List<DataType.HouseInfo> houseList = new List<DataType.HouseInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.HouseInfo info
@@ -272,15 +272,15 @@ public class DataMgr : MonoBehaviour
                     Convert.ToInt32(childNode.GetAttribute("m_fabric")),
                     Convert.ToInt32(childNode.GetAttribute("m_metal")),
                     Convert.ToInt32(childNode.GetAttribute("m_stone")));
-            dataList3.Add(info);
+            houseList.Add(info);
         }
-        BinarySerialize(dataList3, "Assets/StreamingAssets/hd.bin");
+        BinarySerialize(houseList, "Assets/StreamingAssets/hd.bin");
 
         /////////////////////
 
         doc.Load("DataFiles/ItemData.xml");
         parent = doc["Info"];
-        List<DataType.ItemInfo> dataList4 = new List<DataType.ItemInfo>();
+        List<DataType.ItemInfo> itemList = new List<DataType.ItemInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.ItemInfo info
@@ -295,15 +295,15 @@ public class DataMgr : MonoBehaviour
                     Convert.ToInt32(childNode.GetAttribute("m_fabric")),
                     Convert.ToInt32(childNode.GetAttribute("m_metal")),
                     Convert.ToInt32(childNode.GetAttribute("m_stone")));
-            dataList4.Add(info);
+            itemList.Add(info);
         }
-        BinarySerialize(dataList4, "Assets/StreamingAssets/id.bin");
+        BinarySerialize(itemList, "Assets/StreamingAssets/id.bin");
 
         ///////////////////
 
         doc.Load("DataFiles/GinsengData.xml");
         parent = doc["Info"];
-        List<DataType.GinsengInfo> dataList5 = new List<DataType.GinsengInfo>();
+        List<DataType.GinsengInfo> ginsengList = new List<DataType.GinsengInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.GinsengInfo info
@@ -320,50 +320,50 @@ public class DataMgr : MonoBehaviour
                     Convert.ToInt32(childNode.GetAttribute("i")),
                     Convert.ToInt32(childNode.GetAttribute("oy")),
                     childNode.GetAttribute("or"));
-            dataList5.Add(info);
+            ginsengList.Add(info);
         }
-        BinarySerialize(dataList5, "Assets/StreamingAssets/gd.bin");
+        BinarySerialize(ginsengList, "Assets/StreamingAssets/gd.bin");
 
         ////////////////////
 
         doc.Load("DataFiles/LimitTimeData.xml");
         parent = doc["Info"];
-        List<DataType.UpgradeInfo> dataList6 = new List<DataType.UpgradeInfo>();
+        List<DataType.UpgradeInfo> limitTimeList = new List<DataType.UpgradeInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.UpgradeInfo info = new DataType.UpgradeInfo(Convert.ToInt32(childNode.GetAttribute("id")), childNode.GetAttribute("cost"), Convert.ToInt32(childNode.GetAttribute("val")), Convert.ToInt32(childNode.GetAttribute("val2")));
-            dataList6.Add(info);
+            limitTimeList.Add(info);
         }
-        BinarySerialize(dataList6, "Assets/StreamingAssets/ltd.bin");
+        BinarySerialize(limitTimeList, "Assets/StreamingAssets/ltd.bin");
         ////////////////////
 
         doc.Load("DataFiles/ChanceRateData.xml");
         parent = doc["Info"];
-        List<DataType.UpgradeInfo> dataList7 = new List<DataType.UpgradeInfo>();
+        List<DataType.UpgradeInfo> chanceRateList = new List<DataType.UpgradeInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.UpgradeInfo info = new DataType.UpgradeInfo(Convert.ToInt32(childNode.GetAttribute("id")), childNode.GetAttribute("cost"), Convert.ToInt32(childNode.GetAttribute("val")), Convert.ToInt32(childNode.GetAttribute("val2")));
-            dataList7.Add(info);
+            chanceRateList.Add(info);
         }
-        BinarySerialize(dataList7, "Assets/StreamingAssets/crd.bin");
+        BinarySerialize(chanceRateList, "Assets/StreamingAssets/crd.bin");
 
         /////////////////////////
 
         doc.Load("DataFiles/BonusNutritionData.xml");
         parent = doc["Info"];
-        List<DataType.UpgradeInfo> dataList8 = new List<DataType.UpgradeInfo>();
+        List<DataType.UpgradeInfo> bonusNutritionList = new List<DataType.UpgradeInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.UpgradeInfo info = new DataType.UpgradeInfo(Convert.ToInt32(childNode.GetAttribute("id")), childNode.GetAttribute("cost"), Convert.ToInt32(childNode.GetAttribute("val")), Convert.ToInt32(childNode.GetAttribute("val2")));
-            dataList8.Add(info);
+            bonusNutritionList.Add(info);
         }
-        BinarySerialize(dataList8, "Assets/StreamingAssets/bnd.bin");
+        BinarySerialize(bonusNutritionList, "Assets/StreamingAssets/bnd.bin");
 
         ////////////////////////
 
         doc.Load("DataFiles/PetData.xml");
         parent = doc["Info"];
-        List<DataType.PetInfo> dataList9 = new List<DataType.PetInfo>();
+        List<DataType.PetInfo> petList = new List<DataType.PetInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.PetInfo info
@@ -382,103 +382,103 @@ public class DataMgr : MonoBehaviour
                     Convert.ToInt32(childNode.GetAttribute("v2")),
                     Convert.ToInt32(childNode.GetAttribute("fp")),
                     Convert.ToInt32(childNode.GetAttribute("wp")));
-            dataList9.Add(info);
+            petList.Add(info);
         }
-        BinarySerialize(dataList9, "Assets/StreamingAssets/pd.bin");
+        BinarySerialize(petList, "Assets/StreamingAssets/pd.bin");
 
         //////////////////////
 
         doc.Load("DataFiles/StoreData.xml");
         parent = doc["Info"];
-        List<DataType.StoreInfo> dataList10 = new List<DataType.StoreInfo>();
+        List<DataType.StoreInfo> storeList = new List<DataType.StoreInfo>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.StoreInfo info = new DataType.StoreInfo(Convert.ToInt32(childNode.GetAttribute("id")), childNode.GetAttribute("img"), Convert.ToInt32(childNode.GetAttribute("pay")), childNode.GetAttribute("price"), Convert.ToInt32(childNode.GetAttribute("goods")), childNode.GetAttribute("count"));
-            dataList10.Add(info);
+            storeList.Add(info);
         }
-        BinarySerialize(dataList10, "Assets/StreamingAssets/sd.bin");
+        BinarySerialize(storeList, "Assets/StreamingAssets/sd.bin");
 
         ///////////////////////
 
         doc.Load("DataFiles/QuestData_1.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList11 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList1 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList11.Add(info);
+            questList1.Add(info);
         }
-        BinarySerialize(dataList11, "Assets/StreamingAssets/qd1.bin");
+        BinarySerialize(questList1, "Assets/StreamingAssets/qd1.bin");
 
         doc.Load("DataFiles/QuestData_2.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList12 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList2 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList12.Add(info);
+            questList2.Add(info);
         }
-        BinarySerialize(dataList12, "Assets/StreamingAssets/qd2.bin");
+        BinarySerialize(questList2, "Assets/StreamingAssets/qd2.bin");
 
         doc.Load("DataFiles/QuestData_3.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList13 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList3 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList13.Add(info);
+            questList3.Add(info);
         }
-        BinarySerialize(dataList13, "Assets/StreamingAssets/qd3.bin");
+        BinarySerialize(questList3, "Assets/StreamingAssets/qd3.bin");
 
         doc.Load("DataFiles/QuestData_4.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList14 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList4 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList14.Add(info);
+            questList4.Add(info);
         }
-        BinarySerialize(dataList14, "Assets/StreamingAssets/qd4.bin");
+        BinarySerialize(questList4, "Assets/StreamingAssets/qd4.bin");
 
         doc.Load("DataFiles/QuestData_5.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList15 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList5 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList15.Add(info);
+            questList5.Add(info);
         }
-        BinarySerialize(dataList15, "Assets/StreamingAssets/qd5.bin");
+        BinarySerialize(questList5, "Assets/StreamingAssets/qd5.bin");
 
         doc.Load("DataFiles/QuestData_6.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList16 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList6 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList16.Add(info);
+            questList6.Add(info);
         }
-        BinarySerialize(dataList16, "Assets/StreamingAssets/qd6.bin");
+        BinarySerialize(questList6, "Assets/StreamingAssets/qd6.bin");
 
         doc.Load("DataFiles/QuestData_7.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList17 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList7 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList17.Add(info);
+            questList7.Add(info);
         }
-        BinarySerialize(dataList17, "Assets/StreamingAssets/qd7.bin");
+        BinarySerialize(questList7, "Assets/StreamingAssets/qd7.bin");
 
         doc.Load("DataFiles/QuestData_8.xml");
         parent = doc["Info"];
-        List<DataType.QuestData> dataList18 = new List<DataType.QuestData>();
+        List<DataType.QuestData> questList8 = new List<DataType.QuestData>();
         foreach (XmlElement childNode in parent.ChildNodes)
         {
             DataType.QuestData info = new DataType.QuestData(Convert.ToInt32(childNode.GetAttribute("id")), Convert.ToInt32(childNode.GetAttribute("val")), childNode.GetAttribute("aim"), Convert.ToInt32(childNode.GetAttribute("type")), childNode.GetAttribute("reward"), Convert.ToInt32(childNode.GetAttribute("rewardType")));
-            dataList18.Add(info);
+            questList8.Add(info);
         }
-        BinarySerialize(dataList18, "Assets/StreamingAssets/qd8.bin");
+        BinarySerialize(questList8, "Assets/StreamingAssets/qd8.bin");
     }
 
     IEnumerator LoadData(DATA_TYPE type)
@@ -560,85 +560,85 @@ public class DataMgr : MonoBehaviour
             switch (type)
             {
                 case DATA_TYPE.LOCALIZE:
-                    List<DataType.LocalInfo> dataList = BinaryDeserializeFromStreamingAssets<List<DataType.LocalInfo>>(www.text);
-                    for (int i = 0; i < dataList.Count; i++)
+                    List<DataType.LocalInfo> localList = BinaryDeserializeFromStreamingAssets<List<DataType.LocalInfo>>(www.text);
+                    for (int i = 0; i < localList.Count; i++)
                     {
-                        DataType.LocalInfo info = dataList[i];
+                        DataType.LocalInfo info = localList[i];
                         SetLocalText(info);
                     }
                     StartCoroutine(LoadData(DATA_TYPE.HOUSE));
                     break;
                 case DATA_TYPE.HOUSE:
-                    List<DataType.HouseInfo> dataList3 = BinaryDeserializeFromStreamingAssets<List<DataType.HouseInfo>>(www.text);
-                    for (int i = 0; i < dataList3.Count; i++)
+                    List<DataType.HouseInfo> houseList = BinaryDeserializeFromStreamingAssets<List<DataType.HouseInfo>>(www.text);
+                    for (int i = 0; i < houseList.Count; i++)
                     {
-                        DataType.HouseInfo info = dataList3[i];
+                        DataType.HouseInfo info = houseList[i];
                         SetHouseData(info);
                     }
                     /////////////
                     StartCoroutine(LoadData(DATA_TYPE.ITEM));
                     break;
                 case DATA_TYPE.ITEM:
-                    List<DataType.ItemInfo> dataList4 = BinaryDeserializeFromStreamingAssets<List<DataType.ItemInfo>>(www.text);
-                    for (int i = 0; i < dataList4.Count; i++)
+                    List<DataType.ItemInfo> itemList = BinaryDeserializeFromStreamingAssets<List<DataType.ItemInfo>>(www.text);
+                    for (int i = 0; i < itemList.Count; i++)
                     {
-                        DataType.ItemInfo info = dataList4[i];
+                        DataType.ItemInfo info = itemList[i];
                         SetItemData(info);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.GINSENG));
                     break;
                 case DATA_TYPE.GINSENG:
-                    List<DataType.GinsengInfo> dataList5 = BinaryDeserializeFromStreamingAssets<List<DataType.GinsengInfo>>(www.text);
-                    for (int i = 0; i < dataList5.Count; i++)
+                    List<DataType.GinsengInfo> ginsengList = BinaryDeserializeFromStreamingAssets<List<DataType.GinsengInfo>>(www.text);
+                    for (int i = 0; i < ginsengList.Count; i++)
                     {
-                        DataType.GinsengInfo info = dataList5[i];
+                        DataType.GinsengInfo info = ginsengList[i];
                         SetGinsengData(info);
                     }
                     ///////////
                     StartCoroutine(LoadData(DATA_TYPE.LIMIT_TIME));
                     break;
                 case DATA_TYPE.LIMIT_TIME:
-                    List<DataType.UpgradeInfo> dataList6 = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
-                    for (int i = 0; i < dataList6.Count; i++)
+                    List<DataType.UpgradeInfo> limitTimeList = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
+                    for (int i = 0; i < limitTimeList.Count; i++)
                     {
-                        _upgrade_ltd.Add(dataList6[i]);
+                        _upgrade_ltd.Add(limitTimeList[i]);
                     }
                     /////////////
                     StartCoroutine(LoadData(DATA_TYPE.CHANCE_RATE));
                     break;
                 case DATA_TYPE.CHANCE_RATE:
-                    List<DataType.UpgradeInfo> dataList7 = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
-                    for (int i = 0; i < dataList7.Count; i++)
+                    List<DataType.UpgradeInfo> chanceRateList = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
+                    for (int i = 0; i < chanceRateList.Count; i++)
                     {
-                        _upgrade_crd.Add(dataList7[i]);
+                        _upgrade_crd.Add(chanceRateList[i]);
                     }
                     /////////////
                     StartCoroutine(LoadData(DATA_TYPE.BONUS_NUTRITION));
                     break;
                 case DATA_TYPE.BONUS_NUTRITION:
-                    List<DataType.UpgradeInfo> dataList8 = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
-                    for (int i = 0; i < dataList8.Count; i++)
+                    List<DataType.UpgradeInfo> bonusNutritionList = BinaryDeserializeFromStreamingAssets<List<DataType.UpgradeInfo>>(www.text);
+                    for (int i = 0; i < bonusNutritionList.Count; i++)
                     {
-                        _upgrade_bnd.Add(dataList8[i]);
+                        _upgrade_bnd.Add(bonusNutritionList[i]);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.PET));
                     break;
                 case DATA_TYPE.PET:
-                    List<DataType.PetInfo> dataList9 = BinaryDeserializeFromStreamingAssets<List<DataType.PetInfo>>(www.text);
-                    for (int i = 0; i < dataList9.Count; i++)
+                    List<DataType.PetInfo> petList = BinaryDeserializeFromStreamingAssets<List<DataType.PetInfo>>(www.text);
+                    for (int i = 0; i < petList.Count; i++)
                     {
-                        _petData.Add(dataList9[i]);
+                        _petData.Add(petList[i]);
                     }
                     ///////////
                     StartCoroutine(LoadData(DATA_TYPE.STORE));
                     break;
                 case DATA_TYPE.STORE:
-                    List<DataType.StoreInfo> dataList10 = BinaryDeserializeFromStreamingAssets<List<DataType.StoreInfo>>(www.text);
-                    for (int i = 0; i < dataList10.Count; i++)
+                    List<DataType.StoreInfo> storeList = BinaryDeserializeFromStreamingAssets<List<DataType.StoreInfo>>(www.text);
+                    for (int i = 0; i < storeList.Count; i++)
                     {
-                        _storeData.Add(dataList10[i]);
+                        _storeData.Add(storeList[i]);
                     }
                     /////////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_1));
@@ -648,10 +648,10 @@ public class DataMgr : MonoBehaviour
                     DataType.QuestInfo qi1 = new DataType.QuestInfo(1, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi1); //0
 
-                    List<DataType.QuestData> dataList11 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList11.Count; i++)
+                    List<DataType.QuestData> questList1 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList1.Count; i++)
                     {
-                        _questData_1.Add(dataList11[i]);
+                        _questData_1.Add(questList1[i]);
                     }
                     ///////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_2));
@@ -659,10 +659,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_2:
                     DataType.QuestInfo qi2 = new DataType.QuestInfo(2, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi2); //1
-                    List<DataType.QuestData> dataList12 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList12.Count; i++)
+                    List<DataType.QuestData> questList2 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList2.Count; i++)
                     {
-                        _questData_2.Add(dataList12[i]);
+                        _questData_2.Add(questList2[i]);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_3));
@@ -670,10 +670,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_3:
                     DataType.QuestInfo qi3 = new DataType.QuestInfo(3, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi3); //2
-                    List<DataType.QuestData> dataList13 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList13.Count; i++)
+                    List<DataType.QuestData> questList3 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList3.Count; i++)
                     {
-                        _questData_3.Add(dataList13[i]);
+                        _questData_3.Add(questList3[i]);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_4));
@@ -681,10 +681,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_4:
                     DataType.QuestInfo qi4 = new DataType.QuestInfo(4, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi4); //3
-                    List<DataType.QuestData> dataList14 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList14.Count; i++)
+                    List<DataType.QuestData> questList4 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList4.Count; i++)
                     {
-                        _questData_4.Add(dataList14[i]);
+                        _questData_4.Add(questList4[i]);
                     }
                     ///////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_5));
@@ -692,10 +692,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_5:
                     DataType.QuestInfo qi5 = new DataType.QuestInfo(5, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi5); //4
-                    List<DataType.QuestData> dataList15 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList15.Count; i++)
+                    List<DataType.QuestData> questList5 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList5.Count; i++)
                     {
-                        _questData_5.Add(dataList15[i]);
+                        _questData_5.Add(questList5[i]);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_6));
@@ -703,10 +703,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_6:
                     DataType.QuestInfo qi6 = new DataType.QuestInfo(6, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi6); //5
-                    List<DataType.QuestData> dataList16 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList16.Count; i++)
+                    List<DataType.QuestData> questList6 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList6.Count; i++)
                     {
-                        _questData_6.Add(dataList16[i]);
+                        _questData_6.Add(questList6[i]);
                     }
                     ///////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_7));
@@ -714,10 +714,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_7:
                     DataType.QuestInfo qi7 = new DataType.QuestInfo(7, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi7); //6
-                    List<DataType.QuestData> dataList17 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList17.Count; i++)
+                    List<DataType.QuestData> questList7 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList7.Count; i++)
                     {
-                        _questData_7.Add(dataList17[i]);
+                        _questData_7.Add(questList7[i]);
                     }
                     ////////////
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_8));
@@ -725,10 +725,10 @@ public class DataMgr : MonoBehaviour
                 case DATA_TYPE.QUEST_DATA_8:
                     DataType.QuestInfo qi8 = new DataType.QuestInfo(8, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
                     _questData.Add(qi8); //7
-                    List<DataType.QuestData> dataList18 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
-                    for (int i = 0; i < dataList18.Count; i++)
+                    List<DataType.QuestData> questList8 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
+                    for (int i = 0; i < questList8.Count; i++)
                     {
-                        _questData_8.Add(dataList18[i]);
+                        _questData_8.Add(questList8[i]);
                     }
                     //////////
                     LoadUserData();
@@ -864,11 +864,11 @@ public class DataMgr : MonoBehaviour
             }
             else
             {
-                List<DataType.UserInfo> dataList = BinaryDeserialize<List<DataType.UserInfo>>(sb.ToString());
+                List<DataType.UserInfo> userInfoList = BinaryDeserialize<List<DataType.UserInfo>>(sb.ToString());
 
-                for (int i = 0; i < dataList.Count; i++)
+                for (int i = 0; i < userInfoList.Count; i++)
                 {
-                    DataType.UserInfo info = dataList[i];
+                    DataType.UserInfo info = userInfoList[i];
                     InitUserData(info);
                 }
             }
@@ -878,11 +878,11 @@ public class DataMgr : MonoBehaviour
         sb.Length = 0;
         sb.Append(Application.persistentDataPath);
         sb.Append("/udf.bin");
-        List<DataType.UserData> dataList2 = BinaryDeserialize<List<DataType.UserData>>(sb.ToString());
+        List<DataType.UserData> userDataList = BinaryDeserialize<List<DataType.UserData>>(sb.ToString());
 
-        for (int i = 0; i < dataList2.Count; i++)
+        for (int i = 0; i < userDataList.Count; i++)
         {
-            DataType.UserData info = dataList2[i];
+            DataType.UserData info = userDataList[i];
             user = info;
         }
         SetQuestData(0);
