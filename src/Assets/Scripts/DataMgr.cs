@@ -645,8 +645,7 @@ public class DataMgr : MonoBehaviour
                     break;
                 case DATA_TYPE.QUEST_DATA_1:
 
-                    DataType.QuestInfo qi1 = new DataType.QuestInfo(1, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi1); //0
+                    _questData.Add(new DataType.QuestInfo(1, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //0
 
                     List<DataType.QuestData> questList1 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList1.Count; i++)
@@ -657,8 +656,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_2));
                     break;
                 case DATA_TYPE.QUEST_DATA_2:
-                    DataType.QuestInfo qi2 = new DataType.QuestInfo(2, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi2); //1
+                    _questData.Add(new DataType.QuestInfo(2, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //1
                     List<DataType.QuestData> questList2 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList2.Count; i++)
                     {
@@ -668,8 +666,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_3));
                     break;
                 case DATA_TYPE.QUEST_DATA_3:
-                    DataType.QuestInfo qi3 = new DataType.QuestInfo(3, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi3); //2
+                    _questData.Add(new DataType.QuestInfo(3, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //2
                     List<DataType.QuestData> questList3 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList3.Count; i++)
                     {
@@ -679,8 +676,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_4));
                     break;
                 case DATA_TYPE.QUEST_DATA_4:
-                    DataType.QuestInfo qi4 = new DataType.QuestInfo(4, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi4); //3
+                    _questData.Add(new DataType.QuestInfo(4, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //3
                     List<DataType.QuestData> questList4 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList4.Count; i++)
                     {
@@ -690,8 +686,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_5));
                     break;
                 case DATA_TYPE.QUEST_DATA_5:
-                    DataType.QuestInfo qi5 = new DataType.QuestInfo(5, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi5); //4
+                    _questData.Add(new DataType.QuestInfo(5, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //4
                     List<DataType.QuestData> questList5 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList5.Count; i++)
                     {
@@ -701,8 +696,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_6));
                     break;
                 case DATA_TYPE.QUEST_DATA_6:
-                    DataType.QuestInfo qi6 = new DataType.QuestInfo(6, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi6); //5
+                    _questData.Add(new DataType.QuestInfo(6, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //5
                     List<DataType.QuestData> questList6 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList6.Count; i++)
                     {
@@ -712,8 +706,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_7));
                     break;
                 case DATA_TYPE.QUEST_DATA_7:
-                    DataType.QuestInfo qi7 = new DataType.QuestInfo(7, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi7); //6
+                    _questData.Add(new DataType.QuestInfo(7, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //6
                     List<DataType.QuestData> questList7 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList7.Count; i++)
                     {
@@ -723,8 +716,7 @@ public class DataMgr : MonoBehaviour
                     StartCoroutine(LoadData(DATA_TYPE.QUEST_DATA_8));
                     break;
                 case DATA_TYPE.QUEST_DATA_8:
-                    DataType.QuestInfo qi8 = new DataType.QuestInfo(8, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0));
-                    _questData.Add(qi8); //7
+                    _questData.Add(new DataType.QuestInfo(8, 0, DataType.QUEST_TYPE.GROW, DataType.QUEST_REWARD_TYPE.MONEY, new DataType.SInt(0), new DataType.IVal(0), new DataType.IVal(0))); //7
                     List<DataType.QuestData> questList8 = BinaryDeserializeFromStreamingAssets<List<DataType.QuestData>>(www.text);
                     for (int i = 0; i < questList8.Count; i++)
                     {
