@@ -80,11 +80,11 @@ namespace DataType
         public int oy; // 저택 개수
         public IVal or;
 
-        public GinsengInfo(int id, int year, int year2, int a1, int a2, int a3, int a4, int a5, int house, int item, int oy, string or)
+        public GinsengInfo(int id, int yearMin, int yearMax, int a1, int a2, int a3, int a4, int a5, int house, int item, int oy, string or)
         {
             this.id = id;
-            this.yearMin = year;
-            this.yearMax = year2;
+            this.yearMin = yearMin;
+            this.yearMax = yearMax;
             this.a1 = a1;
             this.a2 = a2;
             this.a3 = a3;
