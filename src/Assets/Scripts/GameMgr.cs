@@ -888,12 +888,12 @@ public class GameMgr : MonoBehaviour
 
 		if (y >= 2)
 		{
-			GameObject oY_2 = this._imgs[i - 6];
-			GameObject oY_1 = this._imgs[i - 12];
+			GameObject oY_1 = this._imgs[i - 6];
+			GameObject oY_2 = this._imgs[i - 12];
 
-			if (oY_2.CompareTag(oY_1.tag))
+			if (oY_1.CompareTag(oY_2.tag))
 			{
-				this._attrSub.Remove(oY_1.tag);
+				this._attrSub.Remove(oY_2.tag);
 			}
 		}
 
@@ -1035,31 +1035,31 @@ public class GameMgr : MonoBehaviour
 				if (x > 0 && x < 5)
 				{
 					GameObject o = this._imgs[i];
-					GameObject oX__N = this._imgs[i - 1];
-					GameObject oX_Y = this._imgs[i + 1];
+					GameObject left = this._imgs[i - 1];
+					GameObject right = this._imgs[i + 1];
 
-					if (o != null && oX__N != null && oX_Y != null)
+					if (o != null && left != null && right != null)
 					{
-						if (o.activeSelf && oX__N.activeSelf && oX_Y.activeSelf)
+						if (o.activeSelf && left.activeSelf && right.activeSelf)
 						{
-							if (o.CompareTag(oX__N.tag) && o.CompareTag(oX_Y.tag))
+							if (o.CompareTag(left.tag) && o.CompareTag(right.tag))
 							{
 								if (_madeAttr.Count == 0)
 								{
 									AddMadeAttr(o);
-									AddMadeAttr(oX__N);
-									AddMadeAttr(oX_Y);
+									AddMadeAttr(left);
+									AddMadeAttr(right);
 
 									isDone = true;
 									_hole[i] = true;
 									_hole[i - 1] = true;
 									_hole[i + 1] = true;
 								}
-								else if (_madeAttr.Contains(o) || _madeAttr.Contains(oX__N) || _madeAttr.Contains(oX_Y))
+								else if (_madeAttr.Contains(o) || _madeAttr.Contains(left) || _madeAttr.Contains(right))
 								{
 									AddMadeAttr(o);
-									AddMadeAttr(oX__N);
-									AddMadeAttr(oX_Y);
+									AddMadeAttr(left);
+									AddMadeAttr(right);
 
 									_hole[i] = true;
 									_hole[i - 1] = true;
@@ -1073,31 +1073,31 @@ public class GameMgr : MonoBehaviour
 				if (y > 0 && y < 5)
 				{
 					GameObject o = this._imgs[i];
-					GameObject oY__N = this._imgs[i - 6];
-					GameObject oY_Y = this._imgs[i + 6];
+					GameObject above = this._imgs[i - 6];
+					GameObject below = this._imgs[i + 6];
 
-					if (o != null && oY__N != null && oY_Y != null)
+					if (o != null && above != null && below != null)
 					{
-						if (o.activeSelf && oY__N.activeSelf && oY_Y.activeSelf)
+						if (o.activeSelf && above.activeSelf && below.activeSelf)
 						{
-							if (o.CompareTag(oY__N.tag) && o.CompareTag(oY_Y.tag))
+							if (o.CompareTag(above.tag) && o.CompareTag(below.tag))
 							{
 								if (_madeAttr.Count == 0)
 								{
 									AddMadeAttr(o);
-									AddMadeAttr(oY__N);
-									AddMadeAttr(oY_Y);
+									AddMadeAttr(above);
+									AddMadeAttr(below);
 
 									isDone = true;
 									_hole[i] = true;
 									_hole[i - 6] = true;
 									_hole[i + 6] = true;
 								}
-								else if (_madeAttr.Contains(o) || _madeAttr.Contains(oY__N) || _madeAttr.Contains(oY_Y))
+								else if (_madeAttr.Contains(o) || _madeAttr.Contains(above) || _madeAttr.Contains(below))
 								{
 									AddMadeAttr(o);
-									AddMadeAttr(oY__N);
-									AddMadeAttr(oY_Y);
+									AddMadeAttr(above);
+									AddMadeAttr(below);
 
 									_hole[i] = true;
 									_hole[i - 6] = true;
@@ -1138,9 +1138,9 @@ public class GameMgr : MonoBehaviour
 
 				if (_ma.Count == 6)
 				{
-					int x = _ma[_ma.Count - 1] - _ma[0];
+					int span = _ma[_ma.Count - 1] - _ma[0];
 
-					if (x == 5 || x == 30)
+					if (span == 5 || span == 30)
 					{
 						DataMgr.instance.CheckQuestComplete(QUEST_TYPE.MAKE_ONE_LINE, new IVal(1));
 						this.user.Add1GameCount(ONEGAME_COUNT_TYPE.ONE_LINE);
@@ -1162,9 +1162,9 @@ public class GameMgr : MonoBehaviour
 
 				if (_ma.Count == 7)
 				{
-					int x = _ma[_ma.Count - 1] - _ma[0];
+					int span = _ma[_ma.Count - 1] - _ma[0];
 
-					if (x == 21)
+					if (span == 21)
 					{
 						if (_ma[3] - _ma[0] == 3)
 						{
@@ -1177,7 +1177,7 @@ public class GameMgr : MonoBehaviour
 							this.user.Add1GameCount(ONEGAME_COUNT_TYPE.NIEUN);
 						}
 					}
-					else if (x == 14)
+					else if (span == 14)
 					{
 						if (_ma[2] - _ma[0] == 2 && _ma[3] - _ma[0] == 6 && _ma[4] - _ma[0] == 12)
 						{
@@ -1202,9 +1202,9 @@ public class GameMgr : MonoBehaviour
 
 				if (_ma.Count == 9)
 				{
-					int x = _ma[_ma.Count - 1] - _ma[0];
+					int span = _ma[_ma.Count - 1] - _ma[0];
 
-					if (x == 24)
+					if (span == 24)
 					{
 						if (_ma[2] - _ma[0] == 10 && _ma[6] - _ma[0] == 14)
 						{
@@ -1241,17 +1241,17 @@ public class GameMgr : MonoBehaviour
 
 					if (_ma.Count == 13)
 					{
-						int x = _ma[_ma.Count - 1] - _ma[0];
+						int span = _ma[_ma.Count - 1] - _ma[0];
 
-						if (x == 24)
+						if (span == 24)
 						{
 							if (_ma[4] - _ma[0] == 4 && _ma[2] - _ma[0] == 2 && _ma[6] - _ma[0] == 12 && _ma[8] - _ma[0] == 24 && _ma[10] - _ma[0] == 26)
 							{
-								string line = this._madeAttr[0].tag;
+								string attrNum = this._madeAttr[0].tag;
 
-								line = line.Replace("Attr_", string.Empty);
+								attrNum = attrNum.Replace("Attr_", string.Empty);
 
-								switch (Convert.ToInt32(line))
+								switch (Convert.ToInt32(attrNum))
 								{
 									case 1:
 										DataMgr.instance.CheckQuestComplete(QUEST_TYPE.MAKE_DIGEUK_ATTR_1, new IVal(1));
