@@ -707,7 +707,7 @@ public class GameMgr : MonoBehaviour
 		this.isReview = PlayerPrefs.GetInt("isReview");
 
 		this.isRandomYearOK = true;
-		this.SetBestRecored();
+		this.SetBestRecord();
 		this.SetNoAds();
 		InAppPurchaser.instance.InitializePurchasing();
 
@@ -981,11 +981,11 @@ public class GameMgr : MonoBehaviour
 		}
 	}
 
-	private void SetAttr(int i, SInt r, int isBox = 0)
+	private void SetAttr(int i, SInt attrNum, int isBox = 0)
 	{
 		sb.Length = 0;
 		sb.Append("Attr_");
-		sb.Append(r.Get());
+		sb.Append(attrNum.Get());
 
 		Vector3 pos = this._blocks[i].transform.position;
 		GameObject o = GetAttr(sb.ToString(), pos);
@@ -1570,10 +1570,10 @@ public class GameMgr : MonoBehaviour
 
 			Color c = t.color;
 
-			for (float o = 0; o < 1; o += 0.1f)
+			for (float alpha = 0; alpha < 1; alpha += 0.1f)
 			{
 				c = t.color;
-				c.a = o;
+				c.a = alpha;
 				t.color = c;
 				yield return null;
 			}
@@ -1587,10 +1587,10 @@ public class GameMgr : MonoBehaviour
 		Text t = obj.GetComponent<Text>();
 		Color c = t.color;
 
-		for (float o = t.color.a; o >= 0; o -= 0.1f)
+		for (float alpha = t.color.a; alpha >= 0; alpha -= 0.1f)
 		{
 			c = t.color;
-			c.a = o;
+			c.a = alpha;
 			t.color = c;
 			yield return null;
 		}
@@ -1656,14 +1656,14 @@ public class GameMgr : MonoBehaviour
 		}
 	}
 
-	private void MoveAttr(GameObject img, GameObject target, float t, bool isLinear)
+	private void MoveAttr(GameObject img, GameObject target, float t, bool isDrop)
 	{
 		Hashtable ht = new Hashtable();
 
 		ht.Add("position", target.transform);
 		ht.Add("time", t);
 
-		if (isLinear)
+		if (isDrop)
 		{
 			if (isFirstDrop)
 			{
@@ -1687,7 +1687,7 @@ public class GameMgr : MonoBehaviour
 		img.name = this.sb.ToString();
 		this._imgs[Convert.ToInt32(target.tag)] = img;
 
-		if (!isLinear)
+		if (!isDrop)
 		{
 			this.isMoveAttr = true;
 			SoundMgr.instance.PlaySound(SoundMgr.instance.s_move);
@@ -1737,20 +1737,20 @@ public class GameMgr : MonoBehaviour
 	private void ObtainAttr(string tag)
 	{
 		tag = tag.Replace("Attr_", string.Empty);
-		int i = Convert.ToInt32(tag);
+		int attrNum = Convert.ToInt32(tag);
 
 		SInt obtain = null;
-		int oVal = 0;
+		int count = 0;
 		Text oText = null;
 
-			obtain = this._obtain[i - 1];
-			oText = this._obtainText[i - 1];
+			obtain = this._obtain[attrNum - 1];
+			oText = this._obtainText[attrNum - 1];
 
-		oVal = obtain.Get();
-		oVal++;
+		count = obtain.Get();
+		count++;
 
-		oText.text = oVal.ToString();
-		obtain.Set(oVal);
+		oText.text = count.ToString();
+		obtain.Set(count);
 
 		this.totalObtainCount++;
 		this.totalObtainText.text =string.Format(DataMgr.instance.GetLocalText("totalObtain"), totalObtainCount.ToString());
@@ -1950,7 +1950,7 @@ public class GameMgr : MonoBehaviour
 
 	private bool CheckAddPointForPet()
 	{
-		bool isCheck = false;
+		bool hasPoint = false;
 
 		for (int i = 0; i < DataMgr.instance._petData.Count; i++)
 		{
@@ -1990,7 +1990,7 @@ public class GameMgr : MonoBehaviour
 						GameObject target = this._petDict[this.sb.ToString()];
 						Vector3 pos = target.transform.position;
 
-						isCheck = true;
+						hasPoint = true;
 
 						this._attrSub.Clear();
 						this._attrSub.Add("Attr_1");
@@ -2019,7 +2019,7 @@ public class GameMgr : MonoBehaviour
 			}
 		}
 
-		return isCheck;
+		return hasPoint;
 	}
 
 	public void AddPointEndForBoost(int waitWormCount = 0)
@@ -2204,19 +2204,19 @@ public class GameMgr : MonoBehaviour
 						}
 						else if (curr == touch + 5 || curr == touch + 7)
 						{
-							bool isExpetion = false;
+							bool isException = false;
 
 							if (touch % 6 == 5)
 							{
-								isExpetion = true;
+								isException = true;
 							}
 
 							if (touch % 6 == 0 && curr == touch + 5)
 							{
-								isExpetion = true;
+								isException = true;
 							}
 
-							if (!isExpetion)
+							if (!isException)
 							{
 								curr = touch + 6;
 
@@ -3358,7 +3358,7 @@ public class GameMgr : MonoBehaviour
 			{
 				if (this._obtain[0].Get() + _obtain[1].Get() + _obtain[2].Get() + _obtain[3].Get() + _obtain[4].Get() == 36 && this._obtain[0].Get() >= 18)
 				{
-					int feedCount = 0;
+					int alivePetCount = 0;
 					int petCount = 0;
 					List<PetInfo> _pets = DataMgr.instance._petData;
 
@@ -3371,12 +3371,12 @@ public class GameMgr : MonoBehaviour
 
 							if(feed > -5)
 							{
-								feedCount++;
+								alivePetCount++;
 							}
 						}
 					}
 
-					if (feedCount == 0 && petCount > 0)
+					if (alivePetCount == 0 && petCount > 0)
 					{
 						this.ginsengId = id;
 						hasGinseng = true;
@@ -3466,13 +3466,13 @@ public class GameMgr : MonoBehaviour
 			{
 				if (DataMgr.instance.user.Get1GameCount(ONEGAME_COUNT_TYPE.ATTR_3_COMBO_COUNT) >= 8 && DataMgr.instance.user.Get1GameCount(ONEGAME_COUNT_TYPE.SKULL) >= 1)
 				{
-					bool isAllDead = false;
+					bool hasHungryPet = false;
 					List<PetInfo> _pets = DataMgr.instance._petData;
 					int petCount = 0;
 
 					for (int i = 0; i < _pets.Count; i++)
 					{
-						if (isAllDead)
+						if (hasHungryPet)
 						{
 							continue;
 						}
@@ -3484,12 +3484,12 @@ public class GameMgr : MonoBehaviour
 
 							if (feed <= 0)
 							{
-								isAllDead = true;
+								hasHungryPet = true;
 							}
 						}
 					}
 
-					if (!isAllDead && petCount > 0)
+					if (!hasHungryPet && petCount > 0)
 					{
 						this.ginsengId = id;
 						hasGinseng = true;
@@ -3537,7 +3537,7 @@ public class GameMgr : MonoBehaviour
 			List<GinsengInfo> _getList = new List<GinsengInfo>();
 
 			int maxVal = 0;
-			int isOneYearGet = -1;
+			int oneYearOnlyYear = -1;
 
 			for (int i = 0; i < DataMgr.instance._ginsengData.Count; i++)
 			{
@@ -3551,7 +3551,7 @@ public class GameMgr : MonoBehaviour
 					if (_info.yearMin == obtainYear)
 					{
 						isYearOk = true;
-						isOneYearGet = obtainYear;
+						oneYearOnlyYear = obtainYear;
 					}
 				}
 				else
@@ -3565,25 +3565,25 @@ public class GameMgr : MonoBehaviour
 				if (isYearOk && _info.a1 <= this._obtain[0].Get() && _info.a2 <= this._obtain[1].Get() && _info.a3 <= this._obtain[2].Get() && _info.a4 <= this._obtain[3].Get() && _info.a5 <= this._obtain[4].Get())
 				{
 					// 건설 중인 하우스, 아이콘은 제외
-					bool isItemAvailable = true;
-					bool isConstruct = false;
+					bool noBuildingRequired = true;
+					bool isRequiredBuilt = false;
 
 					if (_info.item > 0)
 					{
-						isItemAvailable = false;
+						noBuildingRequired = false;
 
 						if (DataMgr.instance.user.IsHaveItem(_info.item))
 						{
 							if (this.user.GetConstructionItem().Get() != _info.item || itemConstructTime == 0)
 							{
-								isConstruct = true;
+								isRequiredBuilt = true;
 							}
 						}
 					}
 
 					if (_info.house > 0)
 					{
-						isItemAvailable = false;
+						noBuildingRequired = false;
 
 						if (DataMgr.instance.user.IsHaveHouse(_info.house))
 						{
@@ -3591,13 +3591,13 @@ public class GameMgr : MonoBehaviour
 							{
 								if (houseConstructIcon == null)
 								{
-									isConstruct = true;
+									isRequiredBuilt = true;
 								}
 							}
 						}
 					}
 
-					if (isItemAvailable || isConstruct)
+					if (noBuildingRequired || isRequiredBuilt)
 					{
 						_getList.Add(_info);
 
@@ -3642,11 +3642,11 @@ public class GameMgr : MonoBehaviour
 			{
 				GinsengInfo _info = _getList[i];
 
-				if (isOneYearGet >= 0)
+				if (oneYearOnlyYear >= 0)
 				{
 					if (_info.oy == 1)
 					{
-						if (_info.yearMin == isOneYearGet)
+						if (_info.yearMin == oneYearOnlyYear)
 						{
 							_findList.Add(_info);
 
@@ -3671,7 +3671,7 @@ public class GameMgr : MonoBehaviour
 				}
 			}
 
-			if (obtainYear >= 7 && isOneYearGet == -1)
+			if (obtainYear >= 7 && oneYearOnlyYear == -1)
 			{
 				if (_findList.Count < 9)
 				{
@@ -3682,25 +3682,25 @@ public class GameMgr : MonoBehaviour
 						GinsengInfo ginInfo = DataMgr.instance._ginsengData.Find(x => x.id == lowID);
 						if (ginInfo != null)
 						{
-							bool isItemAvailable = true;
-							bool isConstruct = false;
+							bool noBuildingRequired = true;
+							bool isRequiredBuilt = false;
 
 							if (ginInfo.item > 0)
 							{
-								isItemAvailable = false;
+								noBuildingRequired = false;
 
 								if (DataMgr.instance.user.IsHaveItem(ginInfo.item))
 								{
 									if (this.user.GetConstructionItem().Get() != ginInfo.item || itemConstructTime == 0)
 									{
-										isConstruct = true;
+										isRequiredBuilt = true;
 									}
 								}
 							}
 
 							if (ginInfo.house > 0)
 							{
-								isItemAvailable = false;
+								noBuildingRequired = false;
 
 								if (DataMgr.instance.user.IsHaveHouse(ginInfo.house))
 								{
@@ -3708,13 +3708,13 @@ public class GameMgr : MonoBehaviour
 									{
 										if (houseConstructIcon == null)
 										{
-											isConstruct = true;
+											isRequiredBuilt = true;
 										}
 									}
 								}
 							}
 
-							if (isItemAvailable || isConstruct)
+							if (noBuildingRequired || isRequiredBuilt)
 							{
 								_findList.Add(ginInfo);
 							}
@@ -3799,15 +3799,15 @@ public class GameMgr : MonoBehaviour
 		this.user.SetHighAttr(this._obtain);
 		DataMgr.instance.CheckQuestComplete(QUEST_TYPE.OBTAIN_ATTR);
 
-		int maxComboCount = this.year.Get();
+		int obtainYear = this.year.Get();
 
 		this.user.AddGinseng(this.ginsengId);
-		this.user.SetCollectionInfo(this.ginsengId, maxComboCount, this.obtainMoney);
+		this.user.SetCollectionInfo(this.ginsengId, obtainYear, this.obtainMoney);
 
 
-		if (maxComboCount > this.bestYearRecord.Get())
+		if (obtainYear > this.bestYearRecord.Get())
 		{
-			this.bestYearRecord.Set(maxComboCount);
+			this.bestYearRecord.Set(obtainYear);
 		}
 
 		if (this.obtainMoney.BiggerThan(this.bestRewardRecord))
@@ -3822,12 +3822,12 @@ public class GameMgr : MonoBehaviour
 
 		this.sb.Length = 0;
 		this.sb.Append("play_year ");
-		this.sb.Append(maxComboCount);
+		this.sb.Append(obtainYear);
 
 		AdbrixMgr.instance.Adbrix_firstTimeExperience(this.sb.ToString());
 		AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 
-		PlatformMgr.instance.ReportScore(1, this.user.AddSumYear(maxComboCount));
+		PlatformMgr.instance.ReportScore(1, this.user.AddSumYear(obtainYear));
 	}
 
 	#endregion
@@ -4060,11 +4060,11 @@ public class GameMgr : MonoBehaviour
 		
 		this.isSuperAutoFeed = this.user.isSuperAutoFeed();
 
-		int hasItemConstruct = this.user.GetConstructionItem().Get();
+		int constructionItemId = this.user.GetConstructionItem().Get();
 
-		if (hasItemConstruct > 0)
+		if (constructionItemId > 0)
 		{
-			ItemInfo iteminfo = DataMgr.instance._itemData.Find(x => x.id == hasItemConstruct);
+			ItemInfo iteminfo = DataMgr.instance._itemData.Find(x => x.id == constructionItemId);
 			this.itemConstructTime = iteminfo.time.Get() * 60 + DataMgr.instance.user.GetItemConstructTime();
 
 			if (this.itemConstructTime < 0)
@@ -4435,7 +4435,7 @@ public class GameMgr : MonoBehaviour
 				}
 				else if (feed > 0)
 				{
-					bool old = c.isHungry;
+					bool wasHungry = c.isHungry;
 
 					c.SetHungry(false);
 					c.SetDie(false);
@@ -4448,7 +4448,7 @@ public class GameMgr : MonoBehaviour
 						}
 					}
 
-					if (old)
+					if (wasHungry)
 					{
 						RemoveHungryIcon(_listInfo[i].id);
 					}
@@ -4607,9 +4607,9 @@ public class GameMgr : MonoBehaviour
 		for (int i = 0; i < 36; i++)
 		{
 			GameObject oImg = _imgs[i];
-			string tag = oImg.tag[oImg.tag.Length - 1].ToString();
+			string attrNum = oImg.tag[oImg.tag.Length - 1].ToString();
 
-			SInt n = new SInt(Convert.ToInt32(tag));
+			SInt n = new SInt(Convert.ToInt32(attrNum));
 			_puzzle.Add(n);
 
 			if (oImg.GetComponent<AttrCtrl>().box != null)
@@ -4633,7 +4633,7 @@ public class GameMgr : MonoBehaviour
 	}
 	#endregion
 
-	#region MenTalk
+	#region ManTalk
 
 	private IEnumerator ShowManTalk()
 	{
@@ -4850,7 +4850,7 @@ public class GameMgr : MonoBehaviour
 
 	public void GetMaterial(Vector3 pos)
 	{
-		bool isFirstCheck = false;
+		bool isBuildMaterial = false;
 
 		this.sb.Length = 0;
 
@@ -4872,37 +4872,37 @@ public class GameMgr : MonoBehaviour
 			else if (rand < 950)
 			{
 				this.sb.Append("mat_wood");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.WOOD;
 			}
 			else if (rand < 1850)
 			{
 				this.sb.Append("mat_stone");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.STONE;
 			}
 			else if (rand < 1880)
 			{
 				this.sb.Append("mat_metal");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.METAL;
 			}
 			else if (rand < 1910)
 			{
 				this.sb.Append("mat_fabric");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.FABRIC;
 			}
 			else if (rand < 1911)
 			{
 				this.sb.Append("mat_brick");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.BRICK;
 			}
 			else if (rand < 1912)
 			{
 				this.sb.Append("mat_bolt");
-				isFirstCheck = true;
+				isBuildMaterial = true;
 				type = MATERIAL_TYPE.BOLT;
 			}
 			else
@@ -4971,7 +4971,7 @@ public class GameMgr : MonoBehaviour
 					break;
 			}
 
-			if (isFirstCheck)
+			if (isBuildMaterial)
 			{
 				this.user.Add1GameCount(ONEGAME_COUNT_TYPE.MATERIAL);
 			}
@@ -5052,7 +5052,7 @@ public class GameMgr : MonoBehaviour
 			{
 				StringBuilder sb = new StringBuilder();
 
-				List<int> _castList = new List<int>();
+				List<int> _cardTypes = new List<int>();
 
 				int attrNoCount = 0;
 
@@ -5070,35 +5070,35 @@ public class GameMgr : MonoBehaviour
 					{
 						if (!this._isNoAttr[k])
 						{
-							_castList.Add(4 + k);
+							_cardTypes.Add(4 + k);
 						}
 					}
 				}
 
 				for (int k = 0; k < attrNoCount + 1; k++)
 				{
-					_castList.Add(1);
-					_castList.Add(2);
-					_castList.Add(3);
-					_castList.Add(9);
+					_cardTypes.Add(1);
+					_cardTypes.Add(2);
+					_cardTypes.Add(3);
+					_cardTypes.Add(9);
 				}
 
-				int rand = UnityEngine.Random.Range(0, _castList.Count);
+				int rand = UnityEngine.Random.Range(0, _cardTypes.Count);
 
-				int o = _castList[rand];
+				int cardType = _cardTypes[rand];
 
 				if (isTuto)
 				{
-					o = 3;
+					cardType = 3;
 				}
 
-				this._card[i].Set(o);
+				this._card[i].Set(cardType);
 
 				bool isLifeHide = false;
 
 				StringBuilder sbT = new StringBuilder();
 
-				switch ((CARD_TYPE)o)
+				switch ((CARD_TYPE)cardType)
 				{
 					case CARD_TYPE.MANSOUR:
 						this._cardLife[i].Set(0);
@@ -5130,14 +5130,14 @@ public class GameMgr : MonoBehaviour
 					case CARD_TYPE.NO_ATTR_3:
 					case CARD_TYPE.NO_ATTR_4:
 					case CARD_TYPE.NO_ATTR_5:
-						_isNoAttr[(int)o - 4] = true;
+						_isNoAttr[(int)cardType - 4] = true;
 						this._cardLife[i].Set(5);
 						sbT.Append("item_nomark");
 						break;
 				}
 
 				sb.Append("c_");
-				sb.Append(((CARD_TYPE)o).ToString().ToLower());
+				sb.Append(((CARD_TYPE)cardType).ToString().ToLower());
 
 				GameObject go = GetObj(sb.ToString(), pos, this.imgs);
 
@@ -5244,8 +5244,8 @@ public class GameMgr : MonoBehaviour
 				this._card[i].Set(0);
 			}
 
-			GameObject _cardPos = this._cardPos[i + 1];
-			Vector3 pos  = _cardPos.transform.position;
+			GameObject slotPos = this._cardPos[i + 1];
+			Vector3 pos  = slotPos.transform.position;
 
 			switch (type)
 			{
@@ -5269,7 +5269,7 @@ public class GameMgr : MonoBehaviour
 				sb.Append(type.ToString().ToLower());
 				GameObject go = GetObj(sb.ToString(), pos, this.imgs);
 				go.transform.localScale = new Vector3(0.15f, 0.15f, 1);
-				go.transform.SetParent(_cardPos.transform);
+				go.transform.SetParent(slotPos.transform);
 				this._cardObj[i] = go;
 				SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
 				sr.sortingOrder = 11;
@@ -5278,8 +5278,8 @@ public class GameMgr : MonoBehaviour
 
 		if (this.superWormTurn.Get() > 0)
 		{
-			GameObject _cardPos = this._cardPos[5];
-			Vector3 pos  = _cardPos.transform.position;
+			GameObject slotPos = this._cardPos[5];
+			Vector3 pos  = slotPos.transform.position;
 			
 			sb.Length = 0;
 			sb.Append("c_");
@@ -5287,7 +5287,7 @@ public class GameMgr : MonoBehaviour
 			GameObject go = GetObj(sb.ToString(), pos, this.imgs);
 			go.GetComponent<SpriteRenderer>().color = new Color32(0, 255, 1, 255);
 			go.transform.localScale = new Vector3(0.15f, 0.15f, 1);
-			go.transform.SetParent(_cardPos.transform);
+			go.transform.SetParent(slotPos.transform);
 			this.superWormCard = go;
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
 			sr.sortingOrder = 11;
@@ -5505,15 +5505,15 @@ public class GameMgr : MonoBehaviour
 		this.tutorialPanel.GetComponent<tutorialCtrl>().ShowAskHint(info, idx);
 	}
 
-	public void ShowGetMaterial(int t)
+	public void ShowGetMaterial(int materialType)
 	{
-		if (t == (int)MATERIAL_TYPE.REVIVE || t == (int)MATERIAL_TYPE.USEDEARTH || t == (int)MATERIAL_TYPE.TELEPORT || t == (int)MATERIAL_TYPE.SAVE)
+		if (materialType == (int)MATERIAL_TYPE.REVIVE || materialType == (int)MATERIAL_TYPE.USEDEARTH || materialType == (int)MATERIAL_TYPE.TELEPORT || materialType == (int)MATERIAL_TYPE.SAVE)
 		{
-			instance.OpenComposePanel((MATERIAL_TYPE)t);
+			instance.OpenComposePanel((MATERIAL_TYPE)materialType);
 			return;
 		}
 
-		this.rewardMaterial = (MATERIAL_TYPE)t;
+		this.rewardMaterial = (MATERIAL_TYPE)materialType;
 		this.ShowAdBanner(BANNER_TYPE.MATERIAL_SELECT, this.rewardMaterial);
 	}
 
@@ -5698,10 +5698,10 @@ public class GameMgr : MonoBehaviour
 
 	public void HideSuperWormBtn()
 	{
-		this.StartCoroutine(this.HideSuperWormBtn2());
+		this.StartCoroutine(this.DelayAndHideSuperWormBtn());
 	}
 
-	private IEnumerator HideSuperWormBtn2()
+	private IEnumerator DelayAndHideSuperWormBtn()
 	{
 		yield return new WaitForSeconds(10);
 		Hashtable ht = new Hashtable();
@@ -6150,10 +6150,10 @@ public class GameMgr : MonoBehaviour
 		{
 			if (isContinue)
 			{
-				int mTypeM = 0;
-				int mTypeF = 0;
-				int mTypeB = 0;
-				int mTypeT = 0;
+				int metalCount = 0;
+				int fabricCount = 0;
+				int brickCount = 0;
+				int boltCount = 0;
 
 				if (this.tutorialPanel.GetComponent<tutorialCtrl>()._mTypes == null)
 				{
@@ -6171,43 +6171,43 @@ public class GameMgr : MonoBehaviour
 					if (r < 45)
 					{
 						_mTypes.Add(MATERIAL_TYPE.METAL);
-						mTypeM++;
+						metalCount++;
 					}
 					else if (r < 80)
 					{
 						_mTypes.Add(MATERIAL_TYPE.FABRIC);
-						mTypeF++;
+						fabricCount++;
 					}
 					else if (r < 90)
 					{
 						_mTypes.Add(MATERIAL_TYPE.BRICK);
-						mTypeB++;
+						brickCount++;
 					}
 					else if (r < 100)
 					{
 						_mTypes.Add(MATERIAL_TYPE.BOLT);
-						mTypeT++;
+						boltCount++;
 					}
 				}
 
-				if (mTypeM > 0)
+				if (metalCount > 0)
 				{
-					this.user.AddMaterialCount(MATERIAL_TYPE.METAL, mTypeM);
+					this.user.AddMaterialCount(MATERIAL_TYPE.METAL, metalCount);
 				}
 				
-				if (mTypeF > 0)
+				if (fabricCount > 0)
 				{
-					this.user.AddMaterialCount(MATERIAL_TYPE.FABRIC, mTypeF);
+					this.user.AddMaterialCount(MATERIAL_TYPE.FABRIC, fabricCount);
 				}
 				
-				if (mTypeB > 0)
+				if (brickCount > 0)
 				{
-					this.user.AddMaterialCount(MATERIAL_TYPE.BRICK, mTypeB);
+					this.user.AddMaterialCount(MATERIAL_TYPE.BRICK, brickCount);
 				}
 				
-				if (mTypeT > 0)
+				if (boltCount > 0)
 				{
-					this.user.AddMaterialCount(MATERIAL_TYPE.BOLT, mTypeT);
+					this.user.AddMaterialCount(MATERIAL_TYPE.BOLT, boltCount);
 				}
 
 				this.ShowAdBanner(BANNER_TYPE.RANDOM_BOX_HIGH_CONTINUE);
@@ -6449,10 +6449,10 @@ public class GameMgr : MonoBehaviour
 	}
 	#region Best Record
 
-	private void SetBestRecored()
+	private void SetBestRecord()
 	{
 		this.bestYearRecord = new SInt(0);
-		int isTotalOn = 0;
+		int maxBestYear = 0;
 		this.bestRewardRecord = new IVal(0);
 
 		for (int i = 0; i < DataMgr.instance.user._collection.Count; i++)
@@ -6460,9 +6460,9 @@ public class GameMgr : MonoBehaviour
 			CollectionInfo _info = DataMgr.instance.user._collection[i];
 			int _year = _info.bestYear.Get();
 
-			if (_year > isTotalOn)
+			if (_year > maxBestYear)
 			{
-				isTotalOn = _year;
+				maxBestYear = _year;
 			}
 
 			if (_info.bestReward.BiggerThan(this.bestRewardRecord))
@@ -6471,7 +6471,7 @@ public class GameMgr : MonoBehaviour
 			}
 		}
 
-		this.bestYearRecord.Set(isTotalOn);
+		this.bestYearRecord.Set(maxBestYear);
 	}
 	#endregion
 
