@@ -2453,17 +2453,17 @@ public class GameMgr : MonoBehaviour
 					this.user.SetAdMaterialCount(this.adMaterialCount);
 					this.ShowTutorial(100);
 
-					int texCount = PlayerPrefs.GetInt(_sb.ToString());
-					texCount++;
-					PlayerPrefs.SetInt(_sb.ToString(), texCount);
-					if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15 || texCount == 20 || texCount == 25)
+					int savedCount = PlayerPrefs.GetInt(_sb.ToString());
+					savedCount++;
+					PlayerPrefs.SetInt(_sb.ToString(), savedCount);
+					if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15 || savedCount == 20 || savedCount == 25)
 					{
 						_sb.Append(" ");
-						_sb.Append(texCount.ToString());
+						_sb.Append(savedCount.ToString());
 
 						AdbrixMgr.instance.Adbrix_retention(_sb.ToString());
 					}
-					else if (texCount == 30)
+					else if (savedCount == 30)
 					{
 						_sb.Append(" 30over");
 						
@@ -4910,9 +4910,9 @@ public class GameMgr : MonoBehaviour
 				this.sb.Append("mat_gold");
 			}
 
-			int texCount = PlayerPrefs.GetInt(this.sb.ToString());
-			texCount++;
-			PlayerPrefs.SetInt(this.sb.ToString(), texCount);
+			int savedCount = PlayerPrefs.GetInt(this.sb.ToString());
+			savedCount++;
+			PlayerPrefs.SetInt(this.sb.ToString(), savedCount);
 
 			this.StartCoroutine(GetObj(sb.ToString(), pos, this.imgs).GetComponent<MatCtrl>().DelayAndFly());
 
@@ -4921,14 +4921,14 @@ public class GameMgr : MonoBehaviour
 				case MATERIAL_TYPE.WOOD:
 				case MATERIAL_TYPE.STONE:
 				case MATERIAL_TYPE.METAL:
-					if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15 || texCount == 20 || texCount == 25 || texCount == 30 || texCount == 50 || texCount == 100 || texCount == 150 || texCount == 200 || texCount == 250 || texCount == 300 || texCount == 500 || texCount == 600 || texCount == 700 || texCount == 800 || texCount == 1000 || texCount == 1100 || texCount == 1200 || texCount == 1300 || texCount == 10000 || texCount == 15000 || texCount == 20000)
+					if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15 || savedCount == 20 || savedCount == 25 || savedCount == 30 || savedCount == 50 || savedCount == 100 || savedCount == 150 || savedCount == 200 || savedCount == 250 || savedCount == 300 || savedCount == 500 || savedCount == 600 || savedCount == 700 || savedCount == 800 || savedCount == 1000 || savedCount == 1100 || savedCount == 1200 || savedCount == 1300 || savedCount == 10000 || savedCount == 15000 || savedCount == 20000)
 					{
 						sb.Append(" ");
-						sb.Append(texCount.ToString());
+						sb.Append(savedCount.ToString());
 
 						AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 					}
-					else if (texCount == 1550000)
+					else if (savedCount == 1550000)
 					{
 						sb.Append(" 1550000over");
  
@@ -4939,14 +4939,14 @@ public class GameMgr : MonoBehaviour
 				case MATERIAL_TYPE.FABRIC:
 				case MATERIAL_TYPE.BRICK:
 				case MATERIAL_TYPE.BOLT:
-					if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15 || texCount == 20 || texCount == 25 || texCount == 30 || texCount == 50 || texCount == 100 || texCount == 300 || texCount == 600 || texCount == 1000 || texCount == 1500 || texCount == 2000 || texCount == 3000 || texCount == 4000 || texCount == 5000)
+					if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15 || savedCount == 20 || savedCount == 25 || savedCount == 30 || savedCount == 50 || savedCount == 100 || savedCount == 300 || savedCount == 600 || savedCount == 1000 || savedCount == 1500 || savedCount == 2000 || savedCount == 3000 || savedCount == 4000 || savedCount == 5000)
 					{
 						sb.Append(" ");
-						sb.Append(texCount.ToString());
+						sb.Append(savedCount.ToString());
  
 						AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 					}
-					else if (texCount == 40000)
+					else if (savedCount == 40000)
 					{
 						sb.Append(" 40000over");
  
@@ -4955,14 +4955,14 @@ public class GameMgr : MonoBehaviour
 					break;
 
 				case MATERIAL_TYPE.FOOD:
-					if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15 || texCount == 20 || texCount == 25)
+					if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15 || savedCount == 20 || savedCount == 25)
 					{
 						sb.Append(" ");
-						sb.Append(texCount.ToString());
+						sb.Append(savedCount.ToString());
  
 						AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 					}
-					else if (texCount == 30)
+					else if (savedCount == 30)
 					{
 						sb.Append(" 30over");
  
@@ -5009,21 +5009,21 @@ public class GameMgr : MonoBehaviour
 					break;
 			}
 
-			int texCount = PlayerPrefs.GetInt(this.sb.ToString());
-			texCount++;
-			PlayerPrefs.SetInt(this.sb.ToString(), texCount);
+			int savedCount = PlayerPrefs.GetInt(this.sb.ToString());
+			savedCount++;
+			PlayerPrefs.SetInt(this.sb.ToString(), savedCount);
 
 			this.StartCoroutine(GetObj(sb.ToString(), pos, this.imgs).GetComponent<TrashCtrl>().DelayAndFly());
 			this.user.Add1GameCount(ONEGAME_COUNT_TYPE.TRASH);
 
-			if( texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15)
+			if( savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15)
 			{
 				sb.Append(" ");
-				sb.Append(texCount.ToString());
+				sb.Append(savedCount.ToString());
  
 				AdbrixMgr.instance.Adbrix_retention(this.sb.ToString());
 			}
-			else if (texCount == 20)
+			else if (savedCount == 20)
 			{
 				sb.Append(" 20over");
  
@@ -5164,17 +5164,17 @@ public class GameMgr : MonoBehaviour
 					this.StartCoroutine(this.tutorialPanel.GetComponent<tutorialCtrl>().AfterGetRandomCard());
 				}
 
-				int texCount = PlayerPrefs.GetInt(sbT.ToString());
-				texCount++;
-				PlayerPrefs.SetInt(sbT.ToString(), texCount);
-				if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15)
+				int savedCount = PlayerPrefs.GetInt(sbT.ToString());
+				savedCount++;
+				PlayerPrefs.SetInt(sbT.ToString(), savedCount);
+				if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15)
 				{
 					sbT.Append(" ");
-					sbT.Append(texCount.ToString());
+					sbT.Append(savedCount.ToString());
 
 					AdbrixMgr.instance.Adbrix_retention(sbT.ToString());
 				}
-				else if (texCount == 20)
+				else if (savedCount == 20)
 				{
 					sbT.Append(" 20over");
 					
@@ -5186,17 +5186,17 @@ public class GameMgr : MonoBehaviour
 					sbT.Length = 0;
 					sbT.Append("buy_random item");
 
-					texCount = PlayerPrefs.GetInt(sbT.ToString());
-					texCount++;
-					PlayerPrefs.SetInt(sbT.ToString(), texCount);
-					if (texCount == 1 || texCount == 3 || texCount == 5 || texCount == 10 || texCount == 15)
+					savedCount = PlayerPrefs.GetInt(sbT.ToString());
+					savedCount++;
+					PlayerPrefs.SetInt(sbT.ToString(), savedCount);
+					if (savedCount == 1 || savedCount == 3 || savedCount == 5 || savedCount == 10 || savedCount == 15)
 					{
 						sbT.Append(" ");
-						sbT.Append(texCount.ToString());
+						sbT.Append(savedCount.ToString());
 
 						AdbrixMgr.instance.Adbrix_retention(sbT.ToString());
 					}
-					else if (texCount == 20)
+					else if (savedCount == 20)
 					{
 						sbT.Append(" 20over");
 						
@@ -6071,9 +6071,9 @@ public class GameMgr : MonoBehaviour
 					break;
 			}
 
-			int texCount = PlayerPrefs.GetInt(sb.ToString());
-			texCount += c;
-			PlayerPrefs.SetInt(sb.ToString(), texCount);
+			int savedCount = PlayerPrefs.GetInt(sb.ToString());
+			savedCount += c;
+			PlayerPrefs.SetInt(sb.ToString(), savedCount);
 			
 			if (type == 0)
 			{
@@ -6081,7 +6081,7 @@ public class GameMgr : MonoBehaviour
 				
 				for (int i = 0; i < _countList.Length; i++)
 				{
-					if (texCount >= _countList[i])
+					if (savedCount >= _countList[i])
 					{
 						sb.Append(" ");
 						sb.Append(_countList[i].ToString());
@@ -6095,7 +6095,7 @@ public class GameMgr : MonoBehaviour
 				
 				for (int i = 0; i < _countList.Length; i++)
 				{
-					if (texCount >= _countList[i])
+					if (savedCount >= _countList[i])
 					{
 						sb.Append(" ");
 						sb.Append(_countList[i].ToString());
@@ -6109,7 +6109,7 @@ public class GameMgr : MonoBehaviour
 				
 				for (int i = 0; i < _countList.Length; i++)
 				{
-					if (texCount >= _countList[i])
+					if (savedCount >= _countList[i])
 					{
 						sb.Append(" ");
 						sb.Append(_countList[i].ToString());
@@ -6123,7 +6123,7 @@ public class GameMgr : MonoBehaviour
 				
 				for (int i = 0; i < _countList.Length; i++)
 				{
-					if (texCount >= _countList[i])
+					if (savedCount >= _countList[i])
 					{
 						sb.Append(" ");
 						sb.Append(_countList[i].ToString());
@@ -6242,17 +6242,17 @@ public class GameMgr : MonoBehaviour
 
 			StringBuilder sb = new StringBuilder();
 			sb.Append("open_material_box_purple");
-			int texCount = PlayerPrefs.GetInt(sb.ToString());
-			texCount++;
-			PlayerPrefs.SetInt(sb.ToString(), texCount);
-			if (texCount == 100 || texCount == 300 || texCount == 500 |texCount == 1000 || texCount == 1500)
+			int savedCount = PlayerPrefs.GetInt(sb.ToString());
+			savedCount++;
+			PlayerPrefs.SetInt(sb.ToString(), savedCount);
+			if (savedCount == 100 || savedCount == 300 || savedCount == 500 |savedCount == 1000 || savedCount == 1500)
 			{
 				sb.Append(" ");
-				sb.Append(texCount.ToString());
+				sb.Append(savedCount.ToString());
  
 				AdbrixMgr.instance.Adbrix_retention(sb.ToString());
 			}
-			else if (texCount == 2000)
+			else if (savedCount == 2000)
 			{
 				sb.Append(" 2000over");
  
