@@ -274,7 +274,7 @@ public class GameMgr : MonoBehaviour
 		float baseHeight = 1024f / 576f;
 		float baseWidth = 1024f / 1024f;
 		float screenRatio = (float)Screen.width / Screen.height;
-		float baseRatio = (float)baseWidth / baseHeight;
+		float baseRatio = baseWidth / baseHeight;
 
 		// 횡이 더 작거나 같을 경우
 		if (baseRatio >= screenRatio)
@@ -335,7 +335,6 @@ public class GameMgr : MonoBehaviour
 			this._log.RemoveAt(0);
 		}
 
-		str.Length = 0;
 		str.Append("\n");
 		str.Append("========");
 
@@ -392,9 +391,7 @@ public class GameMgr : MonoBehaviour
 
 		this.SavePuzzle();
 
-		bool isAdAlreadyShow = false;
-
-		if (this.onTime > 180 && !isAdAlreadyShow && this.adInterstitialTime == 0 && DataMgr.instance.isAdOn && !this.isNoAds && this.tutorialStep >= 3)
+		if (this.onTime > 180 && this.adInterstitialTime == 0 && DataMgr.instance.isAdOn && !this.isNoAds && this.tutorialStep >= 3)
 		{
 			AdMgr.instance.ShowInterstitial();	
 		}
@@ -455,8 +452,8 @@ public class GameMgr : MonoBehaviour
 
 		this.autoFeedMin = this.user.GetAutoFeedMin();
 
-		this.isUseAdSuperWorm = this.user.GetDict("isUseAdSuperWorm").Get() == 0 ? false : true;
-		this.isUseGoldSuperWorm = this.user.GetDict("isUseGoldSuperWorm").Get() == 0 ? false : true;
+		this.isUseAdSuperWorm = this.user.GetDict("isUseAdSuperWorm").Get() != 0;
+		this.isUseGoldSuperWorm = this.user.GetDict("isUseGoldSuperWorm").Get() != 0;
 
 		this.superWormBtnTime = 60;
 
@@ -556,7 +553,7 @@ public class GameMgr : MonoBehaviour
 				pos += new Vector3(1.6f, 0, 0);
 			}
 
-			GameObject go = Instantiate(block, pos, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(block, pos, Quaternion.identity);
 			go.transform.SetParent(this.block.transform.parent);
 			go.name = "Block_" + i;
 			go.tag = i.ToString();
@@ -589,7 +586,7 @@ public class GameMgr : MonoBehaviour
 			for (int i = 0; i < 3; i++)
 			{
 				Vector3 v = new Vector3(2000, 0, 0);
-				GameObject o = GameMgr.instance.GetObj("p_ex_" + j, v, GameMgr.instance.particleParent);
+				GameObject o = this.GetObj("p_ex_" + j, v, this.particleParent);
 				o.transform.position = v;
 				o.GetComponent<ActiveCtrl>().DeActive(0);
 			}
@@ -772,12 +769,11 @@ public class GameMgr : MonoBehaviour
 
 	public GameObject GetObj(string tag, Vector3 pos, GameObject parent)
 	{
-		GameObject o = null;
-		o = this._objPool.Find(x => !x.activeSelf && x.CompareTag(tag));
+		GameObject o = this._objPool.Find(x => !x.activeSelf && x.CompareTag(tag));
 
 		if (o == null)
 		{
-			o = Instantiate(Resources.Load<GameObject>(tag), pos, Quaternion.identity) as GameObject;
+			o = Instantiate(Resources.Load<GameObject>(tag), pos, Quaternion.identity);
 			o.transform.SetParent(parent.transform);
 			o.tag = tag;
 			this._objPool.Add(o);
@@ -794,11 +790,10 @@ public class GameMgr : MonoBehaviour
 
 	public GameObject GetDiff(GameObject target)
 	{
-		GameObject o = null;
-		o = this._diffPool.Find(x => !x.activeSelf);
+		GameObject o = this._diffPool.Find(x => !x.activeSelf);
 		if (o == null)
 		{
-			o = Instantiate(moneyDiff, moneyDiff.transform.position, Quaternion.identity) as GameObject;
+			o = Instantiate(moneyDiff, moneyDiff.transform.position, Quaternion.identity);
 			o.transform.SetParent(target.transform.parent.transform);
 			RectTransform tr = o.GetComponent<RectTransform>();
 			tr.localScale = new Vector3(1, 1, 1);
@@ -820,12 +815,11 @@ public class GameMgr : MonoBehaviour
 
 	public GameObject GetAttr(string tag, Vector3 pos)
 	{
-		GameObject o = null;
-		o = this._attrPool.Find(x => x.CompareTag(tag) && !x.activeSelf);
+		GameObject o = this._attrPool.Find(x => x.CompareTag(tag) && !x.activeSelf);
 
 		if (o == null)
 		{
-			o = Instantiate(Resources.Load<GameObject>(tag), pos, Quaternion.identity) as GameObject;
+			o = Instantiate(Resources.Load<GameObject>(tag), pos, Quaternion.identity);
 			o.transform.SetParent(this.imgs.transform);
 			o.tag = tag;
 			this._attrPool.Add(o);
@@ -974,7 +968,7 @@ public class GameMgr : MonoBehaviour
 
 			if (UnityEngine.Random.Range(0, rand) == 0)
 			{
-				o.GetComponent<AttrCtrl>().box = GameMgr.instance.GetObj("box", o.transform.position, o);
+				o.GetComponent<AttrCtrl>().box = this.GetObj("box", o.transform.position, o);
 
 				this.StartCoroutine(o.GetComponentInChildren<BoxCtrl>().StartLight(0.5f));
 			}
@@ -1004,7 +998,7 @@ public class GameMgr : MonoBehaviour
 
 		if (isBox == 1)
 		{
-			o.GetComponent<AttrCtrl>().box = GameMgr.instance.GetObj("box", o.transform.position, o);
+			o.GetComponent<AttrCtrl>().box = this.GetObj("box", o.transform.position, o);
 			this.StartCoroutine(o.GetComponentInChildren<BoxCtrl>().StartLight(0));
 		}
 	}
@@ -1410,7 +1404,7 @@ public class GameMgr : MonoBehaviour
 		if (isParticleOn)
 		{
 			Vector3 v = this._madeAttr[i].transform.position;
-			GameObject o = GameMgr.instance.GetObj("p_ex_" + this._madeAttr[i].GetComponent<AttrCtrl>().attrType, v, GameMgr.instance.particleParent);
+			GameObject o = this.GetObj("p_ex_" + this._madeAttr[i].GetComponent<AttrCtrl>().attrType, v, this.particleParent);
 			o.transform.position = v;
 			o.GetComponent<ParticleSystem>().Play();
 			o.GetComponent<ActiveCtrl>().DeActive(1.5f);
@@ -1739,14 +1733,10 @@ public class GameMgr : MonoBehaviour
 		tag = tag.Replace("Attr_", string.Empty);
 		int attrNum = Convert.ToInt32(tag);
 
-		SInt obtain = null;
-		int count = 0;
-		Text oText = null;
+		SInt obtain = this._obtain[attrNum - 1];
+		int count = obtain.Get();
+		Text oText = this._obtainText[attrNum - 1];
 
-			obtain = this._obtain[attrNum - 1];
-			oText = this._obtainText[attrNum - 1];
-
-		count = obtain.Get();
 		count++;
 
 		oText.text = count.ToString();
@@ -2500,7 +2490,6 @@ public class GameMgr : MonoBehaviour
 						DataMgr.instance.user.SetDict("isUseAdSuperWorm", 1);
 
 						StringBuilder _sb2 = new StringBuilder();
-						_sb2.Length = 0;
 						_sb2.Append("ad_item_superworm");
 						int swCount = PlayerPrefs.GetInt(_sb2.ToString());
 						swCount++;
@@ -2521,7 +2510,6 @@ public class GameMgr : MonoBehaviour
 				case AD_TYPE.AUTO_FEED_VIDEO:
 					this.SetAutoFeed(BANNER_TYPE.AUTO_FEED_AD, false);
 					StringBuilder _sb3 = new StringBuilder();
-					_sb3.Length = 0;
 					_sb3.Append("ad_petautofood");
 					int autoCount = PlayerPrefs.GetInt(_sb3.ToString());
 					autoCount++;
@@ -2864,7 +2852,7 @@ public class GameMgr : MonoBehaviour
 
 		iTween.ScaleTo(this.comboBarText.gameObject, ht);
 
-		this.comboBarText.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
+		this.comboBarText.color = new Color32(255, 255, 255, 255);
 	}
 
 	private void comboTextScale2()
@@ -2876,13 +2864,12 @@ public class GameMgr : MonoBehaviour
 
 		iTween.ScaleTo(this.comboBarText.gameObject, ht);
 
-		this.comboBarText.GetComponent<Text>().color = new Color32(255, 248, 19, 255);
+		this.comboBarText.color = new Color32(255, 248, 19, 255);
 	}
 
 	private void AddComboCount()
 	{
 		int comboCount = this.comboCount.Get();
-		int max = this.comboMax.Get();	
 
 		comboCount++;
 		this.comboCount.Set(comboCount);
@@ -3135,21 +3122,21 @@ public class GameMgr : MonoBehaviour
 				this.tutorialStep++;
 				this.user.SetTutorialStep(this.tutorialStep);
 				this.isWaitShowStart = true;
-				instance.ShowTutorial(44);
+				this.ShowTutorial(44);
 			}
 			else if (this.tutorialStep == 11)
 			{
 				this.tutorialStep++;
 				this.user.SetTutorialStep(this.tutorialStep);
 				this.isWaitShowStart = true;
-				instance.ShowTutorial(48);
+				this.ShowTutorial(48);
 			}
 			else if (this.tutorialStep == 5)
 			{
 				this.tutorialStep++;
 				this.user.SetTutorialStep(this.tutorialStep);
 				this.isWaitShowStart = true;
-				instance.ShowTutorial(60);
+				this.ShowTutorial(60);
 			}
 		}
 	}
@@ -3211,12 +3198,11 @@ public class GameMgr : MonoBehaviour
 	
 	private GameObject GetCloud(Vector3 pos)
 	{
-		GameObject o = null;
-		o = this._cloudPool.Find(x => !x.activeSelf);
+		GameObject o = this._cloudPool.Find(x => !x.activeSelf);
 		
 		if (o == null)
 		{
-			o = Instantiate(Resources.Load<GameObject>("cloud1"), pos, Quaternion.identity) as GameObject;
+			o = Instantiate(Resources.Load<GameObject>("cloud1"), pos, Quaternion.identity);
 			o.transform.SetParent(this.cloudParent.transform);
 			this._cloudPool.Add(o);
 		}
@@ -4187,9 +4173,9 @@ public class GameMgr : MonoBehaviour
 			this.RefreshTimes();
 			this.onTime++;
 
-			if (this.isBottomPanelShow && instance.bottomPanelCtrl.type == (int)PANEL_TYPE.COLLECTION)
+			if (this.isBottomPanelShow && this.bottomPanelCtrl.type == (int)PANEL_TYPE.COLLECTION)
 			{
-				instance.bottomPanelCtrl.RefreshPlayTimeText();
+				this.bottomPanelCtrl.RefreshPlayTimeText();
 			}
 		}
 	}
@@ -4217,10 +4203,9 @@ public class GameMgr : MonoBehaviour
 
 		HouseInfo info = DataMgr.instance._houseData.Find(x => x.id == DataMgr.instance.user.GetHouseId());
 
-		sb.Length = 0;
 		sb.Append("h_");
 		sb.Append(info.img);
-		this.house = Instantiate(Resources.Load<GameObject>(sb.ToString()), this.houseParent.transform.position, Quaternion.identity) as GameObject;
+		this.house = Instantiate(Resources.Load<GameObject>(sb.ToString()), this.houseParent.transform.position, Quaternion.identity);
 		this.house.transform.SetParent(this.houseParent.transform);
 
 		if (this.houseConstructTime > 0 || DataMgr.instance.user.GetHouseConstructIcon() == 1)
@@ -4236,7 +4221,7 @@ public class GameMgr : MonoBehaviour
 
 	private void GetConstructionIcon(double time, Vector3 pos, string name, AD_TYPE type, GameObject target)
 	{
-		GameObject go = Instantiate(Resources.Load<GameObject>("Icon_constuction"), pos + new Vector3(0, 0.6f, 0), Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(Resources.Load<GameObject>("Icon_constuction"), pos + new Vector3(0, 0.6f, 0), Quaternion.identity);
 		go.transform.SetParent(this.constructionParent.transform);
 		go.transform.localScale = new Vector3(1, 1, 1);
 		go.name = name;
@@ -4528,7 +4513,7 @@ public class GameMgr : MonoBehaviour
 			Vector3 pos = target.transform.position;
 			pos += new Vector3(0, 1.5f, 0);
 			
-			GameObject go = Instantiate(Resources.Load<GameObject>("Icon_hungry"), pos, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(Resources.Load<GameObject>("Icon_hungry"), pos, Quaternion.identity);
 			go.transform.SetParent(this.constructionParent.transform);
 			go.tag = "Icon_hungry";
 			go.transform.localScale = new Vector3(1, 1, 1);
@@ -4577,7 +4562,7 @@ public class GameMgr : MonoBehaviour
 			pos = this.manPos.transform.position;
 		}
 		
-		this.man = Instantiate(Resources.Load<GameObject>("Man_1"), pos, Quaternion.identity) as GameObject;
+		this.man = Instantiate(Resources.Load<GameObject>("Man_1"), pos, Quaternion.identity);
 		this.man.name = "Man";
 		this.man.transform.SetParent(this.houseParent.transform);
 	}
@@ -5509,7 +5494,7 @@ public class GameMgr : MonoBehaviour
 	{
 		if (materialType == (int)MATERIAL_TYPE.REVIVE || materialType == (int)MATERIAL_TYPE.USEDEARTH || materialType == (int)MATERIAL_TYPE.TELEPORT || materialType == (int)MATERIAL_TYPE.SAVE)
 		{
-			instance.OpenComposePanel((MATERIAL_TYPE)materialType);
+			this.OpenComposePanel((MATERIAL_TYPE)materialType);
 			return;
 		}
 
@@ -5567,7 +5552,7 @@ public class GameMgr : MonoBehaviour
 
 		if (this.isMenuShow)
 		{
-			instance.notice_menu.SetActive(false);
+			this.notice_menu.SetActive(false);
 
 			if (showHouse)
 			{
@@ -5689,7 +5674,7 @@ public class GameMgr : MonoBehaviour
 		this.superWormBtn.GetComponent<RectTransform>().anchoredPosition = this.superWormBtnPos1.GetComponent<RectTransform>().anchoredPosition;
 
 		Hashtable ht = new Hashtable();
-		ht.Add("amount", new Vector3(0 - 4.61f, 0, 0));
+		ht.Add("amount", new Vector3(-4.61f, 0, 0));
 		ht.Add("time", 0.3f);
 		ht.Add("onComplete", "HideSuperWormBtn");
 		ht.Add("onCompleteTarget", this.gameObject);
@@ -5780,7 +5765,6 @@ public class GameMgr : MonoBehaviour
 			}
 		}
 
-		bool isAD = false;
 		switch (info.goodsType)
 		{
 			case GOODS_TYPE.MONEY:
@@ -5877,10 +5861,9 @@ public class GameMgr : MonoBehaviour
 
 		DataMgr.instance.SaveUserData();
 
-		if (!isAD && this.tutorialStep >= 3)
+		if (this.tutorialStep >= 3)
 		{
 			StringBuilder sb = new StringBuilder();
-			sb.Length = 0;
 			sb.Append("goods_");
 			sb.Append((int)info.goodsType);
 			this.ShowTutorial(101, string.Format(DataMgr.instance.GetLocalText("tuto_101"), string.Format(DataMgr.instance.GetLocalText(sb.ToString()), infoCount.ToString())));
@@ -6245,7 +6228,7 @@ public class GameMgr : MonoBehaviour
 			int savedCount = PlayerPrefs.GetInt(sb.ToString());
 			savedCount++;
 			PlayerPrefs.SetInt(sb.ToString(), savedCount);
-			if (savedCount == 100 || savedCount == 300 || savedCount == 500 |savedCount == 1000 || savedCount == 1500)
+			if (savedCount == 100 || savedCount == 300 || savedCount == 500 || savedCount == 1000 || savedCount == 1500)
 			{
 				sb.Append(" ");
 				sb.Append(savedCount.ToString());
@@ -6505,7 +6488,7 @@ public class GameMgr : MonoBehaviour
 		for (int i = 0; i < 3; i++)
 		{
 			Vector3 pos = new Vector3(this.fireworkParent.transform.position.x + UnityEngine.Random.Range(-1f, 1f), this.fireworkParent.transform.position.y, this.fireworkParent.transform.position.z);
-			GameObject flyParticle = GameMgr.instance.GetObj("p_confetti", pos, this.fireworkParent); 
+			GameObject flyParticle = this.GetObj("p_confetti", pos, this.fireworkParent); 
 
 			flyParticle.GetComponentInChildren<ParticleSystem>().Play();
 			flyParticle.GetComponent<ActiveCtrl>().DeActive(3);
@@ -6524,7 +6507,7 @@ public class GameMgr : MonoBehaviour
 			str.Append("p_firework_");
 			str.Append(i);
 			
-			GameObject flyParticle = GameMgr.instance.GetObj(str.ToString(), this.fireworkParent.transform.position, this.fireworkParent); 
+			GameObject flyParticle = this.GetObj(str.ToString(), this.fireworkParent.transform.position, this.fireworkParent); 
 			flyParticle.GetComponentInChildren<ParticleSystem>().Play();
 			flyParticle.GetComponent<ActiveCtrl>().DeActive(1.5f);
 			
