@@ -11,7 +11,7 @@ public class GameMgr : MonoBehaviour
 	public static GameMgr instance = null;
 	public const int GEMSIZE = 6;
 
-	public GameObject[] _imgs = new GameObject[36];
+	public GameObject[] _imgs = new GameObject[GEMSIZE * GEMSIZE];
 
 	private bool isTouchAllow = true;
 
@@ -542,9 +542,9 @@ public class GameMgr : MonoBehaviour
 
 		Vector3 pos = this.block.transform.position;
 
-		for (int i = 1; i < 36; i++)
+		for (int i = 1; i < GEMSIZE * GEMSIZE; i++)
 		{
-			if (i > 0 && i % 6 == 0)
+			if (i > 0 && i % GEMSIZE == 0)
 			{
 				pos += new Vector3(-8f, -1.6f, 0);
 			}
@@ -567,7 +567,7 @@ public class GameMgr : MonoBehaviour
 		this._attrSub = new List<string>();
 		this._cloudPool = new List<GameObject>();
 
-		for (int i = 0; i < 36; i++)
+		for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 		{
 			this._hole.Add(false);
 		}
@@ -642,14 +642,14 @@ public class GameMgr : MonoBehaviour
 				List<SInt> _pz = this.user.GetPuzzle();
 				List<SInt> _box = this.user.GetBox();
 
-				for (int i = 0; i < 36; i++)
+				for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 				{
 					this.SetAttr(i, _pz[i], _box[i].Get());
 				}
 			}
 			else
 			{
-				for (int i = 0; i < 36; i++)
+				for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 				{
 					this.MakeAttr(i, true);
 				}
@@ -838,8 +838,8 @@ public class GameMgr : MonoBehaviour
 
 	private void MakeAttr(int i, bool isStart)
 	{
-		int x = i % 6;
-		int y = i / 6;
+		int x = i % GEMSIZE;
+		int y = i / GEMSIZE;
 
 		this._attrSub.Clear();
 
@@ -882,7 +882,7 @@ public class GameMgr : MonoBehaviour
 
 		if (y >= 2)
 		{
-			GameObject oY_1 = this._imgs[i - 6];
+			GameObject oY_1 = this._imgs[i - GEMSIZE];
 			GameObject oY_2 = this._imgs[i - 12];
 
 			if (oY_1.CompareTag(oY_2.tag))
@@ -1015,10 +1015,10 @@ public class GameMgr : MonoBehaviour
 		{
 			int _ma_count = this._madeAttr.Count;
 
-			for (int i = 0; i < 36; i++)
+			for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 			{
-				int x = i % 6;
-				int y = i / 6;
+				int x = i % GEMSIZE;
+				int y = i / GEMSIZE;
 
 				// 1, 2, 3, 4
 				// 7, 8, 9, 10
@@ -1067,8 +1067,8 @@ public class GameMgr : MonoBehaviour
 				if (y > 0 && y < 5)
 				{
 					GameObject o = this._imgs[i];
-					GameObject above = this._imgs[i - 6];
-					GameObject below = this._imgs[i + 6];
+					GameObject above = this._imgs[i - GEMSIZE];
+					GameObject below = this._imgs[i + GEMSIZE];
 
 					if (o != null && above != null && below != null)
 					{
@@ -1084,8 +1084,8 @@ public class GameMgr : MonoBehaviour
 
 									isDone = true;
 									_hole[i] = true;
-									_hole[i - 6] = true;
-									_hole[i + 6] = true;
+									_hole[i - GEMSIZE] = true;
+									_hole[i + GEMSIZE] = true;
 								}
 								else if (_madeAttr.Contains(o) || _madeAttr.Contains(above) || _madeAttr.Contains(below))
 								{
@@ -1094,8 +1094,8 @@ public class GameMgr : MonoBehaviour
 									AddMadeAttr(below);
 
 									_hole[i] = true;
-									_hole[i - 6] = true;
-									_hole[i + 6] = true;
+									_hole[i - GEMSIZE] = true;
+									_hole[i + GEMSIZE] = true;
 								}
 							}
 						}
@@ -1122,7 +1122,7 @@ public class GameMgr : MonoBehaviour
 			{
 				List<int> _ma = new List<int>();
 
-				for (int i = 0; i < 36; i++)
+				for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 				{
 					if (this._madeAttr.Contains(this._imgs[i]))
 					{
@@ -1146,7 +1146,7 @@ public class GameMgr : MonoBehaviour
 			{
 				List<int> _ma = new List<int>();
 
-				for (int i = 0; i < 36; i++)
+				for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 				{
 					if (this._madeAttr.Contains(this._imgs[i]))
 					{
@@ -1186,7 +1186,7 @@ public class GameMgr : MonoBehaviour
 			{
 				List<int> _ma = new List<int>();
 
-				for (int i = 0; i < 36; i++)
+				for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 				{
 					if (this._madeAttr.Contains(this._imgs[i]))
 					{
@@ -1225,7 +1225,7 @@ public class GameMgr : MonoBehaviour
 				{
 					List<int> _ma = new List<int>();
 
-					for (int i = 0; i < 36; i++)
+					for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 					{
 						if (this._madeAttr.Contains(this._imgs[i]))
 						{
@@ -1754,7 +1754,7 @@ public class GameMgr : MonoBehaviour
 		{
 			if (this._hole[i])
 			{
-				if (this.DropAttr(i - 6))
+				if (this.DropAttr(i - GEMSIZE))
 				{
 					isMove = true;
 				}
@@ -1774,10 +1774,10 @@ public class GameMgr : MonoBehaviour
 
 		if (o != null && o.activeSelf)
 		{
-			this._hole[i + 6] = false;
+			this._hole[i + GEMSIZE] = false;
 			this._hole[i] = true;
 
-			this.MoveAttr(o, this._blocks[i + 6], dropTime, true);
+			this.MoveAttr(o, this._blocks[i + GEMSIZE], dropTime, true);
 			this._imgs[i] = null;
 			isMove = true;
 		}
@@ -1789,7 +1789,7 @@ public class GameMgr : MonoBehaviour
 	{
 		bool isExist = false;
 
-		for (int i = 0; i < 36; i++)
+		for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 		{
 			if (this._hole[i])
 			{
@@ -2163,16 +2163,16 @@ public class GameMgr : MonoBehaviour
 						int touch = Convert.ToInt32(this.touchedBlock.tag);
 						int curr = Convert.ToInt32(hit.collider.transform.gameObject.tag);
 
-						if (curr == touch + 1 || curr == touch - 1 || curr == touch + 6 || curr == touch - 6)
+						if (curr == touch + 1 || curr == touch - 1 || curr == touch + GEMSIZE || curr == touch - GEMSIZE)
 						{
 							bool isException = false;
 
-							if (touch % 6 == 0 && curr == touch - 1)
+							if (touch % GEMSIZE == 0 && curr == touch - 1)
 							{
 								isException = true;
 							}
 
-							if (touch % 6 == 5 && curr == touch + 1)
+							if (touch % GEMSIZE == 5 && curr == touch + 1)
 							{
 								isException = true;
 							}
@@ -2196,19 +2196,19 @@ public class GameMgr : MonoBehaviour
 						{
 							bool isException = false;
 
-							if (touch % 6 == 5)
+							if (touch % GEMSIZE == 5)
 							{
 								isException = true;
 							}
 
-							if (touch % 6 == 0 && curr == touch + 5)
+							if (touch % GEMSIZE == 0 && curr == touch + 5)
 							{
 								isException = true;
 							}
 
 							if (!isException)
 							{
-								curr = touch + 6;
+								curr = touch + GEMSIZE;
 
 								GameObject oCurr = this._imgs[curr];
 
@@ -2227,19 +2227,19 @@ public class GameMgr : MonoBehaviour
 						{
 							bool isException = false;
 
-							if (touch % 6 == 0)
+							if (touch % GEMSIZE == 0)
 							{
 								isException = true;
 							}
 
-							if (touch % 6 == 5 && curr == touch - 5)
+							if (touch % GEMSIZE == 5 && curr == touch - 5)
 							{
 								isException = true;
 							}
 
 							if (!isException)
 							{
-								curr = touch - 6;
+								curr = touch - GEMSIZE;
 
 								GameObject oCurr = this._imgs[curr];
 
@@ -4589,7 +4589,7 @@ public class GameMgr : MonoBehaviour
 		List<SInt> _puzzle = new List<SInt>();
 		List<SInt> _box = new List<SInt>();
 
-		for (int i = 0; i < 36; i++)
+		for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 		{
 			GameObject oImg = _imgs[i];
 			string attrNum = oImg.tag[oImg.tag.Length - 1].ToString();
@@ -4648,7 +4648,7 @@ public class GameMgr : MonoBehaviour
 	
 	private void SetTutorialAttr(bool isRetry)
 	{
-		for (int i = 0; i < 36; i++)
+		for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 		{
 			GameObject o = _imgs[i];
 
@@ -4671,7 +4671,7 @@ public class GameMgr : MonoBehaviour
 							1, 5, 4, 3, 2, 1,
 							5, 4, 3, 2, 1, 5};
 
-					for (int i = 0; i < 36; i++)
+					for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 					{
 						this.SetAttr(i, new SInt(tutorial1[i]), 0);
 					}
@@ -4704,7 +4704,7 @@ public class GameMgr : MonoBehaviour
 							2, 1, 5, 4, 3, 2,
 							1, 5, 4, 3, 2, 1,
 							5, 4, 3, 2, 4, 2};
-					for (int i = 0; i < 36; i++)
+					for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 					{
 						this.SetAttr(i, new SInt(tutorial2[i]), 0);
 					}
@@ -4748,7 +4748,7 @@ public class GameMgr : MonoBehaviour
 							5, 1, 5, 4, 3, 2,
 							1, 5, 4, 3, 2, 1,
 							5, 4, 4, 2, 1, 5};
-					for (int i = 0; i < 36; i++)
+					for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 					{
 						this.SetAttr(i, new SInt(tutorial3[i]), 0);
 					}
@@ -4794,7 +4794,7 @@ public class GameMgr : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0; i < 36; i++)
+			for (int i = 0; i < GEMSIZE * GEMSIZE; i++)
 			{
 				this.MakeAttr(i, true);
 			}
