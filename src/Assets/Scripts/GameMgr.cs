@@ -1839,7 +1839,7 @@ public class GameMgr : MonoBehaviour
 				if (life <= 0)
 				{
 					this._cardLife[i].Set(0);
-					this._card[i].Set(0);
+					this._card[i].Set((int)CARD_TYPE.NONE);
 					this._cardObj[i].GetComponent<CardCtrl>().RemoveCard();
 				}
 				else
@@ -2907,7 +2907,7 @@ public class GameMgr : MonoBehaviour
 
 						this.turnCount.Set(turn);
 
-						this._card[i].Set(0);
+						this._card[i].Set((int)CARD_TYPE.NONE);
 						this._cardObj[i].GetComponent<CardCtrl>().RemoveCard();
 						this._cardLife[i].Set(0);
 
@@ -3840,7 +3840,7 @@ public class GameMgr : MonoBehaviour
 			type = (CARD_TYPE)this._card[slotIndex].Get();
 		}
 
-		if (type == 0)
+		if (type == CARD_TYPE.NONE)
 		{
 			if (slotIndex == 3 && this.tutorialStep >= 3)
 			{
@@ -5033,7 +5033,7 @@ public class GameMgr : MonoBehaviour
 
 		for (int i = start; i < end; i++)
 		{
-			if (this._card[i].Get() == 0)
+			if (this._card[i].Get() == (int)CARD_TYPE.NONE)
 			{
 				StringBuilder sb = new StringBuilder();
 
@@ -5055,17 +5055,17 @@ public class GameMgr : MonoBehaviour
 					{
 						if (!this._isNoAttr[k])
 						{
-							_cardTypes.Add(4 + k);
+							_cardTypes.Add((int)CARD_TYPE.NO_ATTR_1 + k);
 						}
 					}
 				}
 
 				for (int k = 0; k < attrNoCount + 1; k++)
 				{
-					_cardTypes.Add(1);
-					_cardTypes.Add(2);
-					_cardTypes.Add(3);
-					_cardTypes.Add(9);
+					_cardTypes.Add((int)CARD_TYPE.MANSOUR);
+					_cardTypes.Add((int)CARD_TYPE.FINGER);
+					_cardTypes.Add((int)CARD_TYPE.SLOW);
+					_cardTypes.Add((int)CARD_TYPE.WORM);
 				}
 
 				int rand = UnityEngine.Random.Range(0, _cardTypes.Count);
@@ -5074,7 +5074,7 @@ public class GameMgr : MonoBehaviour
 
 				if (isTuto)
 				{
-					cardType = 3;
+					cardType = (int)CARD_TYPE.SLOW;
 				}
 
 				this._card[i].Set(cardType);
@@ -5115,7 +5115,7 @@ public class GameMgr : MonoBehaviour
 					case CARD_TYPE.NO_ATTR_3:
 					case CARD_TYPE.NO_ATTR_4:
 					case CARD_TYPE.NO_ATTR_5:
-						_isNoAttr[(int)cardType - 4] = true;
+						_isNoAttr[cardType - (int)CARD_TYPE.NO_ATTR_1] = true;
 						this._cardLife[i].Set(5);
 						sbT.Append("item_nomark");
 						break;
@@ -5204,7 +5204,7 @@ public class GameMgr : MonoBehaviour
 		{
 			for (int i = 0; i < diff; i++)
 			{
-				this._card.Add(new SInt(0));
+				this._card.Add(new SInt((int)CARD_TYPE.NONE));
 			}
 		}
 
@@ -5226,7 +5226,7 @@ public class GameMgr : MonoBehaviour
 			if (this._cardLife[i].Get() == 0)
 			{
 				type = CARD_TYPE.NONE;
-				this._card[i].Set(0);
+				this._card[i].Set((int)CARD_TYPE.NONE);
 			}
 
 			GameObject slotPos = this._cardPos[i + 1];
@@ -5243,11 +5243,11 @@ public class GameMgr : MonoBehaviour
 				case CARD_TYPE.NO_ATTR_3:
 				case CARD_TYPE.NO_ATTR_4:
 				case CARD_TYPE.NO_ATTR_5:
-					_isNoAttr[(int)type - 4] = true;
+					_isNoAttr[(int)type - (int)CARD_TYPE.NO_ATTR_1] = true;
 					break;
 			}
 
-			if (type != 0)
+			if (type != CARD_TYPE.NONE)
 			{
 				sb.Length = 0;
 				sb.Append("c_");
@@ -5286,7 +5286,7 @@ public class GameMgr : MonoBehaviour
 			bool isRemove = false;
 			CARD_TYPE type = (CARD_TYPE)this._card[i].Get();
 
-			if (type == 0)
+			if (type == CARD_TYPE.NONE)
 			{
 				continue;
 			}
@@ -5302,7 +5302,7 @@ public class GameMgr : MonoBehaviour
 
 			if (isRemove)
 			{
-				this._card[i].Set(0);
+				this._card[i].Set((int)CARD_TYPE.NONE);
 				this._cardObj[i].GetComponent<CardCtrl>().RemoveCard();
 				this._cardLife[i].Set(0);
 			}
@@ -5316,7 +5316,7 @@ public class GameMgr : MonoBehaviour
 			bool isRemove = false;
 			CARD_TYPE type = (CARD_TYPE)this._card[i].Get();
 			
-			if (type == 0 || type == CARD_TYPE.MANSOUR || type == CARD_TYPE.FINGER || type == CARD_TYPE.WORM)
+			if (type == CARD_TYPE.NONE || type == CARD_TYPE.MANSOUR || type == CARD_TYPE.FINGER || type == CARD_TYPE.WORM)
 			{
 				continue;
 			}
@@ -5352,11 +5352,11 @@ public class GameMgr : MonoBehaviour
 					case CARD_TYPE.NO_ATTR_3:
 					case CARD_TYPE.NO_ATTR_4:
 					case CARD_TYPE.NO_ATTR_5:
-						_isNoAttr[(int)type - 4] = false;
+						_isNoAttr[(int)type - (int)CARD_TYPE.NO_ATTR_1] = false;
 						break;
 				}
 
-				this._card[i].Set(0);
+				this._card[i].Set((int)CARD_TYPE.NONE);
 				this._cardObj[i].GetComponent<CardCtrl>().RemoveCard();
 				this._cardLife[i].Set(0);
 			}
