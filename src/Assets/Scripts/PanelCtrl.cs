@@ -214,17 +214,17 @@ public partial class PanelCtrl : MonoBehaviour
                     houseId = DataMgr.instance.user.GetHouseId();
                 }
 
-                bool isLock = true;
+                bool isUnlocked = true;
                 bool isOwn = DataMgr.instance.user.IsHaveHouse(houseId);
                 if (houseId > 1)
                 {
                     if (DataMgr.instance.user.IsHaveHouse(houseId - 1) == false)
                     {
-                        isLock = false;
+                        isUnlocked = false;
                     }
                     else if (isOwn == false && DataMgr.instance.user.IsHaveHouse(houseId + 1) == false && GameMgr.instance.houseConstructTime > 0)
                     {
-                        isLock = false;
+                        isUnlocked = false;
                     }
                 }
 
@@ -239,7 +239,7 @@ public partial class PanelCtrl : MonoBehaviour
                 for (int i = 0; i < 6; i++)
                 {
                     int val = info._m[i].Get();
-                    if (!isLock)
+                    if (!isUnlocked)
                         val = 0;
                     if (val > 0)
                     {
@@ -263,10 +263,10 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                 }
 
-                bool ismoney = true;
+                bool isEnoughMoney = true;
                 if (info.cost.BiggerThan(DataMgr.instance.user.money))
                 {
-                    ismoney = false;
+                    isEnoughMoney = false;
                     isEnough = false;
                 }
 
@@ -282,7 +282,7 @@ public partial class PanelCtrl : MonoBehaviour
                         _images[i].sprite = sp_house;
                         _images[i].SetNativeSize();
 
-                        if (isLock && isOwn)
+                        if (isUnlocked && isOwn)
                         {
                             _images[i].color = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);
                         }
@@ -294,7 +294,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_images[i].name.Equals("Image_lock"))
                     {
-                        if (isLock)
+                        if (isUnlocked)
                             _images[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 0f / 255f);
                         else
                             _images[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
@@ -302,7 +302,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_images[i].name.Equals("Image_notice"))
                     {
-                        if (isLock && !isOwn && ismoney && isEnough)
+                        if (isUnlocked && !isOwn && isEnoughMoney && isEnough)
                             _images[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
                         else
                             _images[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 0f / 255f);
@@ -312,7 +312,7 @@ public partial class PanelCtrl : MonoBehaviour
                 Text[] _texts = housePanel.GetComponentsInChildren<Text>();
                 for (int i = 0; i < _texts.Length; i++)
                 {
-                    if (isLock && isOwn)
+                    if (isUnlocked && isOwn)
                     {
                         if (_texts[i].name == "Text_name")
                         {
@@ -339,7 +339,7 @@ public partial class PanelCtrl : MonoBehaviour
                             sb.Append(info.cost.ToString().Equals("0") ? DataMgr.instance.GetLocalText("none") : info.cost.ToString());
                             _texts[i].text = sb.ToString();
 
-                            if (ismoney == false)
+                            if (isEnoughMoney == false)
                                 _texts[i].color = new Color(255f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
                             else
                                 _texts[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
@@ -457,13 +457,13 @@ public partial class PanelCtrl : MonoBehaviour
                         }
                         if (_texts[i].name == "Text_money")
                         {
-                            if (isLock)
+                            if (isUnlocked)
                             {
                                 sb.Length = 0;
                                 sb.Append(info.cost.ToString().Equals("0") ? DataMgr.instance.GetLocalText("none") : info.cost.ToString());
                                 _texts[i].text = sb.ToString();
 
-                                if (ismoney == false)
+                                if (isEnoughMoney == false)
                                     _texts[i].color = new Color(255f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
                                 else
                                     _texts[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
@@ -491,7 +491,7 @@ public partial class PanelCtrl : MonoBehaviour
                         {
                             sb.Length = 0;
 
-                            if (isLock)
+                            if (isUnlocked)
                             {
                                 if (info.gCnt > 0)
                                     _texts[i].text = string.Format(DataMgr.instance.GetLocalText("unlockGinseng"), info.gCnt);
@@ -504,7 +504,7 @@ public partial class PanelCtrl : MonoBehaviour
                         }
                         if (_texts[i].name == "Text_buy")
                         {
-                            if (isLock)
+                            if (isUnlocked)
                             {
                                 Button bt = _texts[i].gameObject.transform.parent.gameObject.GetComponent<Button>();
                                 //공사중
@@ -595,7 +595,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_texts[i].name == "Text_alert")
                     {
-                        if (!isLock)
+                        if (!isUnlocked)
                         {
                             _texts[i].text = DataMgr.instance.GetLocalText("alertLock");
                         }
@@ -603,7 +603,7 @@ public partial class PanelCtrl : MonoBehaviour
                         {
                             _texts[i].text = DataMgr.instance.GetLocalText("alertHouseConstruction");
                         }
-                        else if (!ismoney)
+                        else if (!isEnoughMoney)
                         {
                             _texts[i].text = DataMgr.instance.GetLocalText("alertMoney");
                         }
@@ -1194,10 +1194,10 @@ public partial class PanelCtrl : MonoBehaviour
                         k_item++;
                     }
                 }
-                bool ismoney_item = true;
+                bool isEnoughMoney_item = true;
                 if (info_item.cost.BiggerThan(DataMgr.instance.user.money))
                 {
-                    ismoney_item = false;
+                    isEnoughMoney_item = false;
                     isEnough_item = false;
                 }
 
@@ -1231,7 +1231,7 @@ public partial class PanelCtrl : MonoBehaviour
                         sb.Append(info_item.cost.ToString().Equals("0") ? DataMgr.instance.GetLocalText("none") : info_item.cost.ToString());
                         _texts_item[i].text = sb.ToString();
 
-                        if (ismoney_item == false)
+                        if (isEnoughMoney_item == false)
                             _texts_item[i].color = new Color(255f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
                         else
                             _texts_item[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
@@ -1331,7 +1331,7 @@ public partial class PanelCtrl : MonoBehaviour
                 var info_cl = DataMgr.instance._ginsengData[ginsengIdx];
                 int ginsengId = info_cl.id;
                 bool isOwn = DataMgr.instance.user.IsHaveGinseng(ginsengId);
-                bool isLock = true;
+                bool isUnlocked = true;
                 bool isNew = DataMgr.instance.user.IsNewGinseng(ginsengId);
 
                 //auto
@@ -1367,14 +1367,14 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         if (info_cl.house > 0 && !DataMgr.instance.user.IsHaveHouse(info_cl.house))
                         {
-                            isLock = false;
+                            isUnlocked = false;
                         }
                         if (info_cl.item > 0 && !DataMgr.instance.user.IsHaveItem(info_cl.item))
                         {
-                            isLock = false;
+                            isUnlocked = false;
                         }
 
-                        if (isLock)
+                        if (isUnlocked)
                             _images_cl[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 0f / 255f);
                         else
                             _images_cl[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
@@ -1524,7 +1524,7 @@ public partial class PanelCtrl : MonoBehaviour
                         }
                         else
                         {
-                            if (!isLock)
+                            if (!isUnlocked)
                             {
                                 _texts_cl[i].text = DataMgr.instance.GetLocalText("unlock");
                             }
