@@ -119,26 +119,26 @@ public partial class PanelCtrl : MonoBehaviour
 
 		for (int i = 0 ; i < count ; i++)
         {
-            GameObject gameObject = null;
+            GameObject questRow = null;
             if (i == 0)
             {
-                gameObject = GameObject.Find ("QuestPanel_1");
+                questRow = GameObject.Find ("QuestPanel_1");
             }
             else
             {
-                GameObject go = GameObject.Find ("QuestPanel_1");
-                gameObject = GameObject.Instantiate(go, go.transform.position, go.transform.rotation);
+                GameObject firstRow = GameObject.Find ("QuestPanel_1");
+                questRow = GameObject.Instantiate(firstRow, firstRow.transform.position, firstRow.transform.rotation);
                 sb.Length = 0;
                 sb.Append ("QuestPanel_");
                 sb.Append ((i+1).ToString());
-                gameObject.name = sb.ToString ();
-                gameObject.transform.SetParent (go.transform.parent);
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                gameObject.transform.localPosition -= new Vector3 (0f, 469 * i, 0f);//469
+                questRow.name = sb.ToString ();
+                questRow.transform.SetParent (firstRow.transform.parent);
+                questRow.transform.localScale = new Vector3(1f, 1f, 1f);
+                questRow.transform.localPosition -= new Vector3 (0f, 469 * i, 0f);//469
             }
-			_questPanel.Add (gameObject);
+			_questPanel.Add (questRow);
 			
-			Button bt = gameObject.GetComponentInChildren<Button>();
+			Button bt = questRow.GetComponentInChildren<Button>();
 			int number = i + 1;
 			bt.onClick.AddListener(() =>
 			{
@@ -880,7 +880,7 @@ public partial class PanelCtrl : MonoBehaviour
                             bt.interactable = true;
                         }
                     }
-                    int feedCound = info_pet.feed.Get();
+                    int feedCount = info_pet.feed.Get();
                     if (_texts_pet[i].name == "Text_feed")
                     {
                         _texts_pet[i].text = DataMgr.instance.GetLocalText("doFeed");
@@ -888,14 +888,14 @@ public partial class PanelCtrl : MonoBehaviour
                         Button bt = _texts_pet[i].gameObject.transform.parent.gameObject.GetComponent<Button>();
 
                         bool isCompleteBtn = false;
-                        if (DataMgr.instance.user.GetFood() >= feedCound && isHungry)
+                        if (DataMgr.instance.user.GetFood() >= feedCount && isHungry)
                         {
                             bt.onClick.RemoveAllListeners();
                             bt.onClick.AddListener(() =>
                             {
                                 SoundMgr.instance.PlaySoundRepeat(SoundMgr.instance.s_food, 3, 0.3f);
                                 DataMgr.instance.user.SetPetFeed(petId, info_pet.turn.Get());
-                                DataMgr.instance.user.SubFood(feedCound);
+                                DataMgr.instance.user.SubFood(feedCount);
                                 if (isDie)
                                 {
                                     DataMgr.instance.CheckQuestComplete(DataType.QUEST_TYPE.REVIVE_PET, new DataType.IVal(petId));
@@ -938,7 +938,7 @@ public partial class PanelCtrl : MonoBehaviour
                          );
                             isCompleteBtn = true;
                         }
-                        else if (DataMgr.instance.user.GetFood() < feedCound && isOwnPet)
+                        else if (DataMgr.instance.user.GetFood() < feedCount && isOwnPet)
                         {
                             bt.onClick.RemoveAllListeners();
                             bt.onClick.AddListener(() =>
@@ -961,7 +961,7 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                     if (_texts_pet[i].name == "Text_feedCount")
                     {
-                        if (DataMgr.instance.user.GetFood() >= feedCound)
+                        if (DataMgr.instance.user.GetFood() >= feedCount)
                         {
                             _texts_pet[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
                         }
@@ -979,7 +979,7 @@ public partial class PanelCtrl : MonoBehaviour
                         Button bt = _texts_pet[i].gameObject.transform.parent.gameObject.GetComponent<Button>();
 
                         bool isCompleteBtn = false;
-                        if (DataMgr.instance.user.GetSuperFood() >= feedCound && isHungry)
+                        if (DataMgr.instance.user.GetSuperFood() >= feedCount && isHungry)
                         {
                             bt.onClick.RemoveAllListeners();
                             bt.onClick.AddListener(() =>
@@ -987,7 +987,7 @@ public partial class PanelCtrl : MonoBehaviour
                                 SoundMgr.instance.PlaySoundRepeat(SoundMgr.instance.s_food, 3, 0.3f);
                                 SoundMgr.instance.PlaySound(SoundMgr.instance.s_superFood);
                                 DataMgr.instance.user.SetPetFeed(petId, info_pet.wturn.Get() + 1000);
-                                DataMgr.instance.user.SubSuperFood(feedCound);
+                                DataMgr.instance.user.SubSuperFood(feedCount);
                                 if (isDie)
                                 {
                                     DataMgr.instance.CheckQuestComplete(DataType.QUEST_TYPE.REVIVE_PET, new DataType.IVal(petId));
@@ -1030,7 +1030,7 @@ public partial class PanelCtrl : MonoBehaviour
                         );
                             isCompleteBtn = true;
                         }
-                        else if (DataMgr.instance.user.GetSuperFood() < feedCound && isOwnPet)
+                        else if (DataMgr.instance.user.GetSuperFood() < feedCount && isOwnPet)
                         {
                             bt.onClick.RemoveAllListeners();
                             bt.onClick.AddListener(() =>
@@ -1052,7 +1052,7 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                     if (_texts_pet[i].name == "Text_wakeupCount")
                     {
-                        if (DataMgr.instance.user.GetSuperFood() >= feedCound)
+                        if (DataMgr.instance.user.GetSuperFood() >= feedCount)
                         {
                             _texts_pet[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
                         }
@@ -2301,7 +2301,7 @@ public partial class PanelCtrl : MonoBehaviour
                         if( id >= 13 && id <= 27) //재료
                         {
 
-                            Text _c_price = null;
+                            Text priceText = null;
 
                             DataType.SInt count = null;
                             float moveX = 0f;
@@ -2364,7 +2364,7 @@ public partial class PanelCtrl : MonoBehaviour
                                     t.text = info_store.payType == DataType.PAY_TYPE.IAP ? InAppPurchaser.instance.GetPrice(info_store) : price.ToString();
 
                                     t.color = isEnough ? new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f) : new Color(255f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
-                                    _c_price = t;
+                                    priceText = t;
                                 }
                                 if (t.name == "Text_bigTitle")
                                 {
@@ -2389,12 +2389,12 @@ public partial class PanelCtrl : MonoBehaviour
                                 if(_images[i].name == "Image_pay")
                                 {
                                     float width_pay = _images[i].preferredWidth;
-                                    float width_c = _c_price.preferredWidth;
-                                    RectTransform rt = _c_price.GetComponent<RectTransform>();
+                                    float priceWidth = priceText.preferredWidth;
+                                    RectTransform rt = priceText.GetComponent<RectTransform>();
                                     rt.anchoredPosition = new Vector2((width_pay + 20f) / 2f + moveX, rt.anchoredPosition.y);
 
                                     RectTransform rt2 = _images[i].GetComponent<RectTransform>();
-                                    rt2.anchoredPosition = new Vector2(rt.anchoredPosition.x - (width_c / 2) - (width_pay / 2) - 20, rt2.anchoredPosition.y);
+                                    rt2.anchoredPosition = new Vector2(rt.anchoredPosition.x - (priceWidth / 2) - (width_pay / 2) - 20, rt2.anchoredPosition.y);
                                 }
                             }
                             if (id == 26 && DataMgr.instance.user.GetDict("buy_set_3").Get() == 1) //nodisturb
@@ -2506,7 +2506,7 @@ public partial class PanelCtrl : MonoBehaviour
                 InactivePanels();
                 composePanel.SetActive(true);
 
-                StringBuilder _to_string_b = new StringBuilder();
+                StringBuilder composeSb = new StringBuilder();
                 int price_1 = 0;
                 int price_2 = 0;
                 int price_3 = 0;
@@ -2587,13 +2587,13 @@ public partial class PanelCtrl : MonoBehaviour
                 for (int i = 0; i < _texts_compose.Length; i++)
                 {
                     Text _t = _texts_compose[i];
-                    _to_string_b.Length = 0;
+                    composeSb.Length = 0;
                     if (_t.name == "Text_1") //수량
                     {
-                        _to_string_b.Append(count_total.ToString());
-                        _to_string_b.Append("/");
-                        _to_string_b.Append(3 * composeCount);
-                        _t.text = _to_string_b.ToString();
+                        composeSb.Append(count_total.ToString());
+                        composeSb.Append("/");
+                        composeSb.Append(3 * composeCount);
+                        _t.text = composeSb.ToString();
 
                         if(_is_count_enough)
                         {
@@ -2905,24 +2905,24 @@ public partial class PanelCtrl : MonoBehaviour
 
                 sb.Length = 0;
                 sb.Append("001_UI/icon_");
-                _to_string_b.Length = 0;
-                _to_string_b.Append("001_UI/icon_");
+                composeSb.Length = 0;
+                composeSb.Append("001_UI/icon_");
                 switch (composeTarget)
                 {
                     case DataType.MATERIAL_TYPE.SUPERFOOD:
-                        _to_string_b.Append("superfood");
+                        composeSb.Append("superfood");
                         sb.Append("food");
                         break;
                     case DataType.MATERIAL_TYPE.FABRIC:
-                        _to_string_b.Append("fabric");
+                        composeSb.Append("fabric");
                         sb.Append("wood");
                         break;
                     case DataType.MATERIAL_TYPE.BRICK:
-                        _to_string_b.Append("brick");
+                        composeSb.Append("brick");
                         sb.Append("stone");
                         break;
                     case DataType.MATERIAL_TYPE.BOLT:
-                        _to_string_b.Append("bolt");
+                        composeSb.Append("bolt");
                         sb.Append("metal");
                         break;
                 }
@@ -2941,7 +2941,7 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                     if (_img.name == "Image2")
                     {
-                        Sprite sp = Resources.Load<Sprite>(_to_string_b.ToString());
+                        Sprite sp = Resources.Load<Sprite>(composeSb.ToString());
                         _img.sprite = sp;
                     }
 
@@ -2993,10 +2993,10 @@ public partial class PanelCtrl : MonoBehaviour
 
                 var info_hn = DataMgr.instance._hiddenData[hiddenIdx];
                 int hiddenId = info_hn.id;
-                bool isOwn_3 = DataMgr.instance.user.IsHaveGinseng(hiddenId);
-                bool isNew_3 = DataMgr.instance.user.IsNewHiddenGinseng(hiddenId);
+                bool isOwn_hn = DataMgr.instance.user.IsHaveGinseng(hiddenId);
+                bool isNew_hn = DataMgr.instance.user.IsNewHiddenGinseng(hiddenId);
 
-                if (!isNew_3 && !isRefresh)
+                if (!isNew_hn && !isRefresh)
                 {
                     int newId = DataMgr.instance.user.GetNewGinseng();
                     if (newId != -1 && newId > 10000)
@@ -3007,7 +3007,7 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                 }
 
-                StringBuilder sb_3 = new StringBuilder();
+                StringBuilder sb_hn = new StringBuilder();
 
                 sb.Length = 0;
                 sb.Append("ginseng"); sb.Append(hiddenId.ToString());
@@ -3020,7 +3020,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         _images_hn[i].sprite = sp_hn;
 
-                        if (isOwn_3)
+                        if (isOwn_hn)
                             _images_hn[i].color = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);
                         else
                             _images_hn[i].color = new Color(0f / 255f, 0f / 255f, 0f / 255f, 255f / 255f);
@@ -3028,7 +3028,7 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                     else if (_images_hn[i].name.Equals("Image_notice"))
                     {
-                        if (isNew_3)
+                        if (isNew_hn)
                             _images_hn[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
                         else
                             _images_hn[i].color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 0f / 255f);
@@ -3039,7 +3039,7 @@ public partial class PanelCtrl : MonoBehaviour
                 for (int i = 0; i < 4; i++)
                 {
                     hintOpen[i] = DataMgr.instance.user.IsOpenHint(hiddenId, i + 1);
-                    _hintBtn[i].gameObject.SetActive(!hintOpen[i] && !isOwn_3);
+                    _hintBtn[i].gameObject.SetActive(!hintOpen[i] && !isOwn_hn);
                 }
 
                 Text[] _texts_hn = hiddenPanel.GetComponentsInChildren<Text>();
@@ -3047,7 +3047,7 @@ public partial class PanelCtrl : MonoBehaviour
                 {
                     if (_texts_hn[i].name == "Text_name")
                     {
-                        if (isOwn_3)
+                        if (isOwn_hn)
                         {
                             sb.Length = 0;
                             sb.Append("ginsengName_");
@@ -3064,7 +3064,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_texts_hn[i].name == "Text_desc")
                     {
-                        if (isOwn_3)
+                        if (isOwn_hn)
                         {
                             sb.Length = 0;
                             sb.Append("ginsengSay_");
@@ -3083,7 +3083,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_texts_hn[i].name == "Text_count")
                     {
-                        if (isOwn_3)
+                        if (isOwn_hn)
                         {
                             if (collectionInfo != null)
                             {
@@ -3108,7 +3108,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_texts_hn[i].name == "Text_year")
                     {
-                        if (isOwn_3)
+                        if (isOwn_hn)
                         {
                             if (collectionInfo != null)
                             {
@@ -3133,7 +3133,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                     if (_texts_hn[i].name == "Text_reward")
                     {
-                        if (isOwn_3)
+                        if (isOwn_hn)
                         {
                             if (collectionInfo != null)
                             {
@@ -3163,7 +3163,7 @@ public partial class PanelCtrl : MonoBehaviour
                         string name = _texts_hn[i].name;
                         int idx = Convert.ToInt32(name[name.Length - 1].ToString());
 
-                        if (hintOpen[idx - 1] || isOwn_3)
+                        if (hintOpen[idx - 1] || isOwn_hn)
                         {
                             sb.Length = 0;
                             sb.Append("hint_");
@@ -3171,14 +3171,14 @@ public partial class PanelCtrl : MonoBehaviour
                             sb.Append("_");
                             sb.Append(idx);
 
-                            sb_3.Length = 0;
-                            sb_3.Append(DataMgr.instance.GetLocalText("hint"));
-                            sb_3.Append(idx.ToString());
-                            sb_3.Append(": ");
-                            sb_3.Append(DataMgr.instance.GetLocalText(sb.ToString()));
+                            sb_hn.Length = 0;
+                            sb_hn.Append(DataMgr.instance.GetLocalText("hint"));
+                            sb_hn.Append(idx.ToString());
+                            sb_hn.Append(": ");
+                            sb_hn.Append(DataMgr.instance.GetLocalText(sb.ToString()));
 
 
-                            _texts_hn[i].text = sb_3.ToString();
+                            _texts_hn[i].text = sb_hn.ToString();
                         }
                         else
                         {
@@ -3196,7 +3196,7 @@ public partial class PanelCtrl : MonoBehaviour
                         Button bt = _hintBtn[idx - 1];
 
                         bool isLockIdx = false;
-                        if (idx == 4 && !isOwn_3)
+                        if (idx == 4 && !isOwn_hn)
                         {
                             if (!hintOpen[0] || !hintOpen[1] || !hintOpen[2])
                             {
@@ -3270,7 +3270,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         _texts_hn[i].text = DataMgr.instance.GetLocalText("share");
                         Button bt = _texts_hn[i].gameObject.transform.parent.gameObject.GetComponent<Button>();
-                        if (!isOwn_3)
+                        if (!isOwn_hn)
                         {
                             bt.interactable = false;
                         }
