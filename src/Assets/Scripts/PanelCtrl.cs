@@ -3460,13 +3460,13 @@ public partial class PanelCtrl : MonoBehaviour
     #endregion
     public void Prev()
     {
-        bool isHouse = false;
+        bool isRefresh = false;
 
         switch(type)
         {
             case 1:
                 houseId--;
-                isHouse = true;
+                isRefresh = true;
                 SoundMgr.instance.PlaySound(SoundMgr.instance.s_click);
                 break;
             case 2:
@@ -3485,18 +3485,18 @@ public partial class PanelCtrl : MonoBehaviour
 				hiddenIdx--;
 				break;
         }
-        ShowPanel(this.type, isHouse);
+        ShowPanel(this.type, isRefresh);
     }
 
     public void Next()
     {
-        bool isHouse = false;
+        bool isRefresh = false;
 
         switch (type)
         {
             case 1:
                 houseId++;
-                isHouse = true;
+                isRefresh = true;
                 SoundMgr.instance.PlaySound(SoundMgr.instance.s_click);
                 break;
             case 2:
@@ -3515,22 +3515,21 @@ public partial class PanelCtrl : MonoBehaviour
 				hiddenIdx++;
 				break;
         }
-        ShowPanel(this.type, isHouse);
+        ShowPanel(this.type, isRefresh);
     }
 
-    private string GetDecimal(string c)
+    private string GetDecimal(string tenths)
     {
-        string s = c;
-        int l = s.Length;
-        if (l == 1)
+        int length = tenths.Length;
+        if (length == 1)
         {
-            s = s.Insert(0, "0.");
+            tenths = tenths.Insert(0, "0.");
         }
         else
         {
-            s = s.Insert(l - 1, ".");
+            tenths = tenths.Insert(length - 1, ".");
         }
-        return s;
+        return tenths;
     }
 
     private string GetRemainTime(double t)

@@ -28,7 +28,7 @@ public partial class PanelCtrl : MonoBehaviour
         close.SetActive(false);
         shareText.SetActive(true);
 
-        StartCoroutine(ScreenShot2(prev, next, share, close));
+        StartCoroutine(CaptureAndShare(prev, next, share, close));
 
         {
             sb.Length = 0;
@@ -50,7 +50,7 @@ public partial class PanelCtrl : MonoBehaviour
         }
     }
 
-    IEnumerator ScreenShot2(GameObject prev, GameObject next, GameObject share, GameObject close)
+    IEnumerator CaptureAndShare(GameObject prev, GameObject next, GameObject share, GameObject close)
     {
         yield return new WaitForEndOfFrame();
         sb.Length = 0;
