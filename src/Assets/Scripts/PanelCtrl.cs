@@ -110,8 +110,7 @@ public partial class PanelCtrl : MonoBehaviour
 		
 		int count = DataMgr.instance._questData.Count;
 
-		GameObject qc = questContent;
-		RectTransform rt = qc.transform as RectTransform;
+		RectTransform rt = questContent.transform as RectTransform;
 		Vector2 sizeDelta = rt.sizeDelta;
 		sizeDelta.y += 469 * (count - 1);//469
 
@@ -922,14 +921,12 @@ public partial class PanelCtrl : MonoBehaviour
                                     StringBuilder sb1 = new StringBuilder();
                                     if (c == 1 || c == 3 || c == 5 || c == 10 || c == 15)
                                     {
-                                        sb1.Length = 0;
                                         sb1.Append("feed_pet ");
                                         sb1.Append(c.ToString());
                                         AdbrixMgr.instance.Adbrix_retention(sb1.ToString());
                                     }
                                     else if (c == 20)
                                     {
-                                        sb1.Length = 0;
                                         sb1.Append("feed_pet 20over");
                                         AdbrixMgr.instance.Adbrix_retention(sb1.ToString());
                                     }
@@ -1014,14 +1011,12 @@ public partial class PanelCtrl : MonoBehaviour
                                     StringBuilder sb1 = new StringBuilder();
                                     if (c == 1 || c == 3 || c == 5 || c == 10 || c == 15)
                                     {
-                                        sb1.Length = 0;
                                         sb1.Append("superfeed_pet ");
                                         sb1.Append(c.ToString());
                                         AdbrixMgr.instance.Adbrix_retention(sb1.ToString());
                                     }
                                     else if (c == 20)
                                     {
-                                        sb1.Length = 0;
                                         sb1.Append("superfeed_pet 20over");
                                         AdbrixMgr.instance.Adbrix_retention(sb1.ToString());
                                     }
@@ -2269,7 +2264,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         var sep = new string[] { "_" };
                         var token = bt.name.Split(sep, StringSplitOptions.None);
-                        int id = Convert.ToInt32(token[1].ToString());
+                        int id = Convert.ToInt32(token[1]);
 
                         var info_store = DataMgr.instance._storeData.Find(x => x.id == id);
 
@@ -2618,7 +2613,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         var sep = new string[] { "_" };
                         var token = _texts_compose[i].name.Split(sep, StringSplitOptions.None);
-                        int idx = Convert.ToInt32(token[token.Length - 1].ToString());
+                        int idx = Convert.ToInt32(token[token.Length - 1]);
                         
                         bool isEnough_price = false;
                         DataType.IVal price = null;
@@ -2760,7 +2755,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         var sep = new string[] { "_" };
                         var token = _texts_compose[i].name.Split(sep, StringSplitOptions.None);
-                        int idx = Convert.ToInt32(token[token.Length - 1].ToString());
+                        int idx = Convert.ToInt32(token[token.Length - 1]);
                         
 
                         DataType.IVal price = null;
@@ -2799,7 +2794,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         var sep = new string[] { "_" };
                         var token = _texts_compose[i].name.Split(sep, StringSplitOptions.None);
-                        int idx = Convert.ToInt32(token[token.Length - 1].ToString());
+                        int idx = Convert.ToInt32(token[token.Length - 1]);
 
                         int per = 0;
                         switch (idx)
@@ -2949,7 +2944,7 @@ public partial class PanelCtrl : MonoBehaviour
                     {
                         var sep = new string[] { "_" };
                         var token = _image_comp[i].name.Split(sep, StringSplitOptions.None);
-                        int idx = Convert.ToInt32(token[token.Length - 1].ToString());
+                        int idx = Convert.ToInt32(token[token.Length - 1]);
 
                         sb.Length = 0;
                         sb.Append("001_UI/");
@@ -3683,7 +3678,7 @@ public partial class PanelCtrl : MonoBehaviour
             Button bt = _btn[i];
             var sep = new string[] { "_" };
             var token = bt.name.Split(sep, StringSplitOptions.None);
-            int id = Convert.ToInt32(token[1].ToString());
+            int id = Convert.ToInt32(token[1]);
             
             bt.onClick.RemoveAllListeners();
             bt.onClick.AddListener(() =>
