@@ -76,7 +76,7 @@ public partial class PanelCtrl : MonoBehaviour
 
     private string painter = string.Empty;
 
-    public int collectionPanelType = 3;
+    public int collectionPanelType = (int)DataType.PANEL_TYPE.COLLECTION;
 
     public Text playTimeText;
 
@@ -181,7 +181,7 @@ public partial class PanelCtrl : MonoBehaviour
     {
         if (!isRefresh)
         {
-            if (type == 4)
+            if (type == (int)DataType.PANEL_TYPE.LAB)
                 SoundMgr.instance.PlaySound(SoundMgr.instance.s_chest);
             else
                 SoundMgr.instance.PlaySound(SoundMgr.instance.s_click);
@@ -235,7 +235,7 @@ public partial class PanelCtrl : MonoBehaviour
                     _m_img[i].gameObject.SetActive(false);
                 }
                 int k = 0;
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < (int)DataType.MATERIAL_TYPE.MAX; i++)
                 {
                     int val = info._m[i].Get();
                     if (!isUnlocked)
@@ -619,7 +619,7 @@ public partial class PanelCtrl : MonoBehaviour
                 }
                 }
                 break;
-            case 6: //pet
+            case (int)DataType.PANEL_TYPE.PET: //pet
                 {
                 InactivePanels();
                 petPanel.SetActive(true);
@@ -860,7 +860,7 @@ public partial class PanelCtrl : MonoBehaviour
                             else
                             {
                                 _texts_pet[i].fontSize = 38;
-                                if (petType == 1)
+                                if (petType == (int)DataType.PET_TYPE.LIMIT_TIME)
                                 {
                                     _texts_pet[i].text = string.Format(DataMgr.instance.GetLocalText("upgradePetTime"), GetDecimal(info_pet.lp.Get().ToString()));
                                 }
@@ -905,11 +905,11 @@ public partial class PanelCtrl : MonoBehaviour
                                     DataMgr.instance.CheckQuestComplete(DataType.QUEST_TYPE.FEED_NORMAL, new DataType.IVal(petId));
                                 }
                                 DataMgr.instance.SaveUserData();
-                                if (petType == 1 && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax)
+                                if (petType == (int)DataType.PET_TYPE.LIMIT_TIME && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax)
                                 {
                                     GameMgr.instance.TimerReset();
                                 }
-                                if (petType == 2)
+                                if (petType == (int)DataType.PET_TYPE.CHANCE_RATE)
                                 {
                                     GameMgr.instance.SetChanceRate();
                                 }
@@ -995,11 +995,11 @@ public partial class PanelCtrl : MonoBehaviour
                                     DataMgr.instance.CheckQuestComplete(DataType.QUEST_TYPE.FEED_SUPER, new DataType.IVal(petId));
                                 }
                                 DataMgr.instance.SaveUserData();
-                                if (petType == 1 && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax)
+                                if (petType == (int)DataType.PET_TYPE.LIMIT_TIME && GameMgr.instance.timerTime.Get() == GameMgr.instance.timerMax)
                                 {
                                     GameMgr.instance.TimerReset();
                                 }
-                                if (petType == 2)
+                                if (petType == (int)DataType.PET_TYPE.CHANCE_RATE)
                                 {
                                     GameMgr.instance.SetChanceRate();
                                 }
@@ -1165,7 +1165,7 @@ public partial class PanelCtrl : MonoBehaviour
                     _m_img_item[i].gameObject.SetActive(false);
                 }
                 int k_item = 0;
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < (int)DataType.MATERIAL_TYPE.MAX; i++)
                 {
                     int val = info_item._m[i].Get();
                     if (val > 0)
@@ -1316,9 +1316,9 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                 }
                 break;
-            case 3: //collection
+            case (int)DataType.PANEL_TYPE.COLLECTION: //collection
                 {
-                collectionPanelType = 3;
+                collectionPanelType = (int)DataType.PANEL_TYPE.COLLECTION;
 
                 InactivePanels();
                 ShowTabCollection();
@@ -1601,7 +1601,7 @@ public partial class PanelCtrl : MonoBehaviour
                 }
                 }
                 break;
-            case 4: //material
+            case (int)DataType.PANEL_TYPE.LAB: //material
                 InactivePanels();
                 materialPanel.SetActive(true);
 
@@ -1752,7 +1752,7 @@ public partial class PanelCtrl : MonoBehaviour
                 GameMgr.instance.notice_material.SetActive(false);
                 PlayerPrefs.SetInt("isNoticeMaterial", 0);
                 break;
-            case 5: //card
+            case (int)DataType.PANEL_TYPE.CARD: //card
                 InactivePanels();
                 cardPanel.SetActive(true);
                 sb.Length = 0;
@@ -2249,7 +2249,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                 RefreshPlayTimeText();
                 break;
-            case 9: //store
+            case (int)DataType.PANEL_TYPE.STORE: //store
                 InactivePanels();
                 storePanel.SetActive(true);
 
@@ -2493,11 +2493,11 @@ public partial class PanelCtrl : MonoBehaviour
                 }
 
                 break;
-            case 10:
+            case (int)DataType.PANEL_TYPE.SERVICE:
                 InactivePanels();
                 servicePanel.SetActive(true);
                 break;
-            case 11: //compose
+            case (int)DataType.PANEL_TYPE.COMPOSE: //compose
                 InactivePanels();
                 composePanel.SetActive(true);
 
@@ -3030,8 +3030,8 @@ public partial class PanelCtrl : MonoBehaviour
                     }
                 }
 
-                bool[] hintOpen = new bool[4];
-                for (int i = 0; i < 4; i++)
+                bool[] hintOpen = new bool[(int)DataType.HINT_TYPE.MAX];
+                for (int i = 0; i < (int)DataType.HINT_TYPE.MAX; i++)
                 {
                     hintOpen[i] = DataMgr.instance.user.IsOpenHint(hiddenId, i + 1);
                     _hintBtn[i].gameObject.SetActive(!hintOpen[i] && !isOwn_hn);
@@ -3307,7 +3307,7 @@ public partial class PanelCtrl : MonoBehaviour
 
                 break;
 
-            case 13: //material info
+            case (int)DataType.PANEL_TYPE.MATERIAL_INFO: //material info
                 InactivePanels();
                 materialInfoPanel.SetActive(true);
                 sb.Length = 0;
@@ -3467,13 +3467,13 @@ public partial class PanelCtrl : MonoBehaviour
             case 2:
                 itemId--;
                 break;
-            case 3:
+            case (int)DataType.PANEL_TYPE.COLLECTION:
                 ginsengIdx--;
                 break;
-            case 6:
+            case (int)DataType.PANEL_TYPE.PET:
                 petId--;
                 break;
-            case 9:
+            case (int)DataType.PANEL_TYPE.STORE:
                 storeId--;
                 break;
 			case 12:
@@ -3497,13 +3497,13 @@ public partial class PanelCtrl : MonoBehaviour
             case 2:
                 itemId++;
                 break;
-            case 3:
+            case (int)DataType.PANEL_TYPE.COLLECTION:
                 ginsengIdx++;
                 break;
-            case 6:
+            case (int)DataType.PANEL_TYPE.PET:
                 petId++;
                 break;
-            case 9:
+            case (int)DataType.PANEL_TYPE.STORE:
                 storeId++;
                 break;
 			case 12:
@@ -3627,7 +3627,7 @@ public partial class PanelCtrl : MonoBehaviour
                         }
                     }
                 }
-                if (this.type == 3)
+                if (this.type == (int)DataType.PANEL_TYPE.COLLECTION)
                 {
                     bt.interactable = false;
                 }
