@@ -393,7 +393,7 @@ namespace DataType
 
         public bool BiggerThan(IVal val)
         {
-            bool num = false;
+            bool isBigger = false;
 
             //如果当前值超出传入值长度的高位中有非零部分则直接返回true
             if (_v.Count > val._v.Count)
@@ -410,10 +410,10 @@ namespace DataType
                 {
                     _v.Add(new SInt(0));
                 }
-                if (_v[i].Get() > val._v[i].Get()) num = true;
-                else if (_v[i].Get() < val._v[i].Get()) num = false;
+                if (_v[i].Get() > val._v[i].Get()) isBigger = true;
+                else if (_v[i].Get() < val._v[i].Get()) isBigger = false;
             }
-            return num;
+            return isBigger;
         }
 
         public bool IsZero()

@@ -145,7 +145,7 @@ namespace DataType
 
         public bool BiggerThan(YVal val)
         {
-            bool num = false;
+            bool isBigger = false;
 
             for (int i = val._v.Count; i < _v.Count; i++)
             {
@@ -158,10 +158,10 @@ namespace DataType
                 {
                     _v.Add(0);
                 }
-                if (_v[i] > val._v[i]) num = true;
-                else if (_v[i] < val._v[i]) num = false;
+                if (_v[i] > val._v[i]) isBigger = true;
+                else if (_v[i] < val._v[i]) isBigger = false;
             }
-            return num;
+            return isBigger;
         }
     }
 }
