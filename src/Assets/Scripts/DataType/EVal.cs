@@ -330,26 +330,26 @@ namespace DataType
 
         public EVal Mul(EVal val)
         {
-            NVal quotientNVal = null;
-            NVal timesNVal = null;
+            NVal product = null;
+            NVal multiplicand = null;
             NVal multiplierNVal = null;
             if (this.BiggerThan(val))
             {
-                quotientNVal = new NVal(this);
-                timesNVal = new NVal(this);
+                product = new NVal(this);
+                multiplicand = new NVal(this);
                 multiplierNVal = new NVal(val);
             }
             else
             {
-                quotientNVal = new NVal(val);
-                timesNVal = new NVal(val);
+                product = new NVal(val);
+                multiplicand = new NVal(val);
                 multiplierNVal = new NVal(this);
             }
 
             NVal oneNVal = new NVal(1);
-            if (quotientNVal.IsZero())
+            if (product.IsZero())
             {
-                return new EVal(quotientNVal);
+                return new EVal(product);
             }
 
             if (multiplierNVal.IsZero())
@@ -360,11 +360,11 @@ namespace DataType
             multiplierNVal.Sub(oneNVal);
             while (!multiplierNVal.IsZero())
             {
-                quotientNVal.Add(timesNVal);
+                product.Add(multiplicand);
                 multiplierNVal.Sub(oneNVal);
             }
 
-            return new EVal(quotientNVal);
+            return new EVal(product);
         }
 
         public float Percent(EVal targetVal)

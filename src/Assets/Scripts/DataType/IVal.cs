@@ -293,26 +293,26 @@ namespace DataType
 
         public IVal Mul(IVal val)
         {
-            YVal quotientYVal = null;//初始值值
-            YVal timesYVal = null;//增加量
+            YVal product = null;//初始值值
+            YVal multiplicand = null;//增加量
             YVal multiplierYVal = null;//参与操作的量
             if (this.BiggerThan(val))
             {
-                quotientYVal = new YVal(this);
-                timesYVal = new YVal(this);
+                product = new YVal(this);
+                multiplicand = new YVal(this);
                 multiplierYVal = new YVal(val);
             }
             else
             {
-                quotientYVal = new YVal(val);
-                timesYVal = new YVal(val);
+                product = new YVal(val);
+                multiplicand = new YVal(val);
                 multiplierYVal = new YVal(this);
             }
 
             YVal oneYVal = new YVal(1);
-            if (quotientYVal.IsZero())
+            if (product.IsZero())
             {
-                return new IVal(quotientYVal);
+                return new IVal(product);
             }
 
             if (multiplierYVal.IsZero())
@@ -323,11 +323,11 @@ namespace DataType
             multiplierYVal.Sub(oneYVal);
             while (!multiplierYVal.IsZero())
             {
-                quotientYVal.Add(timesYVal);
+                product.Add(multiplicand);
                 multiplierYVal.Sub(oneYVal);
             }
 
-            return new IVal(quotientYVal);
+            return new IVal(product);
         }
 
         public float Percent(IVal targetVal)
