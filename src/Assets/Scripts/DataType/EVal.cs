@@ -388,36 +388,36 @@ namespace DataType
             }
             if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
 
-            float num = 0f;
-            float num2 = 0f;
+            float numerator = 0f;
+            float denominator = 0f;
 
             if (biggerNumIndex2 > 0)
             {
-                num2 += (float)iValArray2[biggerNumIndex2] * 10000 + iValArray2[biggerNumIndex2 - 1];
+                denominator += (float)iValArray2[biggerNumIndex2] * 10000 + iValArray2[biggerNumIndex2 - 1];
             }
             else
             {
-                num2 += (float)iValArray2[biggerNumIndex2];
+                denominator += iValArray2[biggerNumIndex2];
             }
 
             if (biggerNumIndex > 0)
             {
-                num += (float)iValArray[biggerNumIndex] * 10000 + iValArray[biggerNumIndex - 1];
+                numerator += (float)iValArray[biggerNumIndex] * 10000 + iValArray[biggerNumIndex - 1];
                 if (biggerNumIndex2 - biggerNumIndex == 1)
                 {
-                    num2 *= 10000;
+                    denominator *= 10000;
                 }
                 if (biggerNumIndex > biggerNumIndex2)
                 {
-                    num *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
+                    numerator *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
                 }
             }
             else
             {
-                num += (float)iValArray[biggerNumIndex];
+                numerator += iValArray[biggerNumIndex];
             }
 
-            return num / num2;
+            return numerator / denominator;
         }
 
         public EVal Get()

@@ -353,36 +353,36 @@ namespace DataType
             }
             if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
 
-            float num = 0f;
-            float num2 = 0f;
+            float numerator = 0f;
+            float denominator = 0f;
 
             if (biggerNumIndex2 > 0)
             {
-                num2 += (float)targetVal._v[biggerNumIndex2].Get() * 10000 + targetVal._v[biggerNumIndex2 - 1].Get();
+                denominator += (float)targetVal._v[biggerNumIndex2].Get() * 10000 + targetVal._v[biggerNumIndex2 - 1].Get();
             }
             else
             {
-                num2 += (float)targetVal._v[biggerNumIndex2].Get();
+                denominator += targetVal._v[biggerNumIndex2].Get();
             }
 
             if (biggerNumIndex > 0)
             {
-                num += (float)_v[biggerNumIndex].Get() * 10000 + _v[biggerNumIndex - 1].Get();
+                numerator += (float)_v[biggerNumIndex].Get() * 10000 + _v[biggerNumIndex - 1].Get();
                 if (biggerNumIndex2 - biggerNumIndex == 1)
                 {
-                    num2 *= 10000;
+                    denominator *= 10000;
                 }
                 if (biggerNumIndex > biggerNumIndex2)
                 {
-                    num *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
+                    numerator *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
                 }
             }
             else
             {
-                num += (float)_v[biggerNumIndex].Get();
+                numerator += _v[biggerNumIndex].Get();
             }
 
-            return num / num2;
+            return numerator / denominator;
         }
 
         public IVal Get()
