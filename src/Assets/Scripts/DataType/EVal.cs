@@ -276,22 +276,22 @@ namespace DataType
         {
             if (val.BiggerThan(new EVal(9999)))
             {
-                NVal target = new NVal(this);
+                NVal remainder = new NVal(this);
                 NVal quotientNVal = new NVal(0);
                 NVal divisorNVal = new NVal(val);
                 NVal oneNVal = new NVal(1);
 
-                while (!target.IsZero())
+                while (!remainder.IsZero())
                 {
-                    if (target.IsSame(divisorNVal))
+                    if (remainder.IsSame(divisorNVal))
                     {
-                        target.Sub(divisorNVal);
+                        remainder.Sub(divisorNVal);
                         quotientNVal.Add(oneNVal);
                     }
                     else
                     {
-                        target.Sub(divisorNVal);
-                        if (!target.IsZero())
+                        remainder.Sub(divisorNVal);
+                        if (!remainder.IsZero())
                         {
                             quotientNVal.Add(oneNVal);
                         }
@@ -302,30 +302,30 @@ namespace DataType
 
             int divisor = val.a.Get();
 
-            NVal timesNVal = new NVal(this);
-            int x = timesNVal.e;
-            int y = timesNVal.d;
-            int z = timesNVal.c;
-            int l = timesNVal.b;
-            int m = timesNVal.a;
+            NVal dividend = new NVal(this);
+            int chunkE = dividend.e;
+            int chunkD = dividend.d;
+            int chunkC = dividend.c;
+            int chunkB = dividend.b;
+            int chunkA = dividend.a;
 
-            int t = x / divisor;
-            y += (x % divisor) * 10000;
-            int u = y / divisor;
-            z += (y % divisor) * 10000;
-            int c = z / divisor;
-            l += (z % divisor) * 10000;
-            int b = l / divisor;
-            m += (l % divisor) * 10000;
-            int a = m / divisor;
+            int quotE = chunkE / divisor;
+            chunkD += (chunkE % divisor) * 10000;
+            int quotD = chunkD / divisor;
+            chunkC += (chunkD % divisor) * 10000;
+            int quotC = chunkC / divisor;
+            chunkB += (chunkC % divisor) * 10000;
+            int quotB = chunkB / divisor;
+            chunkA += (chunkB % divisor) * 10000;
+            int quotA = chunkA / divisor;
 
-            timesNVal.e = t;
-            timesNVal.d = u;
-            timesNVal.c = c;
-            timesNVal.b = b;
-            timesNVal.a = a;
+            dividend.e = quotE;
+            dividend.d = quotD;
+            dividend.c = quotC;
+            dividend.b = quotB;
+            dividend.a = quotA;
 
-            return new EVal(timesNVal);
+            return new EVal(dividend);
         }
 
         public EVal Mul(EVal val)

@@ -248,22 +248,22 @@ namespace DataType
         {
             if (val.BiggerThan(new IVal(9999)))
             {
-                YVal target = new YVal(this);
+                YVal remainder = new YVal(this);
                 YVal quotientYVal = new YVal(0);
                 YVal divisorYVal = new YVal(val);
                 YVal oneYVal = new YVal(1);
 
-                while (!target.IsZero())
+                while (!remainder.IsZero())
                 {
-                    if (target.IsSame(divisorYVal))
+                    if (remainder.IsSame(divisorYVal))
                     {
-                        target.Sub(divisorYVal);
+                        remainder.Sub(divisorYVal);
                         quotientYVal.Add(oneYVal);
                     }
                     else
                     {
-                        target.Sub(divisorYVal);
-                        if (!target.IsZero())
+                        remainder.Sub(divisorYVal);
+                        if (!remainder.IsZero())
                         {
                             quotientYVal.Add(oneYVal);
                         }
@@ -274,21 +274,21 @@ namespace DataType
 
             int divisor = val._v[0].Get();
 
-            YVal timesNVal = new YVal(this);
-            List<int> timesReturn = new List<int>(timesNVal._v);
+            YVal dividend = new YVal(this);
+            List<int> quotientChunks = new List<int>(dividend._v);
 
             for (int i = _v.Count - 1; i >= 0; i--)
             {
-                timesReturn[i] = timesNVal._v[i] / divisor;
+                quotientChunks[i] = dividend._v[i] / divisor;
                 if (i - 1 >= 0)
-                    timesNVal._v[i - 1] += (timesNVal._v[i] % divisor) * 10000;
+                    dividend._v[i - 1] += (dividend._v[i] % divisor) * 10000;
             }
 
-            for (int i = 0; i < timesReturn.Count; i++)
+            for (int i = 0; i < quotientChunks.Count; i++)
             {
-                timesNVal._v[i] = timesReturn[i];
+                dividend._v[i] = quotientChunks[i];
             }
-            return new IVal(timesNVal);
+            return new IVal(dividend);
         }
 
         public IVal Mul(IVal val)
