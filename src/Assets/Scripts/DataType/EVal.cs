@@ -369,52 +369,52 @@ namespace DataType
 
         public float Percent(EVal targetVal)
         {
-            int biggerNumIndex = 0;
-            int[] iValArray = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
-            int biggerNumIndex2 = 0;
-            int[] iValArray2 = new int[5] { targetVal.a.Get(), targetVal.b.Get(), targetVal.c.Get(), targetVal.d.Get(), targetVal.e.Get() };
+            int topChunk = 0;
+            int[] chunks = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
+            int targetTopChunk = 0;
+            int[] targetChunks = new int[5] { targetVal.a.Get(), targetVal.b.Get(), targetVal.c.Get(), targetVal.d.Get(), targetVal.e.Get() };
 
             for (int i = 0; i < 5; i++)
             {
-                if (iValArray[i] > 0)
+                if (chunks[i] > 0)
                 {
-                    biggerNumIndex = i;
+                    topChunk = i;
                 }
 
-                if (iValArray2[i] > 0)
+                if (targetChunks[i] > 0)
                 {
-                    biggerNumIndex2 = i;
+                    targetTopChunk = i;
                 }
             }
-            if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
+            if (targetTopChunk - topChunk > 1) return 0;
 
             float numerator = 0f;
             float denominator = 0f;
 
-            if (biggerNumIndex2 > 0)
+            if (targetTopChunk > 0)
             {
-                denominator += (float)iValArray2[biggerNumIndex2] * 10000 + iValArray2[biggerNumIndex2 - 1];
+                denominator += (float)targetChunks[targetTopChunk] * 10000 + targetChunks[targetTopChunk - 1];
             }
             else
             {
-                denominator += iValArray2[biggerNumIndex2];
+                denominator += targetChunks[targetTopChunk];
             }
 
-            if (biggerNumIndex > 0)
+            if (topChunk > 0)
             {
-                numerator += (float)iValArray[biggerNumIndex] * 10000 + iValArray[biggerNumIndex - 1];
-                if (biggerNumIndex2 - biggerNumIndex == 1)
+                numerator += (float)chunks[topChunk] * 10000 + chunks[topChunk - 1];
+                if (targetTopChunk - topChunk == 1)
                 {
                     denominator *= 10000;
                 }
-                if (biggerNumIndex > biggerNumIndex2)
+                if (topChunk > targetTopChunk)
                 {
-                    numerator *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
+                    numerator *= (float)Math.Pow(10000, topChunk - Math.Max(targetTopChunk, 1));
                 }
             }
             else
             {
-                numerator += iValArray[biggerNumIndex];
+                numerator += chunks[topChunk];
             }
 
             return numerator / denominator;
@@ -428,31 +428,31 @@ namespace DataType
 
         public bool BiggerThan(EVal val)
         {
-            int biggerNumIndex = 0;
-            int[] iValArray = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
-            int biggerNumIndex2 = 0;
-            int[] iValArray2 = new int[5] { val.a.Get(), val.b.Get(), val.c.Get(), val.d.Get(), val.e.Get() };
+            int topChunk = 0;
+            int[] chunks = new int[5] { this.a.Get(), this.b.Get(), this.c.Get(), this.d.Get(), this.e.Get() };
+            int targetTopChunk = 0;
+            int[] targetChunks = new int[5] { val.a.Get(), val.b.Get(), val.c.Get(), val.d.Get(), val.e.Get() };
 
             for (int i = 0; i < 5; i++)
             {
-                if (iValArray[i] > 0)
+                if (chunks[i] > 0)
                 {
-                    biggerNumIndex = i;
+                    topChunk = i;
                 }
 
-                if (iValArray2[i] > 0)
+                if (targetChunks[i] > 0)
                 {
-                    biggerNumIndex2 = i;
+                    targetTopChunk = i;
                 }
             }
 
-            if (biggerNumIndex > biggerNumIndex2) return true;
-            else if (biggerNumIndex == biggerNumIndex2)
+            if (topChunk > targetTopChunk) return true;
+            else if (topChunk == targetTopChunk)
             {
-                for (int i = biggerNumIndex; i >= 0; i--)
+                for (int i = topChunk; i >= 0; i--)
                 {
-                    if (iValArray[i] > iValArray2[i]) return true;
-                    else if (iValArray[i] < iValArray2[i]) return false;
+                    if (chunks[i] > targetChunks[i]) return true;
+                    else if (chunks[i] < targetChunks[i]) return false;
                 }
                 return false;
             }

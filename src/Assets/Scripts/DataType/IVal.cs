@@ -332,8 +332,8 @@ namespace DataType
 
         public float Percent(IVal targetVal)
         {
-            int biggerNumIndex = 0;
-            int biggerNumIndex2 = 0;
+            int topChunk = 0;
+            int targetTopChunk = 0;
 
             for (int i = 0; i < targetVal._v.Count || i < _v.Count; i++)
             {
@@ -343,43 +343,43 @@ namespace DataType
                 }
                 if (_v[i].Get() > 0)
                 {
-                    biggerNumIndex = i;
+                    topChunk = i;
                 }
 
                 if (i < targetVal._v.Count && targetVal._v[i].Get() > 0)
                 {
-                    biggerNumIndex2 = i;
+                    targetTopChunk = i;
                 }
             }
-            if (biggerNumIndex2 - biggerNumIndex > 1) return 0;
+            if (targetTopChunk - topChunk > 1) return 0;
 
             float numerator = 0f;
             float denominator = 0f;
 
-            if (biggerNumIndex2 > 0)
+            if (targetTopChunk > 0)
             {
-                denominator += (float)targetVal._v[biggerNumIndex2].Get() * 10000 + targetVal._v[biggerNumIndex2 - 1].Get();
+                denominator += (float)targetVal._v[targetTopChunk].Get() * 10000 + targetVal._v[targetTopChunk - 1].Get();
             }
             else
             {
-                denominator += targetVal._v[biggerNumIndex2].Get();
+                denominator += targetVal._v[targetTopChunk].Get();
             }
 
-            if (biggerNumIndex > 0)
+            if (topChunk > 0)
             {
-                numerator += (float)_v[biggerNumIndex].Get() * 10000 + _v[biggerNumIndex - 1].Get();
-                if (biggerNumIndex2 - biggerNumIndex == 1)
+                numerator += (float)_v[topChunk].Get() * 10000 + _v[topChunk - 1].Get();
+                if (targetTopChunk - topChunk == 1)
                 {
                     denominator *= 10000;
                 }
-                if (biggerNumIndex > biggerNumIndex2)
+                if (topChunk > targetTopChunk)
                 {
-                    numerator *= (float)Math.Pow(10000, biggerNumIndex - Math.Max(biggerNumIndex2, 1));
+                    numerator *= (float)Math.Pow(10000, topChunk - Math.Max(targetTopChunk, 1));
                 }
             }
             else
             {
-                numerator += _v[biggerNumIndex].Get();
+                numerator += _v[topChunk].Get();
             }
 
             return numerator / denominator;

@@ -171,31 +171,31 @@ namespace DataType
 
         public bool BiggerThan(NVal val)
         {
-            int biggerNumIndex = 0;
-            int[] iValArray = new int[5] { a, b, c, d, e };
-            int biggerNumIndex2 = 0;
-            int[] iValArray2 = new int[5] { val.a, val.b, val.c, val.d, val.e };
+            int topChunk = 0;
+            int[] chunks = new int[5] { a, b, c, d, e };
+            int targetTopChunk = 0;
+            int[] targetChunks = new int[5] { val.a, val.b, val.c, val.d, val.e };
 
             for (int i = 0; i < 5; i++)
             {
-                if (iValArray[i] > 0)
+                if (chunks[i] > 0)
                 {
-                    biggerNumIndex = i;
+                    topChunk = i;
                 }
 
-                if (iValArray2[i] > 0)
+                if (targetChunks[i] > 0)
                 {
-                    biggerNumIndex2 = i;
+                    targetTopChunk = i;
                 }
             }
 
-            if (biggerNumIndex > biggerNumIndex2) return true;
-            else if (biggerNumIndex == biggerNumIndex2)
+            if (topChunk > targetTopChunk) return true;
+            else if (topChunk == targetTopChunk)
             {
-                for (int i = biggerNumIndex; i >= 0; i--)
+                for (int i = topChunk; i >= 0; i--)
                 {
-                    if (iValArray[i] > iValArray2[i]) return true;
-                    else if (iValArray[i] < iValArray2[i]) return false;
+                    if (chunks[i] > targetChunks[i]) return true;
+                    else if (chunks[i] < targetChunks[i]) return false;
                 }
                 return false;
             }
