@@ -146,39 +146,39 @@ namespace DataType
         public void Add(EVal val)
         {
             this.a.Add(val.a.Get());
-            int x = this.a.Get();
-            if (x >= 10000)
+            int sumA = this.a.Get();
+            if (sumA >= 10000)
             {
-                int y = x / 10000;
-                this.b.Add(y);
-                this.a.Sub(y * 10000);
+                int carry = sumA / 10000;
+                this.b.Add(carry);
+                this.a.Sub(carry * 10000);
             }
 
             this.b.Add(val.b.Get());
-            int x2 = this.b.Get();
-            if (x2 >= 10000)
+            int sumB = this.b.Get();
+            if (sumB >= 10000)
             {
-                int y = x2 / 10000;
-                this.c.Add(y);
-                this.b.Sub(y * 10000);
+                int carry = sumB / 10000;
+                this.c.Add(carry);
+                this.b.Sub(carry * 10000);
             }
 
             this.c.Add(val.c.Get());
-            int x3 = this.c.Get();
-            if (x3 >= 10000)
+            int sumC = this.c.Get();
+            if (sumC >= 10000)
             {
-                int y = x3 / 10000;
-                this.d.Add(y);
-                this.c.Sub(y * 10000);
+                int carry = sumC / 10000;
+                this.d.Add(carry);
+                this.c.Sub(carry * 10000);
             }
 
             this.d.Add(val.d.Get());
-            int x4 = this.d.Get();
-            if (x4 >= 10000)
+            int sumD = this.d.Get();
+            if (sumD >= 10000)
             {
-                int y = x4 / 10000;
-                this.e.Add(y);
-                this.d.Sub(y * 10000);
+                int carry = sumD / 10000;
+                this.e.Add(carry);
+                this.d.Sub(carry * 10000);
             }
 
             this.e.Add(val.e.Get());

@@ -143,26 +143,26 @@ namespace DataType
         //加法运算
         public void Add(IVal val)
         {
-            int y = 0;
+            int carry = 0;
             for (int i = 0; i < val._v.Count || (i < _v.Count && _v[i].Get() >= 10000); i++)
             {
                 if (_v.Count == i)
                 {
                     _v.Add(new SInt(0));
                 }
-                int x = _v[i].Get();
-                x += i < val._v.Count ? val._v[i].Get() : 0;
-                if (x >= 10000)
+                int sum = _v[i].Get();
+                sum += i < val._v.Count ? val._v[i].Get() : 0;
+                if (sum >= 10000)
                 {
-                    y = x / 10000;
+                    carry = sum / 10000;
                     if (_v.Count == i + 1)
                     {
                         _v.Add(new SInt(0));
                     }
-                    _v[i + 1].Add(y);
-                    x -= y * 10000;
+                    _v[i + 1].Add(carry);
+                    sum -= carry * 10000;
                 }
-                _v[i].Set(x);
+                _v[i].Set(sum);
             }
         }
 

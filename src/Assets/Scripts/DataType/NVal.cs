@@ -61,39 +61,39 @@ namespace DataType
         public void Add(NVal val)
         {
             this.a += val.a;
-            int x = this.a;
-            if (x >= 10000)
+            int sumA = this.a;
+            if (sumA >= 10000)
             {
-                int y = x / 10000;
-                this.b += y;
-                this.a -= y * 10000;
+                int carry = sumA / 10000;
+                this.b += carry;
+                this.a -= carry * 10000;
             }
 
             this.b += val.b;
-            int x2 = this.b;
-            if (x2 >= 10000)
+            int sumB = this.b;
+            if (sumB >= 10000)
             {
-                int y = x2 / 10000;
-                this.c += y;
-                this.b -= y * 10000;
+                int carry = sumB / 10000;
+                this.c += carry;
+                this.b -= carry * 10000;
             }
 
             this.c += val.c;
-            int x3 = this.c;
-            if (x3 >= 10000)
+            int sumC = this.c;
+            if (sumC >= 10000)
             {
-                int y = x3 / 10000;
-                this.d += y;
-                this.c -= y * 10000;
+                int carry = sumC / 10000;
+                this.d += carry;
+                this.c -= carry * 10000;
             }
 
             this.d += val.d;
-            int x4 = this.d;
-            if (x4 >= 10000)
+            int sumD = this.d;
+            if (sumD >= 10000)
             {
-                int y = x4 / 10000;
-                this.e += y;
-                this.d -= y * 10000;
+                int carry = sumD / 10000;
+                this.e += carry;
+                this.d -= carry * 10000;
             }
 
             this.e += val.e;

@@ -53,7 +53,7 @@ namespace DataType
         //加法运算
         public void Add(YVal val)
         {
-            int y = 0;
+            int carry = 0;
             for (int i = 0; i < val._v.Count || (i < _v.Count && _v[i] >= 10000); i++)
             {
                 if (_v.Count == i)
@@ -63,13 +63,13 @@ namespace DataType
                 _v[i] += i < val._v.Count ? val._v[i] : 0;
                 if (_v[i] >= 10000)
                 {
-                    y = _v[i] / 10000;
+                    carry = _v[i] / 10000;
                     if (_v.Count == i + 1)
                     {
                         _v.Add(0);
                     }
-                    _v[i + 1] += y;
-                    _v[i] -= y * 10000;
+                    _v[i + 1] += carry;
+                    _v[i] -= carry * 10000;
                 }
             }
         }
