@@ -422,8 +422,7 @@ namespace DataType
 
         public EVal Get()
         {
-            EVal target = new EVal(this);
-            return target;
+            return new EVal(this);
         }
 
         public bool BiggerThan(EVal val)
@@ -516,8 +515,6 @@ namespace DataType
         }
         public string ToCommaString()
         {
-            string result = string.Empty;
-
             int x = this.e.Get();
             int y = this.d.Get();
             int z = this.c.Get();
@@ -569,7 +566,7 @@ namespace DataType
                 sb.Append("0");
             }
 
-            result = sb.ToString();
+            string result = sb.ToString();
             int commaNum = 3;
             int _num = 0;
             for (int i = result.Length - 1; i > 0; i--)

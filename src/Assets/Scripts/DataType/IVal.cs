@@ -43,7 +43,6 @@ namespace DataType
             _v = new List<SInt>();
             sb = new StringBuilder();
             sb2 = new StringBuilder();
-            sb.Length = 0;
             int x = val.e.Get();
             int y = val.d.Get();
             int z = val.c.Get();
@@ -387,8 +386,7 @@ namespace DataType
 
         public IVal Get()
         {
-            IVal target = new IVal(this);
-            return target;
+            return new IVal(this);
         }
 
         public bool BiggerThan(IVal val)
@@ -466,7 +464,6 @@ namespace DataType
 
         public string ToCommaString()
         {
-            string result = string.Empty;
             sb.Length = 0;
             for (int i = _v.Count - 1; i >= 0; i--)
             {
@@ -486,7 +483,7 @@ namespace DataType
                 sb.Append("0");
             }
 
-            result = sb.ToString();
+            string result = sb.ToString();
             int commaNum = 3;
             int _num = 0;
             for (int i = result.Length - 1; i > 0; i--)
@@ -522,9 +519,7 @@ namespace DataType
                 sb.Append("0");
             }
 
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
     }
 }
