@@ -475,36 +475,36 @@ namespace DataType
             if (DataMgr.instance.isEnglish)
                 return ToCommaString();
 
-            int x = this.e.Get();
-            int y = this.d.Get();
-            int z = this.c.Get();
-            int l = this.b.Get();
-            int m = this.a.Get();
+            int chunkE = this.e.Get();
+            int chunkD = this.d.Get();
+            int chunkC = this.c.Get();
+            int chunkB = this.b.Get();
+            int chunkA = this.a.Get();
 
             sb.Length = 0;
-            if (x > 0)
+            if (chunkE > 0)
             {
-                sb.Append(x.ToString());
+                sb.Append(chunkE.ToString());
                 sb.Append(DataMgr.instance.GetLocalText("Eval4"));
             }
-            if (y > 0)
+            if (chunkD > 0)
             {
-                sb.Append(y.ToString());
+                sb.Append(chunkD.ToString());
                 sb.Append(DataMgr.instance.GetLocalText("Eval3"));
             }
-            if (z > 0)
+            if (chunkC > 0)
             {
-                sb.Append(z.ToString());
+                sb.Append(chunkC.ToString());
                 sb.Append(DataMgr.instance.GetLocalText("Eval2"));
             }
-            if (l > 0)
+            if (chunkB > 0)
             {
-                sb.Append(l.ToString());
+                sb.Append(chunkB.ToString());
                 sb.Append(DataMgr.instance.GetLocalText("Eval1"));
             }
-            if (m > 0)
+            if (chunkA > 0)
             {
-                sb.Append(m.ToString());
+                sb.Append(chunkA.ToString());
             }
             if (sb.Length == 0)
             {
@@ -515,50 +515,50 @@ namespace DataType
         }
         public string ToCommaString()
         {
-            int x = this.e.Get();
-            int y = this.d.Get();
-            int z = this.c.Get();
-            int l = this.b.Get();
-            int m = this.a.Get();
+            int chunkE = this.e.Get();
+            int chunkD = this.d.Get();
+            int chunkC = this.c.Get();
+            int chunkB = this.b.Get();
+            int chunkA = this.a.Get();
             sb.Length = 0;
-            if (x > 0)
+            if (chunkE > 0)
             {
-                sb.Append(x.ToString());
+                sb.Append(chunkE.ToString());
             }
             if (sb.Length > 0)
             {
-                sb.Append(y.ToString("D4"));
+                sb.Append(chunkD.ToString("D4"));
             }
-            else if (y > 0)
+            else if (chunkD > 0)
             {
-                sb.Append(y.ToString());
+                sb.Append(chunkD.ToString());
             }
 
             if (sb.Length > 0)
             {
-                sb.Append(z.ToString("D4"));
+                sb.Append(chunkC.ToString("D4"));
             }
-            else if (z > 0)
+            else if (chunkC > 0)
             {
-                sb.Append(z.ToString());
-            }
-
-            if (sb.Length > 0)
-            {
-                sb.Append(l.ToString("D4"));
-            }
-            else if (l > 0)
-            {
-                sb.Append(l.ToString());
+                sb.Append(chunkC.ToString());
             }
 
             if (sb.Length > 0)
             {
-                sb.Append(m.ToString("D4"));
+                sb.Append(chunkB.ToString("D4"));
             }
-            else if (m > 0)
+            else if (chunkB > 0)
             {
-                sb.Append(m.ToString());
+                sb.Append(chunkB.ToString());
+            }
+
+            if (sb.Length > 0)
+            {
+                sb.Append(chunkA.ToString("D4"));
+            }
+            else if (chunkA > 0)
+            {
+                sb.Append(chunkA.ToString());
             }
 
             if (sb.Length == 0)
