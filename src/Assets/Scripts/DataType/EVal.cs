@@ -460,13 +460,7 @@ namespace DataType
 
         public bool IsZero()
         {
-            int x = this.e.Get();
-            int y = this.d.Get();
-            int z = this.c.Get();
-            int l = this.b.Get();
-            int m = this.a.Get();
-
-            if (x + y + z + l + m == 0) return true;
+            if (this.e.Get() + this.d.Get() + this.c.Get() + this.b.Get() + this.a.Get() == 0) return true;
             return false;
         }
 

@@ -43,17 +43,11 @@ namespace DataType
             _v = new List<SInt>();
             sb = new StringBuilder();
             sb2 = new StringBuilder();
-            int x = val.e.Get();
-            int y = val.d.Get();
-            int z = val.c.Get();
-            int l = val.b.Get();
-            int m = val.a.Get();
-
-            _v.Add(new SInt(m));
-            _v.Add(new SInt(l));
-            _v.Add(new SInt(z));
-            _v.Add(new SInt(y));
-            _v.Add(new SInt(x));
+            _v.Add(new SInt(val.a.Get()));
+            _v.Add(new SInt(val.b.Get()));
+            _v.Add(new SInt(val.c.Get()));
+            _v.Add(new SInt(val.d.Get()));
+            _v.Add(new SInt(val.e.Get()));
         }
 
         public IVal(string str)
