@@ -1101,7 +1101,7 @@ public class DataMgr : MonoBehaviour
                     {
                         user.SetQuestCompleteAlready(info.number, 1);
 
-                        StringBuilder sbPetName = new StringBuilder();
+                        StringBuilder sbNameKey = new StringBuilder();
                         sb.Length = 0;
                         sb.Append("questAim_");
                         sb.Append((int)info.type);
@@ -1119,18 +1119,18 @@ public class DataMgr : MonoBehaviour
                                 }
                                 break;
                             case DataType.QUEST_TYPE.HOUSE_BUY:
-                                sbPetName.Length = 0;
-                                sbPetName.Append("house_");
-                                sbPetName.Append(info.val.Get());
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString())));
+                                sbNameKey.Length = 0;
+                                sbNameKey.Append("house_");
+                                sbNameKey.Append(info.val.Get());
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString())));
                                 break;
                             case DataType.QUEST_TYPE.PET_BUY:
                                 DataType.PetInfo pInfo1 = instance._petData.Find(x => x.id == info.val.Get());
-                                sbPetName.Length = 0;
-                                sbPetName.Append("pet_");
+                                sbNameKey.Length = 0;
+                                sbNameKey.Append("pet_");
                                 if (pInfo1 != null)
-                                    sbPetName.Append(pInfo1.name);
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString())));
+                                    sbNameKey.Append(pInfo1.name);
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString())));
                                 break;
                             case DataType.QUEST_TYPE.FAST_CONSTRUCT:
                             case DataType.QUEST_TYPE.TRY_COUNT:
@@ -1152,10 +1152,10 @@ public class DataMgr : MonoBehaviour
                                 }
                                 break;
                             case DataType.QUEST_TYPE.OBTAIN_ATTR:
-                                sbPetName.Length = 0;
-                                sbPetName.Append("attr_");
-                                sbPetName.Append(info.val.Get());
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString()), info.currentAim.ToString()));
+                                sbNameKey.Length = 0;
+                                sbNameKey.Append("attr_");
+                                sbNameKey.Append(info.val.Get());
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString()), info.currentAim.ToString()));
                                 break;
 
                             case DataType.QUEST_TYPE.MAKE_ONE_LINE:
@@ -1174,39 +1174,39 @@ public class DataMgr : MonoBehaviour
                             case DataType.QUEST_TYPE.FEED_SUPER:
                             case DataType.QUEST_TYPE.PET_UPGRADE:
                                 DataType.PetInfo pInfo2 = instance._petData.Find(x => x.id == info.val.Get());
-                                sbPetName.Length = 0;
-                                sbPetName.Append("pet_");
+                                sbNameKey.Length = 0;
+                                sbNameKey.Append("pet_");
                                 if (pInfo2 != null)
-                                    sbPetName.Append(pInfo2.name);
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString()), info.currentAim.ToString(), compare.ToString()));
+                                    sbNameKey.Append(pInfo2.name);
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString()), info.currentAim.ToString(), compare.ToString()));
                                 break;
                             case DataType.QUEST_TYPE.KILL_PET:
                             case DataType.QUEST_TYPE.REVIVE_PET:
                                 DataType.PetInfo pInfo3 = instance._petData.Find(x => x.id == info.val.Get());
-                                sbPetName.Length = 0;
-                                sbPetName.Append("pet_");
+                                sbNameKey.Length = 0;
+                                sbNameKey.Append("pet_");
                                 if (pInfo3 != null)
-                                    sbPetName.Append(pInfo3.name);
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString())));
+                                    sbNameKey.Append(pInfo3.name);
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString())));
                                 break;
                             case DataType.QUEST_TYPE.COMPOSE:
-                                sbPetName.Length = 0;
+                                sbNameKey.Length = 0;
                                 switch ((DataType.MATERIAL_TYPE)info.val.Get())
                                 {
                                     case DataType.MATERIAL_TYPE.SUPERFOOD:
-                                        sbPetName.Append("m_superfood");
+                                        sbNameKey.Append("m_superfood");
                                         break;
                                     case DataType.MATERIAL_TYPE.FABRIC:
-                                        sbPetName.Append("m_fabric");
+                                        sbNameKey.Append("m_fabric");
                                         break;
                                     case DataType.MATERIAL_TYPE.BRICK:
-                                        sbPetName.Append("m_brick");
+                                        sbNameKey.Append("m_brick");
                                         break;
                                     case DataType.MATERIAL_TYPE.BOLT:
-                                        sbPetName.Append("m_bolt");
+                                        sbNameKey.Append("m_bolt");
                                         break;
                                 }
-                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbPetName.ToString()), info.currentAim.ToString(), compare.ToString()));
+                                GameMgr.instance.SetCompleteNotice(string.Format(instance.GetLocalText(sb.ToString()), instance.GetLocalText(sbNameKey.ToString()), info.currentAim.ToString(), compare.ToString()));
                                 break;
                         }
                     }
